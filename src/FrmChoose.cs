@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Xml;
-using Microsoft.WindowsCE.Forms;
 
 namespace WelviVio
 {

@@ -7,9 +7,6 @@ using System.IO;
 
 using System.Drawing;
 using System.Text;
-using OpenNETCF.Windows.Forms;
-using InTheHand.Net.Bluetooth;
-using System.Data.SqlServerCe;
 
 namespace WelviVio
 {

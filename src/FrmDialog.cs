@@ -1,4 +1,3 @@
-using Microsoft.WindowsCE.Forms;
 using System;
 using System.Drawing;
 using System.Windows.Forms;

@@ -111,7 +111,7 @@ namespace WelviVio {
                 attrs.Add("VYROBA", cbVyroba.Checked.ToString());
                 attrs.Add("CISLO", balik);
 
-                XmlDocument request = pc.convertToXml("REQUEST", attrs);
+                string request = pc.convertToXml("REQUEST", attrs);
                 XmlDocument response = pc.getResponseXML(request, true);
                 // No response and a response with no CASE element are handled the same way: red
                 // box, nothing added, and the text stays selected for a rescan.
@@ -331,7 +331,7 @@ namespace WelviVio {
             attrs.Add("ACTION", "CLEAR");
             attrs.Add("CASES", cisla);
 
-            XmlDocument request = pc.convertToXml("REQUEST", attrs);
+            string request = pc.convertToXml("REQUEST", attrs);
             XmlDocument response = pc.getResponseXML(request, true);
 
             bool vysledek = pc.getState(response);

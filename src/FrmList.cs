@@ -4,13 +4,8 @@ using System.Data;
 using System.Diagnostics.CodeAnalysis;
 using System.Drawing;
 using System.Windows.Forms;
-using Microsoft.WindowsCE.Forms;
-using InTheHand.Net.Ports;
 using System.Xml;
 using System.Collections.Generic;
-using ICSharpCode.SharpZipLib.GZip;
-using System.Data.SqlServerCe;
-using Rebex.Net;
 
 namespace WelviVio
 {
@@ -614,7 +609,7 @@ namespace WelviVio
                 FrmDialog fd = new FrmDialog(conf, 
                     "Odstranit položky", 
                     "Vybrané položky (" + toDel.Count + ") budou odstraněny z dokladu. Pokračovat?",
-                    MsgBoxStyle.YesNo
+                    1
                     );
                 if (fd.ShowDialog() == DialogResult.Yes)
                 {

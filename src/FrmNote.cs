@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Xml;
 using System.Diagnostics;
-using OpenNETCF.Net;
 
 namespace WelviVio
 {

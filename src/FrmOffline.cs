@@ -5,9 +5,6 @@ using System.Runtime.InteropServices;
 using System.Xml;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
-using ICSharpCode.SharpZipLib.Zip;
-using ICSharpCode.SharpZipLib.Checksums;
-using OpenNETCF.Net.NetworkInformation;
 
 namespace WelviVio
 {
@@ -204,7 +201,7 @@ namespace WelviVio
             }
             else
             {
-                FrmDialog fd = new FrmDialog(conf, "Chyba", "Synchronizace se nezdařila, zkontrolujte prosím funkčnost připojení k serveru a jeho správné nastavení.", Common.DialogTypes.ERR);
+                FrmDialog fd = new FrmDialog(conf, "Chyba", "Synchronizace se nezdařila, zkontrolujte prosím funkčnost připojení k serveru a jeho správné nastavení.", 12);
                 fd.ShowDialog(); fd.Dispose();                
                 setSyncState(0, 0, 0,0, "");                
                 return;
@@ -385,7 +382,7 @@ namespace WelviVio
             setSyncState(1, 0, 1,0,"Načítám nastavení ze serveru...");
             if (!conf.loadConf(pc, false))
             {
-                FrmDialog fd = new FrmDialog(conf, "Není připojení k serveru", "Nelze provést synchronizaci, protože není k dispozici připojení k serveru", Common.DialogTypes.ERR);
+                FrmDialog fd = new FrmDialog(conf, "Není připojení k serveru", "Nelze provést synchronizaci, protože není k dispozici připojení k serveru", 12);
                 fd.ShowDialog(); fd.Dispose();
                 setSyncState(0, 0, 0,0, "");
                 return;
@@ -419,7 +416,7 @@ namespace WelviVio
             }
             else
             {
-                FrmDialog fd = new FrmDialog(conf, "Chyba při odesílání", "Některé doklady se nepodařilo odeslat, zkontrolujte číselné řady, práva uživatelů apod.", Common.DialogTypes.ERR);
+                FrmDialog fd = new FrmDialog(conf, "Chyba při odesílání", "Některé doklady se nepodařilo odeslat, zkontrolujte číselné řady, práva uživatelů apod.", 12);
                 fd.ShowDialog(); fd.Dispose();
 
                 

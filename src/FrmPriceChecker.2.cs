@@ -2,8 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Data.SqlServerCe;
-using ClassLibrary;
-using OpenNETCF.WindowsCE;
 
 namespace WelviVio
 {

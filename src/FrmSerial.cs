@@ -1,6 +1,5 @@
 #pragma warning disable 1591
 
-using Rebex.IO;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

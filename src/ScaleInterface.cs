@@ -4,7 +4,6 @@ using System.Net.Sockets;
 using System.Net;
 using System.IO.Ports;
 using System.Windows.Forms;
-using OpenNETCF.IO.Serial;
 using System.Threading;
 namespace WelviVio
 {

@@ -1,6 +1,4 @@
 using System;
-using Rebex.Net;
-using ICSharpCode.SharpZipLib.Zip;
 
 namespace WelviVio
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using System.Windows.Forms;
-using Microsoft.WindowsCE.Forms;
 using System.Data;
 using System.Threading;
 using System.IO;
@@ -11,15 +10,12 @@ using InTheHand.Net;
 using InTheHand.Net.Bluetooth;
 using System.Security.Cryptography.X509Certificates;
 using System.Net.Security;
-using ICSharpCode.SharpZipLib;
 using System.Globalization;
 using System.IO.Ports;
 using InTheHand.Net.Sockets;
-using Rebex.IO.Compression;
 using System.Reflection;
 using System.Diagnostics;
 using System.Runtime.InteropServices;
-using OpenNETCF.IO;
 
 namespace WelviVio
 {

@@ -9,11 +9,7 @@ using System.Data.SqlServerCe;
 using System.Data.Common;
 using Microsoft.Win32;
 using System.Drawing;
-using Rebex.Net;
-using Rebex.Mime;
-using Rebex.Mime.Headers;
 using System.Security.Cryptography.X509Certificates;
-using ICSharpCode.SharpZipLib.Zip;
 
 namespace WelviVio
 {

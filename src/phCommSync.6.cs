@@ -11,9 +11,6 @@ using System.Data.SqlServerCe;
 using Microsoft.Win32;
 using InTheHand.Net;
 using System.Drawing;
-using Rebex.Net;
-using Rebex;
-using Rebex.Security;
 using System.IO.Ports;
 
 namespace WelviVio

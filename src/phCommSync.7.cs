@@ -1,13 +1,6 @@
 using System;
-using InTheHand.Net.Sockets;
-using InTheHand.Net;
-using OpenNETCF.Windows.Forms;
-using OpenNETCF.ComponentModel;
 using System.Windows.Forms;
-using OpenNETCF.IO;
-using Rebex.Net;
 using System.Globalization;
-using OpenNETCF.Net.NetworkInformation;
 using System.Xml.Serialization;
 
 namespace WelviVio

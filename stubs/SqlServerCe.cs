@@ -1,0 +1,111 @@
+// Stand-in for System.Data.SqlServerCe (SQL Server Compact, the terminal's local database engine).
+// It hands on to SQLite through Mono.Data.Sqlite; the SQL that the program sends is rewritten
+// from the SQL Server Compact dialect to SQLite's by SqlCeDialect.
+using System;
+using System.Data;
+using Mono.Data.Sqlite;
+
+namespace System.Data.SqlServerCe
+{
+    public class SqlCeConnection : IDisposable
+    {
+        internal SqliteConnection inner;
+
+        /// <summary>The SQL Server Compact form: "Data Source=file;Password=...;...".</summary>
+        public string ConnectionString { get; set; }
+
+        public ConnectionState State
+        {
+            get { return inner == null ? ConnectionState.Closed : inner.State; }
+        }
+
+        public void Open()
+        {
+            string file = null;
+            foreach (string part in (ConnectionString ?? "").Split(';'))
+            {
+                int eq = part.IndexOf('=');
+                if (eq > 0 && part.Substring(0, eq).Trim().Equals("Data Source", StringComparison.OrdinalIgnoreCase))
+                    file = part.Substring(eq + 1).Trim();
+            }
+            if (string.IsNullOrEmpty(file))
+                throw new InvalidOperationException("The connection string names no Data Source");
+            file = file.Replace('\\', System.IO.Path.DirectorySeparatorChar);
+            if (!System.IO.File.Exists(file))
+                throw new System.IO.FileNotFoundException("The database file does not exist", file);
+            if (inner != null) inner.Dispose();
+            inner = new SqliteConnection("Data Source=" + file + ";Version=3;");
+            inner.Open();
+            SqlCeDialect.Register(inner);
+        }
+
+        public void Close()
+        {
+            if (inner != null) inner.Close();
+        }
+
+        public void Dispose()
+        {
+            if (inner != null) inner.Dispose();
+            inner = null;
+        }
+    }
+
+    public class SqlCeCommand : IDisposable
+    {
+        public SqlCeConnection Connection { get; set; }
+        public string CommandText { get; set; }
+        public int CommandTimeout { get; set; }
+
+        private SqliteCommand Build()
+        {
+            if (Connection == null || Connection.State != ConnectionState.Open)
+                throw new InvalidOperationException("The connection is not open");
+            SqliteCommand cmd = Connection.inner.CreateCommand();
+            cmd.CommandText = SqlCeDialect.Translate(CommandText);
+            return cmd;
+        }
+
+        public void Prepare() { }
+
+        public int ExecuteNonQuery()
+        {
+            using (SqliteCommand cmd = Build())
+            {
+                return cmd.ExecuteNonQuery();
+            }
+        }
+
+        public SqlCeDataReader ExecuteReader()
+        {
+            SqliteCommand cmd = Build();
+            return new SqlCeDataReader(cmd, cmd.ExecuteReader());
+        }
+
+        public void Dispose() { }
+    }
+
+    public class SqlCeDataReader
+    {
+        private readonly SqliteCommand command;
+        private readonly SqliteDataReader reader;
+
+        internal SqlCeDataReader(SqliteCommand command, SqliteDataReader reader)
+        {
+            this.command = command;
+            this.reader = reader;
+        }
+
+        public int FieldCount { get { return reader.FieldCount; } }
+
+        public bool Read() { return reader.Read(); }
+
+        public object GetValue(int i) { return SqlCeDialect.Value(reader, i); }
+
+        public void Close()
+        {
+            reader.Close();
+            command.Dispose();
+        }
+    }
+}
