@@ -330,10 +330,10 @@ namespace WelviVio {
                 // Weight codes are looked up by their first six digits padded with zeros, so every
                 // weight of one item matches the same record.
                 ean = tbEAN.Text.Substring(0, 6) + "0000000";
-                // Weight code example with conf.decimals = 3: "2123450012349" takes "01" and
+                // Weight code example with conf.wEdecimal = 3: "2123450012349" takes "01" and
                 // "234", giving "01,234" and then "1,234". The digit at index 6 and the check
                 // digit are skipped; "00,000" ends up as "0".
-                real_value = ((tbEAN.Text.Substring(7, 5 - conf.decimals)) + "," + tbEAN.Text.Substring(12 - conf.decimals, conf.decimals)).TrimStart('0').TrimEnd('0');
+                real_value = ((tbEAN.Text.Substring(7, 5 - conf.wEdecimal)) + "," + tbEAN.Text.Substring(12 - conf.wEdecimal, conf.wEdecimal)).TrimStart('0').TrimEnd('0');
                 if (real_value.StartsWith(","))
                 {
                     real_value = "0" + real_value;

@@ -98,7 +98,7 @@ namespace WelviVio
             try
             {
                 maxItems = int.Parse(tbMaxItems.Text);
-                conf.maxSearchItems = maxItems;
+                conf.maxSearchedItems = maxItems;
                 conf.saveConf();
             }
             catch
