@@ -257,6 +257,7 @@ namespace WelviVio {
         [DllImport("coredll")]
         private extern static UInt32 GetSystemPowerStatusEx(SYSTEM_POWER_STATUS_EX lpSystemPowerStatus, bool fUpdate);
 
+        [StructLayout(LayoutKind.Sequential)]
         public class SYSTEM_POWER_STATUS_EX
         {
             public byte ACLineStatus;
@@ -282,6 +283,8 @@ namespace WelviVio {
         public string eetDicPopl = "";
         public string eetDicPover = "";
         public string eetCertPass = "";
+        public string eetUrlTest = "https://pg.eet.cz:443/eet/services/EETServiceSOAP/v3";
+        public string eetUrlProd = "https://prod.eet.cz:443/eet/services/EETServiceSOAP/v3";
 
         public string maxSlevaField = "";
 

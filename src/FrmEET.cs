@@ -177,9 +177,9 @@ namespace WelviVio
             try
             {
                 if (test == true)
-                    response = request.SendRequest(reqstr, "https://pg.eet.cz:443/eet/services/EETServiceSOAP/v3");
+                    response = request.SendRequest(reqstr, conf.eetUrlTest);
                 else
-                    response = request.SendRequest(reqstr, "https://prod.eet.cz:443/eet/services/EETServiceSOAP/v3");
+                    response = request.SendRequest(reqstr, conf.eetUrlProd);
                 if (response == null || response == "") throw new Exception();
                 // Without this marker the response carries no confirmation code, so it is treated
                 // as a failed send.
