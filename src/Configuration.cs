@@ -283,6 +283,8 @@ namespace WelviVio {
         public string eetDicPopl = "";
         public string eetDicPover = "";
         public string eetCertPass = "";
+        public string eetUrlTest = "https://pg.eet.cz:443/eet/services/EETServiceSOAP/v3";
+        public string eetUrlProd = "https://prod.eet.cz:443/eet/services/EETServiceSOAP/v3";
 
         public string maxSlevaField = "";
 
