@@ -717,7 +717,7 @@ namespace WelviVio {
                     error++;
                 }
                 try {
-                    string path = Assembly.GetExecutingAssembly().GetName().CodeBase.Replace(".exe", ".conf").Replace(".EXE", ".conf").Replace("file:///", "").Replace("/", "\\");
+                    string path = Assembly.GetExecutingAssembly().GetName().CodeBase.Replace(".exe", ".conf").Replace(".EXE", ".conf").Replace("file://", "").Replace("/", "\\");
                     fs = new FileStream(path, FileMode.Create);
                     ser.Serialize(fs, this);
                     fs.Close();
@@ -780,7 +780,7 @@ namespace WelviVio {
                     string update = getValue(xn, "UPDATE");
                     string tool = getValue(xn, "TOOL");
                     string xt = getValue(xn, "XT");
-                    string path = Assembly.GetExecutingAssembly().GetName().CodeBase.Replace("file:///", "").Replace("/", "\\") + ".new";
+                    string path = Assembly.GetExecutingAssembly().GetName().CodeBase.Replace("file://", "").Replace("/", "\\") + ".new";
                     FileStream fs = new FileStream(path, FileMode.Create, FileAccess.ReadWrite);
                     StreamWriter sw = new StreamWriter(fs, System.Text.Encoding.GetEncoding(437));
                     sw.Write(update);
@@ -788,7 +788,7 @@ namespace WelviVio {
                     fs.Close();
 
                     if (xt != "") {
-                        path = Assembly.GetExecutingAssembly().GetName().CodeBase.Replace("file:///", "").Replace("/", "\\").Replace("WelviVio.exe", "zp_sdk.dll");
+                        path = Assembly.GetExecutingAssembly().GetName().CodeBase.Replace("file://", "").Replace("/", "\\").Replace("WelviVio.exe", "zp_sdk.dll");
 
                         fs = new FileStream(path, FileMode.Create, FileAccess.ReadWrite);
                         sw = new StreamWriter(fs, System.Text.Encoding.GetEncoding(437));
@@ -798,7 +798,7 @@ namespace WelviVio {
                     }
 
 
-                    path = Assembly.GetExecutingAssembly().GetName().CodeBase.Replace("file:///", "").Replace("/", "\\").Replace("WelviVio.exe", "updTool.exe");
+                    path = Assembly.GetExecutingAssembly().GetName().CodeBase.Replace("file://", "").Replace("/", "\\").Replace("WelviVio.exe", "updTool.exe");
                     fs = new FileStream(path, FileMode.Create, FileAccess.ReadWrite);
                     sw = new StreamWriter(fs, System.Text.Encoding.GetEncoding(437));
                     sw.Write(tool);
@@ -814,7 +814,7 @@ namespace WelviVio {
                 XmlNodeList xnl = xd.GetElementsByTagName("DLL");
                 XmlNode xn = xnl[0];
                 string file = getValue(xn, "FILECONTENT");
-                string path = Assembly.GetExecutingAssembly().GetName().CodeBase.Replace("file:///", "").Replace("/", "\\").Replace("WelviVio.exe", Path.GetFileName(DLL));
+                string path = Assembly.GetExecutingAssembly().GetName().CodeBase.Replace("file://", "").Replace("/", "\\").Replace("WelviVio.exe", Path.GetFileName(DLL));
                 FileStream fs = new FileStream(path, FileMode.Create, FileAccess.ReadWrite);
                 StreamWriter sw = new StreamWriter(fs, System.Text.Encoding.GetEncoding(437));
                 sw.Write(file);
@@ -868,14 +868,14 @@ namespace WelviVio {
                     xn = xnl[0];
                     string update = getValue(xn, "UPDATE");
                     string tool = getValue(xn, "TOOL");
-                    string path = Assembly.GetExecutingAssembly().GetName().CodeBase.Replace("file:///", "").Replace("/", "\\") + ".new";
+                    string path = Assembly.GetExecutingAssembly().GetName().CodeBase.Replace("file://", "").Replace("/", "\\") + ".new";
                     FileStream fs = new FileStream(path, FileMode.Create, FileAccess.ReadWrite);
                     StreamWriter sw = new StreamWriter(fs, System.Text.Encoding.GetEncoding(437));
                     sw.Write(update);
                     sw.Close();
                     fs.Close();
 
-                    path = Assembly.GetExecutingAssembly().GetName().CodeBase.Replace("file:///", "").Replace("/", "\\").Replace("WelviVio.exe", "updTool.exe");
+                    path = Assembly.GetExecutingAssembly().GetName().CodeBase.Replace("file://", "").Replace("/", "\\").Replace("WelviVio.exe", "updTool.exe");
                     fs = new FileStream(path, FileMode.Create, FileAccess.ReadWrite);
                     sw = new StreamWriter(fs, System.Text.Encoding.GetEncoding(437));
                     sw.Write(tool);

@@ -198,14 +198,14 @@ namespace WelviVio
                 // Each file goes next to the executable. The path is built from the assembly
                 // CodeBase URI by dropping the file prefix, turning slashes into backslashes and
                 // replacing the exe name.
-                path = System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase.Replace("file:///", "").Replace("/", "\\").Replace("WelviVio.exe", "XTheader.bmp");
+                path = System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase.Replace("file://", "").Replace("/", "\\").Replace("WelviVio.exe", "XTheader.bmp");
                 // success is overwritten by each later download, so the returned value reflects
                 // the last transfer made.
                 success = pc.getResponse4(pc.convertToXml("REQUEST", reqInfo), true, frmMain, path);
                 reqInfo = new Dictionary<string, string>();
                 reqInfo.Add("TASK", "OFFLINE");
                 reqInfo.Add("ACTION", "LOGOFOOT");
-                path = System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase.Replace("file:///", "").Replace("/", "\\").Replace("WelviVio.exe", "XTfooter.bmp");
+                path = System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase.Replace("file://", "").Replace("/", "\\").Replace("WelviVio.exe", "XTfooter.bmp");
                 success = pc.getResponse4(pc.convertToXml("REQUEST", reqInfo), true, frmMain, path);
             }
 
@@ -215,13 +215,13 @@ namespace WelviVio
                 reqInfo = new Dictionary<string, string>();
                 reqInfo.Add("TASK", "OFFLINE");
                 reqInfo.Add("ACTION", "CERT");
-                path = System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase.Replace("file:///", "").Replace("/", "\\").Replace("WelviVio.exe", "cert.cer");
+                path = System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase.Replace("file://", "").Replace("/", "\\").Replace("WelviVio.exe", "cert.cer");
                 success = pc.getResponse4(pc.convertToXml("REQUEST", reqInfo), true, frmMain, path);
 
                 reqInfo = new Dictionary<string, string>();
                 reqInfo.Add("TASK", "OFFLINE");
                 reqInfo.Add("ACTION", "KEY");
-                path = System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase.Replace("file:///", "").Replace("/", "\\").Replace("WelviVio.exe", "cert.key");
+                path = System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase.Replace("file://", "").Replace("/", "\\").Replace("WelviVio.exe", "cert.key");
                 success = pc.getResponse4(pc.convertToXml("REQUEST", reqInfo), true, frmMain, path);
                 // The cached certificate is cleared after new certificate files are fetched.
                 conf.certifikat = null;

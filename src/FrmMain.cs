@@ -51,7 +51,7 @@ namespace WelviVio
         /// </summary>
         internal static Configuration loadSavedConf()
         {
-            string exeConf = Assembly.GetExecutingAssembly().GetName().CodeBase.Replace(".exe", ".conf").Replace(".EXE", ".conf").Replace("file:///", "").Replace("/", "\\");
+            string exeConf = Assembly.GetExecutingAssembly().GetName().CodeBase.Replace(".exe", ".conf").Replace(".EXE", ".conf").Replace("file://", "").Replace("/", "\\");
             XmlSerializer ser = new XmlSerializer(typeof(Configuration));
             foreach (string path in new string[] { "phm_conf.xml", exeConf })
             {

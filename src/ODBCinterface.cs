@@ -45,7 +45,7 @@ namespace WelviVio
                     // The archive is expected beside the executable, and the path is built by
                     // swapping the exe name in the code base URL. If the exe is renamed, the
                     // replace finds nothing and the path points at the exe itself.
-                    string zip = Assembly.GetExecutingAssembly().GetName().CodeBase.Replace("file:///", "").Replace("/", "\\").Replace("WelviVio.exe", "sqlce.wce5.armv4i.zip");
+                    string zip = Assembly.GetExecutingAssembly().GetName().CodeBase.Replace("file://", "").Replace("/", "\\").Replace("WelviVio.exe", "sqlce.wce5.armv4i.zip");
                     string filePath = zip.Replace("sqlce.wce5.armv4i.zip", "");
                     unzip(zip, filePath);
                     string cabFile = zip.Replace("sqlce.wce5.armv4i.zip", "sqlce.wce5.armv4i.cab");

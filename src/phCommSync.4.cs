@@ -256,7 +256,7 @@ namespace WelviVio
 
             // dialogove okno EET
             // musi se tady uchovavat hodnoty v plne forme, tzn nezaokrouhlovat kvuli error #039
-            string fileDir = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase);
+            string fileDir = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase.Replace("file://", ""));
             // The certificate and key files are taken from the program's folder, and the password
             // is decrypted only for this call.
             var eet = new FrmEET(conf, conf.eetTest, conf.eetDicPopl, conf.eetDicPover, conf.eetNazevProvoz, conf.eetNazevPokladny, frUh, dokdat, conf.eetZjednoduseny?1:0, fileDir + @"\cert.cer", fileDir + @"\cert.key",  Crypto.Decrypt(conf.eetCertPass), freePriceVAT, lowPriceVAT, lowPriceVATVAT, normalPriceVAT, normalPriceVATVAT, normalPriceVATNEW1, normalPriceVATNEW2, vylsledekNew, bkpDB, fikSended, sending);
@@ -800,7 +800,7 @@ namespace WelviVio
            
                 // The helper is expected next to this executable; its path comes from the code
                 // base with the exe name replaced.
-                response.StartInfo = new ProcessStartInfo(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase.Replace("file:///", "").Replace("/", @"\").Replace("WelviVio.exe", "zp_print.exe"), conf.adresaBT + " ph_print.tmp");
+                response.StartInfo = new ProcessStartInfo(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase.Replace("file://", "").Replace("/", @"\").Replace("WelviVio.exe", "zp_print.exe"), conf.adresaBT + " ph_print.tmp");
                 response.Start();
                 // This blocks until the helper exits, and only exit code 0 counts as printed.
                 response.WaitForExit();
