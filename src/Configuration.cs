@@ -257,6 +257,7 @@ namespace WelviVio {
         [DllImport("coredll")]
         private extern static UInt32 GetSystemPowerStatusEx(SYSTEM_POWER_STATUS_EX lpSystemPowerStatus, bool fUpdate);
 
+        [StructLayout(LayoutKind.Sequential)]
         public class SYSTEM_POWER_STATUS_EX
         {
             public byte ACLineStatus;
