@@ -33,6 +33,10 @@ namespace WelviVio
                 oleComm.Connection = oleCon;
                 oleComm.CommandTimeout = 0;
 
+                if (doklady && !File.Exists(file))
+                {
+                    createDB();
+                }
                 oleCon.Open();
             }
             catch (Exception exc)
@@ -88,6 +92,24 @@ namespace WelviVio
             {
                 checkDB();
             }
+        }
+
+        /// <summary>
+        /// Creates the documents database from its schema (src/schema/doklady.sql, current version).
+        /// </summary>
+        private void createDB()
+        {
+            new SqlCeEngine(oleCon.ConnectionString).CreateDatabase();
+            oleCon.Open();
+            using (StreamReader sr = new StreamReader(Assembly.GetExecutingAssembly().GetManifestResourceStream("doklady.sql")))
+            {
+                foreach (string command in sr.ReadToEnd().Split(';'))
+                {
+                    if (command.Trim() != "")
+                        updSQL(command);
+                }
+            }
+            oleCon.Close();
         }
 
         internal void checkDB()

@@ -19,24 +19,26 @@ namespace System.Data.SqlServerCe
             get { return inner == null ? ConnectionState.Closed : inner.State; }
         }
 
-        public void Open()
+        internal static string FileOf(string connectionString)
         {
-            string file = null;
-            foreach (string part in (ConnectionString ?? "").Split(';'))
+            foreach (string part in (connectionString ?? "").Split(';'))
             {
                 int eq = part.IndexOf('=');
                 if (eq > 0 && part.Substring(0, eq).Trim().Equals("Data Source", StringComparison.OrdinalIgnoreCase))
-                    file = part.Substring(eq + 1).Trim();
+                    return part.Substring(eq + 1).Trim().Replace('\\', System.IO.Path.DirectorySeparatorChar);
             }
-            if (string.IsNullOrEmpty(file))
-                throw new InvalidOperationException("The connection string names no Data Source");
-            file = file.Replace('\\', System.IO.Path.DirectorySeparatorChar);
+            throw new InvalidOperationException("The connection string names no Data Source");
+        }
+
+        public void Open()
+        {
+            string file = FileOf(ConnectionString);
             if (!System.IO.File.Exists(file))
                 throw new System.IO.FileNotFoundException("The database file does not exist", file);
             if (inner != null) inner.Dispose();
+            SqlCeDialect.Register();
             inner = new SqliteConnection("Data Source=" + file + ";Version=3;");
             inner.Open();
-            SqlCeDialect.Register(inner);
         }
 
         public void Close()
@@ -51,35 +53,65 @@ namespace System.Data.SqlServerCe
         }
     }
 
+    public class SqlCeEngine : IDisposable
+    {
+        private readonly string connectionString;
+
+        public SqlCeEngine(string connectionString)
+        {
+            this.connectionString = connectionString;
+        }
+
+        public void CreateDatabase()
+        {
+            SqliteConnection.CreateFile(SqlCeConnection.FileOf(connectionString));
+        }
+
+        public void Dispose() { }
+    }
+
     public class SqlCeCommand : IDisposable
     {
         public SqlCeConnection Connection { get; set; }
         public string CommandText { get; set; }
         public int CommandTimeout { get; set; }
 
-        private SqliteCommand Build()
+        private SqliteCommand Build(string sql)
         {
             if (Connection == null || Connection.State != ConnectionState.Open)
                 throw new InvalidOperationException("The connection is not open");
             SqliteCommand cmd = Connection.inner.CreateCommand();
-            cmd.CommandText = SqlCeDialect.Translate(CommandText);
+            cmd.CommandText = sql;
             return cmd;
         }
 
         public void Prepare() { }
 
+        /// <summary>SQLite's own count repeats the last change for DDL; the difference of
+        /// total_changes() is the real count.</summary>
         public int ExecuteNonQuery()
         {
-            using (SqliteCommand cmd = Build())
+            using (SqliteCommand before = Build("SELECT total_changes()"))
+            using (SqliteCommand cmd = Build(SqlCeDialect.Translate(CommandText)))
             {
-                return cmd.ExecuteNonQuery();
+                long start = (long)before.ExecuteScalar();
+                cmd.ExecuteNonQuery();
+                return (int)((long)before.ExecuteScalar() - start);
             }
         }
 
         public SqlCeDataReader ExecuteReader()
         {
-            SqliteCommand cmd = Build();
-            return new SqlCeDataReader(cmd, cmd.ExecuteReader());
+            SqliteCommand cmd = Build(SqlCeDialect.Translate(CommandText));
+            try
+            {
+                return new SqlCeDataReader(cmd, cmd.ExecuteReader());
+            }
+            catch
+            {
+                cmd.Dispose();
+                throw;
+            }
         }
 
         public void Dispose() { }

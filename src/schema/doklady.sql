@@ -1,0 +1,5 @@
+CREATE TABLE D (ID int NOT NULL PRIMARY KEY, TypDokladu int, TypDanoveho int, Cislo nvarchar(32), IDScRada nvarchar(16), Datum datetime, DatDo datetime, RefAD int, RefADdod int, RefZAK int, Text nvarchar(255), RelForUh int, RefStr int, RefCin int, Poznamka nvarchar(255), PoznamkaInt nvarchar(255), TargetStock int, SrcStock int, CiziMena nvarchar(8), Ratio float, Sent bit, UseText bit, Price float, PriceVAT float, RefUcet nvarchar(32), Vytvoreno datetime, CisloObj nvarchar(64), Printed bit, Rounding nvarchar(16), DokladID int, FIK nvarchar(64), BKP nvarchar(64), PKP nvarchar(400));
+CREATE TABLE Dpol (RefAg int, RefSKz int, Mnozstvi float, PriceMJ float, Discount float, SDPH bit, RelSzDPH int, VCislo nvarchar(64), Expirace datetime, SText nvarchar(90), BalniID nvarchar(255), Pozn nvarchar(64));
+CREATE TABLE sCrady (ID int NOT NULL PRIMARY KEY, IDS nvarchar(16), Cislo nvarchar(16), RelCrAg int, RelCRtyp int, RefCrUc int);
+CREATE TABLE skonfig (verze int);
+INSERT INTO skonfig VALUES (104);
