@@ -21,16 +21,16 @@ namespace WelviVio.Tests
             return new DATitem(id, qty, price, inclVAT, "", discount, vat, info, DateTime.MaxValue, false, "", "", 1, -1, false, 0);
         }
 
-        private static string database(string dir, string name, string schema, string data)
+        private static string staticDatabase(string dir, string data)
         {
-            string file = Path.Combine(dir, name);
+            string file = Path.Combine(dir, "static.sdf");
             string root = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "src", "schema");
             using (SqliteConnection c = new SqliteConnection("Data Source=" + file + ";Version=3;"))
             {
                 c.Open();
                 using (SqliteCommand cmd = c.CreateCommand())
                 {
-                    cmd.CommandText = File.ReadAllText(Path.Combine(root, schema)) + ";" + data;
+                    cmd.CommandText = File.ReadAllText(Path.Combine(root, "static.sql")) + ";" + data;
                     cmd.ExecuteNonQuery();
                 }
             }
@@ -65,12 +65,12 @@ namespace WelviVio.Tests
                 conf.offRoundHal = 0;
                 phCommSync pc = new phCommSync(conf, 1);
                 pc.offline = true;
-                pc.oiStatic = new ODBCinterface(database(dir, "static.sdf", "static.sql",
+                pc.oiStatic = new ODBCinterface(staticDatabase(dir,
                     "INSERT INTO SKz (ID, IDS, EAN, Nazev, SText, MJ, RefSklad, RelSkTyp, RelSKzVC) VALUES (1, 'R1', '8590001', 'Rohlík', '', 'ks', 1, 1, 0);" +
                     "INSERT INTO SKz (ID, IDS, EAN, Nazev, SText, MJ, RefSklad, RelSkTyp, RelSKzVC) VALUES (2, 'M2', '8590002', 'Mléko', '', 'l', 1, 1, 0);" +
                     "INSERT INTO SKzStav VALUES (1, 100, 0); INSERT INTO SKzStav VALUES (2, 100, 0);"), false);
-                pc.oiDoklady = new ODBCinterface(database(dir, "doklady.sdf", "doklady.sql",
-                    "INSERT INTO sCrady (ID, IDS, Cislo, RelCrAg) VALUES (1, 'P', '0041', 25);"), true);
+                pc.oiDoklady = new ODBCinterface(Path.Combine(dir, "doklady.sdf"), true);
+                pc.oiDoklady.updSQL("INSERT INTO sCrady (ID, IDS, Cislo, RelCrAg) VALUES (1, 'P', '0041', 25)");
 
                 Assert.Equal("OK", ask(pc, "RESPONSE", "TASK", "CREATE", "TYPDOKLADU", "0", "ADID", "-1", "GROUP", "1",
                     "FOREIGN", "", "RATIO", "1", "NOVAT", "False").Attributes["STATE"].Value);
