@@ -90,6 +90,8 @@ namespace WelviVio
             {
                 loadList();
                 pnlQueue.Visible = true;
+                // The list panel was added last, so it lies under the item details.
+                pnlQueue.BringToFront();
             }
             // The code that opened the document from its header is entered as the first item.
             if (!string.IsNullOrEmpty(firstScan))
@@ -236,9 +238,15 @@ namespace WelviVio
 
         private void itemNotFound()
         {
+            itemNotFound("");
+        }
+
+        private void itemNotFound(string message)
+        {
             conf.notifyChyba(this, Color.LightCoral);
             tbEAN.BackColor = Color.LightCoral;
             clearItem();
+            lbDescription.Text = message;
             tbEAN.SelectAll();
             tbEAN.Focus();
         }
@@ -306,7 +314,8 @@ namespace WelviVio
             showPrices();
 
             lbEvid.Text = conf.getValueDoubleFormat(xn, "STAVZ", false, 3);
-            lbSkut.Text = conf.getValueDoubleFormat(xn, "CONTAINED", false, 3);
+            lbSkut.Tag = num(conf.getValueDouble(xn, "CONTAINED"));
+            lbSkut.Text = conf.formatNumber((double)lbSkut.Tag, false, 3);
 
             isWeight = lbMJ.Text.ToLower() == "kg" || (info != null && info.nettoSpec);
             btnVaha.Visible = isWeight && typ != -1 && (sci != null || conf.enabledScales != "");
@@ -328,8 +337,7 @@ namespace WelviVio
                     // then confirmed unless they go in without asking.
                     if (!conf.Navic)
                     {
-                        lbDescription.Text = "Položka není na dokladu!";
-                        itemNotFound();
+                        itemNotFound("Položka není na dokladu!");
                         return;
                     }
                     if (!conf.NavicBez)
@@ -371,13 +379,20 @@ namespace WelviVio
                 lbLeft.Text = "";
         }
 
+        private double priceBez()
+        {
+            return priceInclVAT ? price / (1 + percentVAT / 100) : price;
+        }
+
+        private double priceS()
+        {
+            return priceInclVAT ? price : price * (1 + percentVAT / 100);
+        }
+
         private void showPrices()
         {
-            double koef = 1 + percentVAT / 100;
-            double bez = priceInclVAT ? price / koef : price;
-            double s = priceInclVAT ? price : price * koef;
-            lbPrice.Text = conf.formatNumber(bez, true, 2);
-            lbPriceVAT.Text = conf.formatNumber(s, true, 2);
+            lbPrice.Text = conf.formatNumber(priceBez(), true, 2);
+            lbPriceVAT.Text = conf.formatNumber(priceS(), true, 2);
             llDiscount.Text = conf.formatNumber(discount, false, 2) + "%";
             llDiscount.Visible = lbDiscCapt.Visible = discount != 0 || canEditDiscount();
         }
@@ -530,8 +545,7 @@ namespace WelviVio
             }
             if (conf.warnVNakup && !double.IsNaN(vnakup) && conf.isIN(typ, "0,2,7,11,13"))
             {
-                double bez = (priceInclVAT ? price / (1 + percentVAT / 100) : price) * (1 - discount / 100);
-                if (bez < vnakup && !ask("Cena pod nákupní", "Prodejní cena je nižší než nákupní. Pokračovat?", 1))
+                if (priceBez() * (1 - discount / 100) < vnakup && !ask("Cena pod nákupní", "Prodejní cena je nižší než nákupní. Pokračovat?", 1))
                     return;
             }
             if (conf.upozornitPrekroceni && actualItem != null && actualItem.RADid != -1 && actualItem.quantity + qty > actualItem.quantityFinal)
@@ -543,7 +557,8 @@ namespace WelviVio
             bool ok;
             if (typVC > 0 && !(typ == 10 && conf.invNoEVC))
             {
-                int direction = conf.isIN(typ, "9,17,19") ? 2 : (conf.isIN(typ, "1,3,4,6,8") != vratka ? 0 : 1);
+                // 0 into the store, 1 out of it, 2 a check; a return turns the way round.
+                int direction = conf.isIN(typ, "9,15,17,19") ? 2 : (conf.isIN(typ, "1,4,6,8,10,14") != vratka ? 0 : 1);
                 string desired = actualItem != null && actualItem.serial != null ? actualItem.serial : "";
                 FrmSerial fs = new FrmSerial(itemID, typVC, qty, false, conf, typ, pc, direction, "", desired, serial, invListID, isWeight);
                 DialogResult dr = fs.ShowDialog();
@@ -622,8 +637,8 @@ namespace WelviVio
 
             if (typ == 10)
             {
-                double skut = invReset ? 0 : conf.parseDouble(lbSkut.Text.Replace(" ", "").Replace("\u00a0", "")) + qty;
-                lbSkut.Text = conf.formatNumber(skut, false, 3);
+                lbSkut.Tag = invReset ? 0 : (double)lbSkut.Tag + qty;
+                lbSkut.Text = conf.formatNumber((double)lbSkut.Tag, false, 3);
             }
             if (actualItem == null && isList())
             {
@@ -668,6 +683,7 @@ namespace WelviVio
             {
                 applyFilter();
                 pnlQueue.Visible = true;
+                pnlQueue.BringToFront();
             }
             tbEAN.Text = "";
             tbEAN.BackColor = Color.LightGreen;
@@ -752,8 +768,8 @@ namespace WelviVio
             if (!canEditPrice())
                 return;
             priceSync = true;
-            tbPrice.Text = lbPrice.Text.Replace(" ", "").Replace("\u00a0", "");
-            tbPriceVAT.Text = lbPriceVAT.Text.Replace(" ", "").Replace("\u00a0", "");
+            tbPrice.Text = Math.Round(priceBez(), 2).ToString();
+            tbPriceVAT.Text = Math.Round(priceS(), 2).ToString();
             priceSync = false;
             tbPrice.BackColor = tbPriceVAT.BackColor = Color.LightGreen;
             tbPrice.Visible = tbPriceVAT.Visible = true;
@@ -778,7 +794,7 @@ namespace WelviVio
                     throw new Exception();
                 double koef = 1 + percentVAT / 100;
                 priceSync = true;
-                other.Text = conf.formatNumber(tb == tbPrice ? v * koef : v / koef, true, 2).Replace(" ", "").Replace("\u00a0", "");
+                other.Text = Math.Round(tb == tbPrice ? v * koef : v / koef, 2).ToString();
                 priceSync = false;
                 tb.BackColor = other.BackColor = Color.LightGreen;
             }
@@ -1270,7 +1286,7 @@ namespace WelviVio
             // The picked line is the one filled, not the first open line of the item.
             if (pnlInsert.Visible)
             {
-                actualItem = items.ContainsValue(it) ? it : actualItem;
+                actualItem = it;
                 showLeft();
                 tbNumber_TextChanged(tbNumber, null);
             }
@@ -1343,14 +1359,12 @@ namespace WelviVio
             XmlNodeList xnl = xd.GetElementsByTagName("BALIK");
             if (xnl.Count == 0)
             {
-                lbDescription.Text = "Balík nenalezen nebo je již vložen!";
-                itemNotFound();
+                itemNotFound("Balík nenalezen nebo je již vložen!");
                 return;
             }
             if (!conf.getValueBool(xnl[0], "MOZNO"))
             {
-                lbDescription.Text = "Obsah balíku nelze vložit!";
-                itemNotFound();
+                itemNotFound("Obsah balíku nelze vložit!");
                 return;
             }
             d["ACTION"] = "INSERT";
