@@ -4,10 +4,10 @@
 set -euo pipefail
 cd "$(dirname "$0")"
 dotnet build tests/WelviVio.Tests.csproj -nologo -v q
-export MONO_IOMAP=all LANG=cs_CZ.UTF-8
+export MONO_IOMAP=all LANG=cs_CZ.UTF-8 FONTCONFIG_FILE="$PWD/mono-fonts.conf"
 runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
 set +e
-xvfb-run -a -s "-screen 0 480x640x24" mono "$runner" tests/bin/WelviVio.Tests.dll -parallel none -noshadow "$@" | tee /tmp/welvivio-tests.log
+xvfb-run -a -s "-screen 0 240x320x24" mono "$runner" tests/bin/WelviVio.Tests.dll -parallel none -noshadow "$@" | tee /tmp/welvivio-tests.log
 status=${PIPESTATUS[0]}
 set -e
 # The closing line in the plain form: "N passed, N failed".

@@ -221,6 +221,7 @@ namespace WelviVio
             storno.DialogResult = DialogResult.Cancel;
             frm.Controls.AddRange(new Control[] { lb, tb, ok, storno });
             frm.AcceptButton = ok;
+            frm.CancelButton = storno;
             bool result = frm.ShowDialog() == DialogResult.OK && tb.Text == conf.password;
             frm.Dispose();
             return result;
@@ -259,9 +260,10 @@ namespace WelviVio
         {
             Button b = new Button();
             b.BackColor = Color.LightGray;
-            b.Font = new Font("Tahoma", 10F, FontStyle.Bold);
-            b.Location = new Point(5, menuY);
-            b.Size = new Size(212, 24);
+            // The menu is built after the form was scaled, so each entry scales itself.
+            b.Font = new Font("Tahoma", 10F * conf.fontRatio, FontStyle.Bold);
+            b.Bounds = new Rectangle(5, menuY, 212, 24);
+            b.Scale(conf.ratio);
             b.Text = text;
             b.Click += click;
             b.Visible = visible;
