@@ -73,9 +73,8 @@ namespace WelviVio
         {
             Location = conf.corner;
             showState();
-            Show();
-            Application.DoEvents();
-            start();
+            // The menu shows first; the start-up's dialogs come over it.
+            BeginInvoke(new MethodInvoker(start));
         }
 
         /// <summary>
@@ -378,6 +377,7 @@ namespace WelviVio
             this.llAbout.BackColor = Color.Black;
             this.llAbout.Font = new Font("Tahoma", 8F, FontStyle.Regular);
             this.llAbout.ForeColor = Color.White;
+            this.llAbout.LinkColor = Color.White;
             this.llAbout.Location = new Point(0, 303);
             this.llAbout.Name = "llAbout";
             this.llAbout.Size = new Size(240, 17);
