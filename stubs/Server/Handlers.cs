@@ -1,0 +1,737 @@
+// Stand-in for the program's server: the answers to the terminal's requests, computed from its
+// databases (replies carry the element and attribute names that the client reads).
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Xml;
+
+namespace WelviVio.Server
+{
+    internal class Cena
+    {
+        public double price, disc, maxSleva;
+        public bool sdph, ind;
+        public int vat;
+        public string ids = "", mena;
+    }
+
+    internal static partial class Program
+    {
+        static readonly int[] outTypes = { 0, 2, 5, 7, 11, 16, 20 }, inTypes = { 1, 4, 8 }, orderTypes = { 7, 8, 11, 16, 17, 20 };
+
+        static Dictionary<string, object> Doc(long id) { return Q("SELECT * FROM Doklad WHERE ID=@p0", id).FirstOrDefault(); }
+
+        static double Rate(int vat) { return D(Setting("vat" + vat)); }
+
+        static string Druh(int t) { return t == 8 ? "OBV" : t == 11 ? "FA" : "OBP"; }
+
+        static string Day(object o) { long t = Ticks(o, -1); return t < 0 ? "" : new DateTime(t).ToString("d.M.yyyy", Inv); }
+
+        /// <summary>The number series of a document type (phCommSync.getIdRady on the client).</summary>
+        static int Agenda(int t, int sub)
+        {
+            switch (t)
+            {
+                case 0: return sub == 0 ? 25 : sub == 1 || sub == 2 ? 22 : sub == 3 ? 27 : -1;
+                case 7: return sub == 0 ? 25 : sub == 1 ? 22 : sub == 2 ? 27 : -1;
+                case 1: case 8: return 26;
+                case 2: case 11: return 27;
+                case 3: return 21;
+                case 4: return 32;
+                case 5: return 33;
+                case 6: return 10;
+                case 14: return 51;
+                case 18: return 3;
+            }
+            return -1;
+        }
+
+        static List<Dictionary<string, object>> Series(int agenda, int sub)
+        {
+            string f = agenda == 22 && sub == 1 ? " AND RelCRtyp=1" : agenda == 22 && sub == 2 ? " AND RelCRtyp=8" : "";
+            return Q("SELECT * FROM sCrady WHERE RelCrAg=@p0" + f + " ORDER BY IDS", agenda);
+        }
+
+        /// <summary>Takes the next number of the chosen series (or the type's first one) and moves
+        /// the series on, keeping the width: PJ260001 leaves 260002.</summary>
+        static string NextNumber(string rada, int t, int sub)
+        {
+            var s = rada != "" ? Q("SELECT * FROM sCrady WHERE IDS=@p0", rada).FirstOrDefault() : Series(Agenda(t, sub), sub).FirstOrDefault();
+            if (s == null) return null;
+            string c = S(s["Cislo"]);
+            X("UPDATE sCrady SET Cislo=@p0 WHERE ID=@p1", (long.Parse(c) + 1).ToString().PadLeft(c.Length, '0'), s["ID"]);
+            return S(s["IDS"]) + c;
+        }
+
+        static string Sklady(Session ss, XmlElement r)
+        {
+            if (AB(r, "SELECT")) { ss.stock = AI(r, "STOCKID"); return State("OK"); }
+            bool def = AB(r, "DEFAULT");
+            int src = I(Setting("defSrcStock")), tgt = I(Setting("defTargetStock"));
+            return Reply("SKLADY", "SKLAD", Q("SELECT * FROM sSklad ORDER BY IDS").Where(x => !def || I(x["ID"]) == ss.stock).Select(x =>
+                Row("ID", x["ID"], "IDS", x["IDS"], "NAZEV", x["SText"], "DEFAULT", I(x["ID"]) == ss.stock, "DEFSRC", I(x["ID"]) == src, "DEFTARGET", I(x["ID"]) == tgt)));
+        }
+
+        /// <summary>Partner header of ASKHEADER and the documents' headers; the second address is
+        /// the delivery address when one is given.</summary>
+        static Dictionary<string, string> Partner(int adId, int dodId, int typ)
+        {
+            var a = Q("SELECT * FROM AD WHERE ID=@p0", adId).FirstOrDefault();
+            if (a == null) return Row("ADID", -1, "DODID", -1, "ZAKID", -1, "CHECKSPLAT", false, "KREDIT", -1, "DODACI", 0);
+            var d = dodId > 0 ? Q("SELECT * FROM ADdodaci WHERE ID=@p0", dodId).FirstOrDefault() : null;
+            var b = d ?? a;
+            var p = Row("ADID", a["ID"], "DODID", d == null ? -1 : dodId, "ADCISLO", a["Cislo"], "FIRMA", a["Firma"], "JMENO", a["Jmeno"],
+                "ULICE", a["Ulice"], "PSC", a["PSC"], "OBEC", a["Obec"], "ICO", a["ICO"], "DIC", a["DIC"], "FIRMA2", b["Firma2"],
+                "JMENO2", b["Jmeno2"], "ULICE2", b["Ulice2"], "PSC2", b["PSC2"], "OBEC2", b["Obec2"], "ZPRAVA", a["Zprava"],
+                "KREDIT", a["Kredit"] ?? -1, "DODACI", V("SELECT count(*) FROM ADdodaci WHERE Vychozi=0 AND RefAg=@p0", adId),
+                "FOREIGN", "", "RATIO", 1, "ZAKID", -1);
+            bool check = B(Setting("offSaldo")) && typ != 1 && typ != 4;
+            p["CHECKSPLAT"] = S(check);
+            if (check)
+            {
+                int toler = I(a["Toler"], I(Setting("toler"), 0));
+                var fa = Q("SELECT DatSplat, KcLikv FROM FA WHERE RelTpFak=1 AND RefAD=@p0", adId);
+                p["POSPLAT"] = S(fa.Where(x => Ticks(x["DatSplat"], 0) < DateTime.Today.Ticks).Sum(x => D(x["KcLikv"])));
+                p["POTOLER"] = S(fa.Where(x => Ticks(x["DatSplat"], 0) < DateTime.Today.AddDays(-toler).Ticks).Sum(x => D(x["KcLikv"])));
+                p["SALDO"] = S(fa.Sum(x => D(x["KcLikv"])));
+            }
+            return p;
+        }
+
+        static string AskHeader(XmlElement r)
+        {
+            int typ = AI(r, "TYPDOKLADU"), dod = AI(r, "DODID");
+            string look = A(r, "LOOKUP"), found = "AD";
+            List<Dictionary<string, object>> ad = new List<Dictionary<string, object>>(), zak = ad;
+            if (A(r, "ADID") != "") ad = Q("SELECT ID FROM AD WHERE ID=@p0", AI(r, "ADID"));
+            else if (A(r, "ZAKID") != "") zak = Q("SELECT * FROM sZAK WHERE ID=@p0", AI(r, "ZAKID"));
+            else
+                foreach (string w in new[] { "ICO=@p0", "Cislo=@p0", "Firma LIKE @p1", "Jmeno LIKE @p1" })
+                    if (ad.Count == 0 && look != "") ad = Q("SELECT ID FROM AD WHERE " + w, look, "%" + look + "%");
+            if (ad.Count == 0 && zak.Count == 0 && A(r, "ADID") == "" && A(r, "ZAKID") == "" && look != "")
+            {
+                found = "ZAK";
+                zak = Q("SELECT * FROM sZAK WHERE Cislo=@p0", look);
+            }
+            if (ad.Count > 0)
+            {
+                var p = Partner(I(ad[0]["ID"]), dod, typ);
+                p["MORERESULTS"] = S(ad.Count);
+                p["FOUNDBY"] = found;
+                return One("PARTNERS", "PARTNER", p);
+            }
+            return Reply("PARTNERS", "PARTNER", zak.Take(1).Select(z => Row("ZAKID", z["ID"], "ZAKCISLO", z["Cislo"], "FIRMA", z["Firma"],
+                "JMENO", z["Jmeno"], "ULICE", z["Ulice"], "PSC", z["PSC"], "OBEC", z["Obec"], "ICO", z["ICO"], "DIC", z["DIC"],
+                "FIRMA2", z["Firma2"], "JMENO2", z["Jmeno2"], "ULICE2", z["Ulice2"], "PSC2", z["PSC2"], "OBEC2", z["Obec2"],
+                "REFAD", z["RefAD"], "STEXT", z["SText"], "MORERESULTS", zak.Count, "FOUNDBY", found, "DODID", -1)));
+        }
+
+        /// <summary>LOOKUP gives ADID 0 and the address from the register (-2 not found); CREATE
+        /// adds the register's entry to the partners and answers its ADID.</summary>
+        static string Ares(XmlElement r)
+        {
+            var a = Q("SELECT * FROM Ares WHERE ICO=@p0", A(r, "ICO")).FirstOrDefault();
+            if (A(r, "ACTION") == "LOOKUP")
+                return One("PARTNERS", "PARTNER", a == null ? Row("ADID", -2) : Row("ADID", 0, "DODID", -1, "ZAKID", -1, "ICO", a["ICO"], "DIC", a["DIC"],
+                    "FIRMA", a["Firma"], "JMENO", "", "ULICE", a["Ulice"], "PSC", a["PSC"], "OBEC", a["Obec"], "KREDIT", -1, "DODACI", 0,
+                    "CHECKSPLAT", false, "MORERESULTS", 1, "FOUNDBY", "ARES"));
+            object id = V("SELECT ID FROM AD WHERE ICO=@p0", A(r, "ICO"));
+            if (id == null && a != null)
+            {
+                id = I(V("SELECT max(ID) FROM AD"), 0) + 1;
+                X("INSERT INTO AD (ID, ICO, DIC, Firma, Jmeno, Ulice, Obec, PSC, Firma2, Jmeno2, Ulice2, Obec2, PSC2, CenyIDS, Splatnost, " +
+                  "RelFormUh, Cislo, Toler) VALUES (@p0, @p1, @p2, @p3, '', @p4, @p5, @p6, '', '', '', '', '', 1, 14, 2, @p7, 0)",
+                  id, a["ICO"], a["DIC"], a["Firma"], a["Ulice"], a["Obec"], a["PSC"], "AD" + S(id).PadLeft(3, '0'));
+            }
+            return One("ARESS", "ARES", Row("ADID", id ?? -2));
+        }
+
+        static string Search(Session ss, XmlElement r)
+        {
+            string ag = A(r, "AGENDA"), key = A(r, "KEY"), look = A(r, "LOOKUP");
+            string like = "%" + look.Replace(' ', '%') + "%";
+            if (ag == "AD" && key == "DOD")
+                return Reply("SEARCHS", "RESULT", Q("SELECT * FROM ADdodaci WHERE Firma2 LIKE @p0 OR Utvar2 LIKE @p0 OR Jmeno2 LIKE @p0 LIMIT 30", like).Select(x =>
+                    Row("ADID", x["RefAg"], "DODID", x["ID"], "FIRMA", Join(x["Firma2"], x["Utvar2"], x["Jmeno2"]), "ADRESA", Join(x["Ulice2"], x["PSC2"], x["Obec2"]))));
+            if (ag == "AD" && key == "ZAK")
+                return Reply("SEARCHS", "RESULT", Q("SELECT * FROM sZAK WHERE Cislo LIKE @p0 OR Firma LIKE @p0 OR Jmeno LIKE @p0 OR SText LIKE @p0 LIMIT 30", like).Select(x =>
+                    Row("ZAKID", x["ID"], "CISLO", x["Cislo"], "FIRMA", S(x["Firma"]) == "" ? x["Jmeno"] : x["Firma"], "TEXT", x["SText"])));
+            if (ag == "AD")
+                return Reply("SEARCHS", "RESULT", Q("SELECT * FROM AD WHERE Firma LIKE @p0 OR Jmeno LIKE @p0 OR ICO LIKE @p0 OR Cislo LIKE @p0 LIMIT 30", like).Select(x =>
+                    Row("ADID", x["ID"], "FIRMA", Join(x["Firma"], x["Utvar"], x["Jmeno"]), "ADRESA", Join(x["Ulice"], x["PSC"], x["Obec"]))));
+            if (ag == "PPD")
+                return Reply("SEARCHS", "RESULT", Q("SELECT f.*, m.Kod, a.Firma, a.Jmeno FROM FA f LEFT JOIN sCmeny m ON m.ID=f.RefCM JOIN AD a ON a.ID=f.RefAD " +
+                    "WHERE f.KcLikv>0 AND (a.Firma LIKE @p0 OR a.Jmeno LIKE @p0 OR f.Cislo LIKE @p0) ORDER BY f.Datum LIMIT 30", like).Select(x =>
+                    Row("FAID", x["ID"], "CISLO", x["Cislo"], "DATUM", Day(x["Datum"]), "RELTPFAK", x["RelTpFak"], "FOREIGN", x["Kod"],
+                        "CELKEM", x["Kod"] == null ? x["KcCelkem"] : x["CmCelkem"], "LIKV", x["Kod"] == null ? x["KcLikv"] : x["CmLikv"], "FIRMA", Join(x["Firma"], x["Jmeno"]))));
+            if (ag == "OBJ")
+            {
+                string w = key == "POL" ? "o.ID IN (SELECT p.RefAg FROM ObjPol p JOIN SKz s ON s.ID=p.RefSKz WHERE s.IDS LIKE @p1 OR s.EAN=@p2 OR s.Nazev LIKE @p1)"
+                    : "(o.Cislo LIKE @p1 OR a.Firma LIKE @p1 OR a.Jmeno LIKE @p1 OR o.SText LIKE @p1)";
+                return Reply("SEARCHS", "RESULT", Q("SELECT o.*, a.Firma, a.Jmeno FROM Obj o LEFT JOIN AD a ON a.ID=o.RefAD WHERE o.Druh=@p0 AND o.Vyrizeno=0 AND " + w +
+                    " ORDER BY o.Datum LIMIT 30", Druh(AI(r, "TYPDOKLADU")), like, look).Select(x => Row("OBJID", x["ID"], "CISLO", x["Cislo"], "DATUM", Day(x["Datum"]),
+                        "FIRMA", x["Firma"], "JMENO", x["Jmeno"], "TEXT", x["SText"], "DATOD", Day(x["DatOd"]), "DATDO", Day(x["DatDo"]))));
+            }
+            // SKZ and INV: items of the store (or of the stock-take list) by the chosen key.
+            string col = key == "EAN" ? "s.EAN" : key == "NAZEV" || key == "OBJNAZEV" ? "s.Nazev" : "s.IDS";
+            string cond = AB(r, "EXACT") ? col + "=@p0" : col + " LIKE @p1";
+            if (key == "EAN") cond = "(" + cond + " OR s.ID IN (SELECT RefAg FROM SKzNC WHERE EAN=@p0))";
+            if (key == "EVC") cond = "s.ID IN (SELECT RefAG FROM SKzVC WHERE VCislo " + (AB(r, "EXACT") ? "=@p0)" : "LIKE @p1)");
+            if (key == "LOCATION") cond = "s.ID IN (SELECT u.RefSKz FROM UmistStav u JOIN Umisteni m ON m.ID=u.RefUmist WHERE m.IDS=@p0 OR m.EAN=@p0)";
+            bool inv = ag == "INV";
+            var doc = AI(r, "TYPDOKLADU") != -1 && AI(r, "TYPDOKLADU") != 10 ? Doc(ss.doc) : null;
+            string sql = "SELECT s.*, w.IDS AS Sklad, t.Stav, t.StavRez, i.StavZsk, n.MJkoefEAN, n.MJEAN FROM SKz s LEFT JOIN SKzStav t ON t.SKzID=s.ID " +
+                "LEFT JOIN sSklad w ON w.ID=s.RefSklad LEFT JOIN SKzNC n ON n.RefAg=s.ID AND n.EAN=@p0 " +
+                (inv ? "JOIN SKzInv i ON i.RefSKz=s.ID AND i.RefAg=@p2 " : "LEFT JOIN SKzInv i ON 0 ") + "WHERE " + cond +
+                (inv ? "" : " AND s.RefSklad=@p3") + (AB(r, "JENSKLADEM") ? " AND t.Stav-t.StavRez>0" : "") + " ORDER BY s.IDS LIMIT 30";
+            return Reply("SEARCHS", "RESULT", Q(sql, look, like, AI(r, "INVID"), doc == null ? ss.stock : I(doc["Sklad"])).Select(x =>
+                Row("SKZID", x["ID"], "IDS", x["IDS"], "EAN", x["EAN"], "NAZEV", x["Nazev"], "STEXT", x["SText"], "SKLAD", x["Sklad"],
+                    "TYPVC", x["RelSKzVC"], "QTY", x["Stav"] ?? 0, "STAVZ", x["Stav"] ?? 0, "STAVZSK", x["StavZsk"] ?? 0, "HIGHLIGHT", "",
+                    "PACKAGESIZE", x["MJkoefEAN"] ?? 1, "PACKAGEMJ", x["MJEAN"] ?? x["MJ"])));
+        }
+
+        static string Join(params object[] parts) { return string.Join(", ", parts.Select(S).Where(x => x != "")); }
+
+        /// <summary>Selling price from the partner's price list (individual prices and group
+        /// discounts of ADcn win); purchase price for receipts and issued orders.</summary>
+        static Cena Price(int id, Dictionary<string, object> doc)
+        {
+            var k = Q("SELECT * FROM SKz WHERE ID=@p0", id).First();
+            int typ = doc == null ? -1 : I(doc["Typ"]), ad = doc == null ? -1 : I(doc["RefAD"]);
+            Cena c = new Cena();
+            if (typ == 1 || typ == 6 || typ == 8)
+            {
+                c.vat = I(k["RelDPHn"], 0);
+                c.price = D(V("SELECT NakupC FROM SKzNC WHERE RefAg=@p0 AND RefAd=@p1", id, ad) ?? k["NakupC"]);
+                c.ids = "Nákupní";
+            }
+            else
+            {
+                c.vat = I(k["RelDPHp"], 0);
+                int list = I(V("SELECT CenyIDS FROM AD WHERE ID=@p0", ad), 1);
+                string sql = "SELECT z.Price, c.SDPH, c.IDS FROM SKzCn z JOIN SkCeny c ON c.ID=z.PriceID WHERE z.SKzID=@p0 AND z.PriceID=@p1";
+                var p = Q(sql, id, list).FirstOrDefault() ?? Q(sql, id, 1).FirstOrDefault();
+                if (p != null) { c.price = D(p["Price"]); c.sdph = B(p["SDPH"]); c.ids = S(p["IDS"]); }
+                var ind = Q("SELECT Price, SDPH FROM ADcn WHERE RelAgID=20 AND ADID=@p0 AND SKzID=@p1", ad, id).FirstOrDefault();
+                if (ind != null) { c.price = D(ind["Price"]); c.sdph = B(ind["SDPH"]); c.ids = "Ind."; c.ind = true; }
+                object sk = V("SELECT Sleva FROM ADcn WHERE RelAgID=22 AND ADID=@p0 AND SKzID=@p1", ad, I(k["RefSkSkup"]));
+                if (sk != null) { c.disc = D(sk); c.ids = "Ind. skup."; c.ind = true; }
+                c.maxSleva = D(V("SELECT MaxSleva FROM AD WHERE ID=@p0", ad));
+            }
+            c.mena = doc == null || S(doc["Mena"]) == "" ? Setting("mena") : S(doc["Mena"]);
+            if (doc != null && S(doc["Mena"]) != "" && D(doc["Kurs"]) > 0) c.price = Math.Round(c.price / D(doc["Kurs"]), 4);
+            return c;
+        }
+
+        static double InDoc(long doc, int id, string vc)
+        {
+            return D(V("SELECT sum(Mnozstvi) FROM DokladPol WHERE RefAg=@p0 AND RefSKz=@p1" + (vc == null ? "" : " AND VCislo=@p2"), doc, id, vc));
+        }
+
+        static string AskItem(Session ss, XmlElement r)
+        {
+            int typ = AI(r, "TYPDOKLADU"), inv = AI(r, "INVID");
+            string look = A(r, "LOOKUP").Replace('#', '-').Replace('*', '-'), found = "", size = null, mj = null, serial = A(r, "SERIAL"), batch = A(r, "BATCH");
+            var doc = typ != -1 && typ != 10 ? Doc(ss.doc) : null;
+            string scope = typ == 10 && inv > 0 ? " AND s.ID IN (SELECT RefSKz FROM SKzInv WHERE RefAg=" + inv + ")" : " AND s.RefSklad=" + (doc == null ? ss.stock : I(doc["Sklad"]));
+            List<Dictionary<string, object>> f = new List<Dictionary<string, object>>();
+            if (A(r, "ID") != "")
+            {
+                string[] part = A(r, "ID").Split('x', ':');
+                f = Q("SELECT ID FROM SKz WHERE ID=@p0", I(part[0]));
+                if (part.Length > 2) { size = part[1]; mj = part[2]; }
+            }
+            else if (look != "")
+            {
+                foreach (var w in new[] { new[] { "EAN", "s.EAN=@p0" }, new[] { "IDS", "s.IDS=@p0" }, new[] { "EAN", "n.EAN=@p0" },
+                    new[] { "EAN", "(s.secondaryEAN LIKE @p1 OR s.secondaryEAN LIKE @p2)" }, new[] { "EVC", "v.VCislo=@p0" } })
+                    if (f.Count == 0)
+                    {
+                        found = w[0];
+                        f = Q("SELECT DISTINCT s.ID, s.secondaryEAN, n.MJkoefEAN, n.MJEAN, v.VCislo FROM SKz s LEFT JOIN SKzNC n ON n.RefAg=s.ID AND n.EAN=@p0 " +
+                            "LEFT JOIN SKzVC v ON v.RefAG=s.ID AND v.VCislo=@p0 WHERE " + w[1] + scope, look, "%/" + look + ":%", "%/" + look + "/%");
+                    }
+                if (f.Count == 1 && f[0]["MJkoefEAN"] != null) { size = S(f[0]["MJkoefEAN"]); mj = S(f[0]["MJEAN"]); }
+                else if (f.Count == 1 && S(f[0]["secondaryEAN"]).Contains("/" + look + ":"))
+                {
+                    string t = S(f[0]["secondaryEAN"]);
+                    t = t.Substring(t.IndexOf("/" + look + ":") + look.Length + 2);
+                    size = t.Substring(0, t.IndexOf('/') < 0 ? t.Length : t.IndexOf('/'));
+                }
+                if (f.Count == 1 && f[0]["VCislo"] != null) serial = batch = look;
+            }
+            if (f.Count > 1) return One("ITEMS", "ITEM", Row("MORERESULTS", f.Count, "FOUNDBY", found));
+            return Reply("ITEMS", "ITEM", f.Select(x => ItemInfo(ss, I(x["ID"]), typ, doc, serial, batch, A(r, "LOCATION"), size, mj, found)));
+        }
+
+        /// <summary>The full item answer (the attributes of phCommSync.getItemInfo).</summary>
+        static Dictionary<string, string> ItemInfo(Session ss, int id, int typ, Dictionary<string, object> doc, string serial, string batch,
+            string location, string size, string mj, string found)
+        {
+            var k = Q("SELECT s.*, t.Stav, t.StavRez FROM SKz s LEFT JOIN SKzStav t ON t.SKzID=s.ID WHERE s.ID=@p0", id).First();
+            Cena c = Price(id, doc);
+            double stav = D(k["Stav"]), rez = D(k["StavRez"]), inDoc = doc == null ? 0 : InDoc(ss.doc, id, null), rate = Rate(c.vat);
+            double avail = doc != null && outTypes.Contains(typ) ? stav - rez - inDoc : doc != null && inTypes.Contains(typ) ? stav + inDoc : stav - rez;
+            var res = Row("MORERESULTS", 1, "FOUNDBY", found, "ID", id, "IDS", k["IDS"], "EAN", k["EAN"], "NAZEV", k["Nazev"], "STEXT", k["SText"],
+                "MJ", k["MJ"], "TYP", k["RelSkTyp"], "MJ2", k["MJ2"], "MJ2KOEF", k["MJ2koef"], "MJ3", k["MJ3"], "MJ3KOEF", k["MJ3koef"],
+                "TYPVC", k["RelSKzVC"] ?? 0, "CENA", c.price, "CENASDPH", c.sdph, "CENADPH", c.vat, "DISCOUNT", c.disc, "CENAIDS", c.ids,
+                "KURZ", doc == null ? 1 : D(doc["Kurs"]), "INFOPRICE", c.sdph ? c.price / (1 + rate) : c.price,
+                "INFOPRICEVAT", c.sdph ? c.price : c.price * (1 + rate), "INFORATEVAT", "s DPH " + rate * 100 + "%", "MENA", c.mena,
+                "PERCENTVAT", rate * 100, "STAVZ", stav, "STAVZDOSTUPNE", avail, "REZER", rez, "CONTAINED", inDoc, "MAXSLEVA", c.maxSleva,
+                "ISINDIVIDUAL", c.ind, "PACKAGESIZE", size ?? "1", "PACKAGEMJ", mj ?? S(k["MJ"]), "QTYVCCONTAINED", 0,
+                "LOCATIONS", string.Join("^", Q("SELECT m.IDS FROM UmistStav u JOIN Umisteni m ON m.ID=u.RefUmist WHERE u.RefSKz=@p0", id).Select(x => S(x["IDS"]))),
+                "STAVLOC", D(V("SELECT sum(u.Stav) FROM UmistStav u JOIN Umisteni m ON m.ID=u.RefUmist WHERE u.RefSKz=@p0 AND (m.IDS=@p1 OR m.EAN=@p1)", id, location)));
+            int vc = I(k["RelSKzVC"], 0);
+            if (vc != 0)
+            {
+                string code = vc == 2 ? batch : serial;
+                var v = Q("SELECT StavVC, DatExp FROM SKzVC WHERE RefAG=@p0 AND VCislo=@p1", id, code).FirstOrDefault();
+                double inVc = doc == null ? 0 : InDoc(ss.doc, id, code);
+                res["EVCISLO"] = code;
+                res["STAVVC"] = S((v == null ? 0 : D(v["StavVC"])) + (outTypes.Contains(typ) ? -inVc : inTypes.Contains(typ) ? inVc : 0));
+                res["EXPIRY"] = S(v == null ? DateTime.MaxValue.Ticks : Ticks(v["DatExp"], DateTime.MaxValue.Ticks));
+                res["QTYEVCCONTAINED"] = S(inVc);
+            }
+            return res;
+        }
+
+        static string Create(Session ss, XmlElement r)
+        {
+            if (B(Setting("kontrolaPrihlaseni")) && ss.user == null) return State("NOTLOGGED");
+            int t = AI(r, "TYPDOKLADU"), zak = AI(r, "ZAKID"), ad = AI(r, "ADID"), src = AI(r, "SRCSTORE");
+            if (zak > 0 && ad <= 0) ad = I(V("SELECT RefAD FROM sZAK WHERE ID=@p0", zak));
+            double kurs = AD(r, "RATIO");
+            X("INSERT INTO Doklad (Typ, Datum, RefAD, RefDod, RefZAK, Sklad, SkladCil, RefObj, Tabulka, Str, Cin, Mena, Kurs, Text, CisloObj) " +
+              "VALUES (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7, @p8, @p9, @p10, @p11, @p12, @p13, @p14)", t, DateTime.Now, ad, AI(r, "ADDODACIID"), zak,
+              src > 0 ? src : ss.stock, AI(r, "TARGETSTORE"), AI(r, "OBJID"), A(r, "TABLE"), AI(r, "CENTRE"), AI(r, "ACTIVITY"), A(r, "FOREIGN"),
+              kurs > 0 ? kurs : 1, t == 19 ? A(r, "DOKLADY") : AB(r, "USETEXT") ? A(r, "TEXT") : "", A(r, "NUMORDER"));
+            ss.doc = LastId();
+            return State("OK");
+        }
+
+        static string AddItem(Session ss, XmlElement r)
+        {
+            int t = AI(r, "TYPDOKLADU"), id = AI(r, "ID");
+            double q = AD(r, "QTY");
+            string vc = A(r, "SERIAL");
+            if (t == 10)
+            {
+                // Stock-take: the count goes to the list's line (INVRESET replaces it).
+                int pol = AI(r, "SKZINVID") > 0 ? AI(r, "SKZINVID") : I(V("SELECT ID FROM SKzInv WHERE RefSKz=@p0", id));
+                string set = AB(r, "INVRESET") ? "StavZsk=@p0" : "StavZsk=ifnull(StavZsk,0)+@p0";
+                X("UPDATE SKzInv SET " + set + " WHERE ID=@p1", q, pol);
+                if (vc != "" && X("UPDATE SKzInvVC SET " + set + " WHERE RefInvPol=@p1 AND VCislo=@p2", q, pol, vc) == 0)
+                    X("INSERT INTO SKzInvVC VALUES ((SELECT ifnull(max(ID),0)+1 FROM SKzInvVC), @p0, @p1, @p2, @p3)", pol, id, vc, q);
+                return One("ADDITEM", "ITEM", Row("INSERTOK", true));
+            }
+            var doc = Doc(ss.doc);
+            if (doc == null) return State("ERR");
+            Cena c = Price(id, doc);
+            double price = A(r, "PRICE") == "" || double.IsNaN(AD(r, "PRICE")) ? c.price : AD(r, "PRICE");
+            bool sdph = A(r, "PRICEINCLVAT") == "" ? c.sdph : AB(r, "PRICEINCLVAT");
+            int vat = AI(r, "VATID") >= 0 ? AI(r, "VATID") : c.vat;
+            double disc = A(r, "DISCOUNT") == "" ? c.disc : AD(r, "DISCOUNT");
+            long exp;
+            object expiry = long.TryParse(A(r, "EXPIRY"), out exp) && exp > 0 && exp < DateTime.MaxValue.Ticks ? (object)new DateTime(exp) : null;
+            object same = V("SELECT ID FROM DokladPol WHERE RefAg=@p0 AND RefSKz=@p1 AND VCislo=@p2 AND Cena=@p3 AND Sleva=@p4 AND RadID=@p5",
+                ss.doc, id, vc, price, disc, AI(r, "RADID"));
+            if (same != null && B(Setting("Sdruzovani") ?? "True"))
+                X("UPDATE DokladPol SET Mnozstvi=Mnozstvi+@p0 WHERE ID=@p1", q, same);
+            else
+                X("INSERT INTO DokladPol (RefAg, RefSKz, RadID, Mnozstvi, Cena, SDPH, Sleva, RelDPH, VCislo, Expirace, Pozn) " +
+                  "VALUES (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7, @p8, @p9, @p10)", ss.doc, id, AI(r, "RADID"), q, price, sdph, disc, vat, vc, expiry, A(r, "NOTE"));
+            return One("ADDITEM", "ITEM", Row("INSERTOK", true));
+        }
+
+        static void Amount(Dictionary<string, object> l, out double net, out double gross)
+        {
+            double v = D(l["Cena"]) * D(l["Mnozstvi"]) * (1 - D(l["Sleva"]) / 100), r = Rate(I(l["RelDPH"], 0));
+            if (B(l["SDPH"])) { gross = v; net = v / (1 + r); } else { net = v; gross = v * (1 + r); }
+        }
+
+        static List<Dictionary<string, object>> Lines(long doc)
+        {
+            return Q("SELECT p.*, s.IDS, s.EAN, s.Nazev, s.SText AS SkzText, o.Mnozstvi AS Obj, o.Plneno FROM DokladPol p LEFT JOIN SKz s ON s.ID=p.RefSKz " +
+                "LEFT JOIN ObjPol o ON o.ID=p.RadID WHERE p.RefAg=@p0 ORDER BY p.ID", doc);
+        }
+
+        static string List(Session ss, XmlElement r)
+        {
+            long d = AI(r, "DOKLADID") == -1 ? ss.doc : AI(r, "DOKLADID");
+            var doc = Doc(d);
+            return Reply("LIST", "ITEM", Lines(d).Select(l =>
+            {
+                double net, gross;
+                Amount(l, out net, out gross);
+                return Row("IDRADEK", d == ss.doc ? l["ID"] : -1, "RADID", l["RadID"], "ID", l["RefSKz"], "IDS", l["IDS"], "EAN", l["EAN"],
+                    "NAZEV", l["Nazev"] ?? l["SText"], "STEXT", l["SkzText"], "QTY", l["Mnozstvi"], "QTYMIN", D(l["Obj"]) - D(l["Plneno"]), "QTYFINAL", 0,
+                    "PRICE", l["Cena"], "PRICEFINAL", B(l["SDPH"]) ? gross : net, "PRICEINCLVAT", B(l["SDPH"]), "DISCOUNT", l["Sleva"],
+                    "SERIAL", l["VCislo"], "VATID", l["RelDPH"], "POZN", l["Pozn"], "HIDDEN", false, "PRICEF", doc["Mena"]);
+            }));
+        }
+
+        /// <summary>Lines of the order, invoice or checked slip that the document is made from,
+        /// with what the document already holds of each (QTY) against what is left (QTYMIN).</summary>
+        static List<Dictionary<string, object>> SlipLines(Dictionary<string, object> doc)
+        {
+            int t = I(doc["Typ"]);
+            if (t == 9 || t == 19)
+            {
+                string ids = t == 9 ? S(doc["RefObj"]) : string.Join(",", S(doc["Text"]).Split(',').Select(x => I(x)).Where(x => x > 0));
+                return Q("SELECT p.ID, p.RefSKz, p.Mnozstvi AS Plan, p.Cena, p.SDPH, p.Sleva, p.RelDPH, s.IDS, s.EAN, s.Nazev, s.SText, " +
+                    "(SELECT sum(Mnozstvi) FROM DokladPol d WHERE d.RefAg=@p0 AND d.RefSKz=p.RefSKz) AS Hotovo FROM DokladPol p " +
+                    "JOIN SKz s ON s.ID=p.RefSKz WHERE p.RefAg IN (" + (ids == "" ? "-1" : ids) + ")", doc["ID"]);
+            }
+            return Q("SELECT p.ID, p.RefSKz, p.Mnozstvi-p.Plneno AS Plan, p.Cena, p.SDPH, p.Sleva, p.RelDPH, s.IDS, s.EAN, s.Nazev, s.SText, " +
+                "(SELECT sum(Mnozstvi) FROM DokladPol d WHERE d.RefAg=@p0 AND d.RadID=p.ID) AS Hotovo FROM ObjPol p JOIN SKz s ON s.ID=p.RefSKz " +
+                "WHERE p.RefAg=@p1", doc["ID"], orderTypes.Contains(t) ? doc["RefObj"] : -1);
+        }
+
+        static string ListSlip(Session ss)
+        {
+            return Reply("LIST", "ITEM", SlipLines(Doc(ss.doc)).Select(l => Row("IDRADEK", -1, "RADID", l["ID"], "ID", l["RefSKz"], "IDS", l["IDS"],
+                "EAN", l["EAN"], "NAZEV", l["Nazev"], "STEXT", l["SText"], "QTY", D(l["Hotovo"]), "QTYMIN", l["Plan"], "QTYFINAL", l["Plan"],
+                "PRICE", l["Cena"], "PRICEFINAL", D(l["Cena"]) * D(l["Plan"]) * (1 - D(l["Sleva"]) / 100), "PRICEINCLVAT", B(l["SDPH"]),
+                "DISCOUNT", l["Sleva"], "SERIAL", "")));
+        }
+
+        static string Update(Session ss, XmlElement r)
+        {
+            var doc = Doc(ss.doc);
+            string mena = A(r, "FOREIGN");
+            double kurs = AD(r, "RATIO") > 0 ? AD(r, "RATIO") : 1, old = D(doc["Kurs"]);
+            // Prices go over to the new currency through the home one.
+            if (mena != S(doc["Mena"]))
+                X("UPDATE DokladPol SET Cena=Cena*@p0/@p1 WHERE RefAg=@p2", S(doc["Mena"]) == "" ? 1 : old, mena == "" ? 1 : kurs, ss.doc);
+            long date;
+            X("UPDATE Doklad SET Mena=@p0, Kurs=@p1, Rada=@p2, SlevaDoklad=@p3, Ucet=@p4, Datum=ifnull(@p5, Datum) WHERE ID=@p6", mena, mena == "" ? 1 : kurs,
+                A(r, "CRADA"), AD(r, "SLEVADOKLAD"), A(r, "UCET"), long.TryParse(A(r, "DATE"), out date) && date > 0 ? (object)new DateTime(date) : null, ss.doc);
+            return State("OK");
+        }
+
+        static string Summary(Session ss)
+        {
+            var doc = Doc(ss.doc);
+            int t = I(doc["Typ"]);
+            var lines = Lines(ss.doc);
+            double net = 0, gross = 0, sleva = 1 - D(doc["SlevaDoklad"]) / 100;
+            foreach (var l in lines) { double n, g; Amount(l, out n, out g); net += n; gross += g; }
+            bool sklad = !outTypes.Contains(t) || lines.Where(l => I(l["RefSKz"]) > 0).All(l =>
+                D(V("SELECT Stav FROM SKzStav WHERE SKzID=@p0", l["RefSKz"])) >= InDoc(ss.doc, I(l["RefSKz"]), null));
+            bool total = SlipLines(doc).All(l => D(l["Hotovo"]) >= D(l["Plan"]));
+            var res = Row("ITEMS", lines.Count, "QTY", lines.Sum(l => D(l["Mnozstvi"])), "PRICE", net * sleva, "PRICEVAT", gross * sleva,
+                "FOREIGN", doc["Mena"], "RATIO", doc["Kurs"], "DATE", Ticks(doc["Datum"], DateTime.Now.Ticks), "COMPLETESKLAD", sklad, "COMPLETETOTAL", total,
+                "BALIKY", V("SELECT count(*) FROM Baliky WHERE RefAD=@p0 AND Sparovano=0", doc["RefAD"]), "CRADA", doc["Rada"], "UCET", doc["Ucet"],
+                "SLEVADOKLAD", doc["SlevaDoklad"], "SLEVAPOLOZKY", 0, "SLEVAZLEVNENE", false);
+            if (t == 0)
+            {
+                var a = Q("SELECT RelFormUh, Splatnost FROM AD WHERE ID=@p0", doc["RefAD"]).FirstOrDefault();
+                res["UHRADA"] = S(a == null || a["RelFormUh"] == null ? (object)1 : a["RelFormUh"]);
+                res["TYPDOKL"] = S(B(V("SELECT UseInAgPH FROM sFormUh WHERE ID=@p0", I(res["UHRADA"]))) ? 0 : 1);
+                res["SPLATNOST"] = S(a == null || a["Splatnost"] == null ? (object)14 : a["Splatnost"]);
+            }
+            return One("SUMMARYS", "SUMMARY", res);
+        }
+
+        static string Finish(Session ss, XmlElement r)
+        {
+            var doc = Doc(ss.doc);
+            if (doc == null) return State("ERR");
+            int t = I(doc["Typ"]);
+            X("UPDATE Doklad SET Pozn=@p0, PoznInt=@p1, Sledovani=@p2, Podtyp=@p3, FormUh=@p4, DatSplat=@p5 WHERE ID=@p6", A(r, "NOTE"), A(r, "INTNOTE"),
+                A(r, "TRACKING"), Math.Max(0, AI(r, "DDTYPE")), AI(r, "PAYMETHOD"), DateTime.Today.AddDays(Math.Max(0, AI(r, "DUE"))), ss.doc);
+            string res = "OK";
+            if (t == 9 || t == 19)
+            {
+                // The checked slips are marked checked (2) or incomplete (1).
+                int state = SlipLines(doc).All(l => D(l["Hotovo"]) >= D(l["Plan"])) ? 2 : 1;
+                string ids = t == 9 ? S(doc["RefObj"]) : S(doc["Text"]);
+                foreach (int id in ids.Split(',').Select(x => I(x)).Where(x => x > 0)) X("UPDATE Doklad SET Kontrola=@p0 WHERE ID=@p1", state, id);
+                X("UPDATE Doklad SET Stav=1 WHERE ID=@p0", ss.doc);
+            }
+            else if (t == 15 || t == 17) X("UPDATE Doklad SET Stav=1 WHERE ID=@p0", ss.doc);
+            else res = Close(ss.doc, AB(r, "VYRIZENO"));
+            ss.doc = -1;
+            return State(res);
+        }
+
+        /// <summary>Finishes a document: its number from the series, the stock moves (serial and
+        /// batch numbers too) and the order's fulfilment. A trailing "*" means an issue ran short.</summary>
+        static string Close(long id, bool vyridit)
+        {
+            var doc = Doc(id);
+            int t = I(doc["Typ"]), obj = I(doc["RefObj"]);
+            string cislo = S(doc["Cislo"]);
+            if (cislo == "") cislo = NextNumber(S(doc["Rada"]), t, I(doc["Podtyp"], 0)) ?? t + "-" + id;
+            bool missing = false;
+            foreach (var l in Lines(id).Where(x => I(x["RefSKz"]) > 0))
+            {
+                int skz = I(l["RefSKz"]);
+                double q = D(l["Mnozstvi"]);
+                if (outTypes.Contains(t)) missing |= Move(skz, -q, S(l["VCislo"]), l["Expirace"]);
+                if (inTypes.Contains(t)) Move(skz, q, S(l["VCislo"]), l["Expirace"]);
+                if ((t == 5 || t == 16) && I(doc["SkladCil"]) > 0) Move(Card(skz, I(doc["SkladCil"])), q, S(l["VCislo"]), l["Expirace"]);
+                if (obj > 0 && orderTypes.Contains(t))
+                {
+                    object pol = I(l["RadID"]) > 0 ? l["RadID"] : V("SELECT ID FROM ObjPol WHERE RefAg=@p0 AND RefSKz=@p1 ORDER BY Plneno>=Mnozstvi, ID", obj, skz);
+                    if (pol != null) X("UPDATE ObjPol SET Plneno=Plneno+@p0 WHERE ID=@p1", q, pol);
+                }
+            }
+            if (obj > 0 && orderTypes.Contains(t))
+                X("UPDATE Obj SET Vyrizeno=CASE WHEN @p0 OR NOT EXISTS (SELECT 1 FROM ObjPol WHERE RefAg=@p1 AND Plneno<Mnozstvi) THEN 1 ELSE 0 END WHERE ID=@p1", vyridit, obj);
+            X("UPDATE Doklad SET Cislo=@p0, Stav=1 WHERE ID=@p1", cislo, id);
+            Console.WriteLine("Document " + cislo + " (type " + t + ") finished");
+            return cislo + (missing ? "*" : "");
+        }
+
+        static bool Move(int skz, double q, string vc, object exp)
+        {
+            object stav = V("SELECT Stav FROM SKzStav WHERE SKzID=@p0", skz);
+            if (stav == null) X("INSERT INTO SKzStav VALUES (@p0, 0, 0)", skz);
+            X("UPDATE SKzStav SET Stav=Stav+@p0 WHERE SKzID=@p1", q, skz);
+            if (vc != "" && X("UPDATE SKzVC SET StavVC=StavVC+@p0 WHERE RefAG=@p1 AND VCislo=@p2", q, skz, vc) == 0)
+                X("INSERT INTO SKzVC VALUES ((SELECT ifnull(max(ID),0)+1 FROM SKzVC), @p0, @p1, @p2, @p3)", skz, vc, q, exp);
+            return q < 0 && D(stav) + q < 0;
+        }
+
+        /// <summary>The item's card in another store (same IDS), made from this one when missing.</summary>
+        static int Card(int skz, int store)
+        {
+            object id = V("SELECT b.ID FROM SKz a JOIN SKz b ON b.IDS=a.IDS WHERE a.ID=@p0 AND b.RefSklad=@p1", skz, store);
+            if (id != null) return I(id);
+            int n = I(V("SELECT max(ID) FROM SKz")) + 1;
+            X("CREATE TEMP TABLE IF NOT EXISTS karta AS SELECT * FROM SKz WHERE 0");
+            X("DELETE FROM temp.karta");
+            X("INSERT INTO temp.karta SELECT * FROM SKz WHERE ID=@p0", skz);
+            X("UPDATE temp.karta SET ID=@p0, RefSklad=@p1", n, store);
+            X("INSERT INTO SKz SELECT * FROM temp.karta");
+            return n;
+        }
+
+        /// <summary>A document made offline on the terminal (FrmOffline.sendSlip).</summary>
+        static string Upload(XmlElement r)
+        {
+            DateTime dat;
+            if (!DateTime.TryParse(A(r, "DATUM"), new CultureInfo("cs-CZ"), DateTimeStyles.None, out dat)) dat = DateTime.Now;
+            int src = AI(r, "SRCSTORE");
+            X("INSERT INTO Doklad (Typ, Podtyp, Cislo, Datum, RefAD, RefDod, RefZAK, Sklad, SkladCil, RefObj, FormUh, Str, Cin, Mena, Kurs, Text, Pozn, " +
+              "PoznInt, Ucet, CisloObj, Rada) VALUES (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7, @p8, @p9, @p10, @p11, @p12, @p13, @p14, @p15, @p16, @p17, @p18, @p19, @p20)",
+              AI(r, "TYPDOKLADU"), Math.Max(0, AI(r, "DDTYPE")), A(r, "CISLO"), dat, AI(r, "ADID"), AI(r, "ADDODACIID"), AI(r, "ZAKID"),
+              src > 0 ? src : I(Setting("stockid"), 1), AI(r, "TARGETSTORE"), AI(r, "DOKLADID"), AI(r, "PAYMETHOD"), AI(r, "CENTRE"), AI(r, "ACTIVITY"),
+              A(r, "FOREIGN"), AD(r, "RATIO") > 0 ? AD(r, "RATIO") : 1, A(r, "TEXT"), A(r, "POZNAMKA"), A(r, "POZNAMKAINT"), A(r, "UCET"), A(r, "NUMORDER"), A(r, "IDSRADA"));
+            long id = LastId();
+            foreach (string row in A(r, "ITEMS").Split('~').Where(x => x != ""))
+            {
+                string[] f = row.Split('^');
+                DateTime exp;
+                X("INSERT INTO DokladPol (RefAg, RefSKz, Mnozstvi, Cena, Sleva, SDPH, RelDPH, VCislo, Expirace, SText, BalniID, Pozn) " +
+                  "VALUES (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7, @p8, @p9, @p10, @p11)", id, I(f[0]), D(f[1]), D(f[2]), D(f[3]), B(f[4]), I(f[5], 0), f[6],
+                  DateTime.TryParseExact(f[7], "yyyy-MM-dd", Inv, DateTimeStyles.None, out exp) ? (object)exp : null, f[8], f[9], f.Length > 10 ? f[10] : "");
+            }
+            if (AI(r, "TYPDOKLADU") == 18) X("UPDATE FA SET KcLikv=KcLikv-@p0 WHERE ID=@p1", AD(r, "PRICEVAT"), AI(r, "DOKLADID"));
+            return State(Close(id, false));
+        }
+
+        /// <summary>Cash receipt paying an invoice: the amount lowers what is left to pay.</summary>
+        static string Receipt(XmlElement r)
+        {
+            int fa = AI(r, "DOKLADID");
+            double castka = AD(r, "CASTKA");
+            if (V("SELECT ID FROM FA WHERE ID=@p0", fa) == null || !(castka > 0)) return State("ERR");
+            X("INSERT INTO Doklad (Typ, Datum, RefAD, Sklad, RefObj, Mena, Pozn, Rada) VALUES (18, @p0, (SELECT RefAD FROM FA WHERE ID=@p1), @p2, @p1, @p3, @p4, @p5)",
+                DateTime.Now, fa, I(Setting("stockid"), 1), A(r, "FOREIGN"), A(r, "POZNAMKA"), A(r, "RADA"));
+            X("UPDATE FA SET " + (A(r, "FOREIGN") == "" ? "KcLikv=KcLikv" : "CmLikv=CmLikv") + "-@p0 WHERE ID=@p1", castka, fa);
+            return State(Close(LastId(), false));
+        }
+
+        static Dictionary<string, string> Header(Dictionary<string, string> p, object id, object cislo, string nadpis, string table, object datum,
+            double net, double gross, object mena, object kurs, object text)
+        {
+            foreach (var kv in Row("OBJID", id, "OBJCISLO", cislo, "NADPIS", nadpis, "TABLE", table, "DATUM", Ticks(datum, 0), "PRICE", net,
+                "PRICEVAT", gross, "PRICEF", S(mena) == "" ? 0 : gross, "FOREIGN", mena, "RATIO", kurs ?? 1, "STEXT", text, "RELTPXX", 0, "CHECKSPLAT", false))
+                p[kv.Key] = kv.Value;
+            return p;
+        }
+
+        static string AskOrder(XmlElement r)
+        {
+            int t = AI(r, "TYPDOKLADU");
+            string druh = Druh(t);
+            var o = AI(r, "OBJID") > 0 ? Q("SELECT * FROM Obj WHERE ID=@p0 AND Druh=@p1", AI(r, "OBJID"), druh)
+                : AI(r, "SKZID") > 0 ? Q("SELECT * FROM Obj WHERE Druh=@p1 AND Vyrizeno=0 AND ID IN (SELECT RefAg FROM ObjPol WHERE RefSKz=@p0) ORDER BY Datum", AI(r, "SKZID"), druh)
+                : Q("SELECT * FROM Obj WHERE Cislo=@p0 AND Druh=@p1", A(r, "LOOKUP"), druh);
+            return Reply(t == 11 ? "INVOICES" : "ORDERS", t == 11 ? "INVOICE" : "ORDER", o.Take(1).Select(x =>
+            {
+                double net = 0, gross = 0;
+                foreach (var l in Q("SELECT Cena, Mnozstvi, Sleva, SDPH, RelDPH FROM ObjPol WHERE RefAg=@p0", x["ID"])) { double n, g; Amount(l, out n, out g); net += n; gross += g; }
+                var p = Header(Partner(I(x["RefAD"]), I(x["RefDod"]), t), x["ID"], x["Cislo"], druh == "OBV" ? "Objednávka vydaná" : druh == "FA" ? "Faktura" : "Objednávka přijatá",
+                    druh, x["Datum"], net, gross, x["Mena"], x["Kurs"], x["SText"]);
+                p["ZAKID"] = S(x["RefZAK"]);
+                p["ZAKCISLO"] = S(V("SELECT Cislo FROM sZAK WHERE ID=@p0", x["RefZAK"]));
+                p["VYRIZENO"] = S(I(x["Vyrizeno"]) != 0);
+                p["STORNO"] = S(x["Storno"]);
+                p["TARGET"] = S(x["Cil"]);
+                return p;
+            }));
+        }
+
+        static readonly string[] names = { "Prodejka", "Příjemka", "Výdejka", "Objednávka přijatá", "Výroba", "Převodka", "Objednávka vydaná", "Výdejka", "Příjemka" };
+
+        static string AskChecker(XmlElement r)
+        {
+            return Reply("SLIPS", "SLIP", Q("SELECT * FROM Doklad WHERE Cislo=@p0 AND Stav=1 AND Typ NOT IN (9, 15, 17, 18, 19)", A(r, "LOOKUP")).Take(1).Select(x =>
+            {
+                double net = 0, gross = 0;
+                foreach (var l in Lines(I(x["ID"]))) { double n, g; Amount(l, out n, out g); net += n; gross += g; }
+                var p = Header(Partner(I(x["RefAD"]), I(x["RefDod"]), 9), x["ID"], x["Cislo"], I(x["Typ"]) < names.Length ? names[I(x["Typ"])] : "Doklad",
+                    "SKV", x["Datum"], net, gross, x["Mena"], x["Kurs"], x["Text"]);
+                p["VYRIZENO"] = S(x["Kontrola"]);
+                return p;
+            }));
+        }
+
+        static string AskReceipt(XmlElement r)
+        {
+            var f = Q("SELECT f.*, m.Kod FROM FA f LEFT JOIN sCmeny m ON m.ID=f.RefCM WHERE f.RelTpFak IN (1,4,6) AND " +
+                (AI(r, "ID") > 0 ? "f.ID=@p1" : "f.Cislo LIKE @p0"), A(r, "LOOKUP"), AI(r, "ID"));
+            return Reply("SLIPS", "SLIP", f.Take(1).Select(x =>
+            {
+                var p = Header(Partner(I(x["RefAD"]), -1, 18), x["ID"], x["Cislo"], I(x["RelTpFak"]) == 4 ? "Zálohovka" : I(x["RelTpFak"]) == 6 ? "Proforma" : "Faktura",
+                    "FA", x["Datum"], D(x["KcCelkemBez"]), D(x["KcCelkem"]), x["Kod"], 1, x["SText"]);
+                p["PRICEF"] = S(x["CmCelkem"]);
+                p["RELTPFAK"] = S(x["RelTpFak"]);
+                p["LIKV"] = S(x["KcLikv"]);
+                p["LIKVF"] = S(x["CmLikv"]);
+                p["REFCM"] = S(x["RefCM"]);
+                return p;
+            }));
+        }
+
+        static string Serials(Session ss, XmlElement r)
+        {
+            int skz = AI(r, "SKZID"), inv = AI(r, "SKZINVID");
+            object typ = V("SELECT RelSKzVC FROM SKz WHERE ID=@p0", skz) ?? 0;
+            var doc = Doc(ss.doc);
+            int t = doc == null ? -1 : I(doc["Typ"]);
+            var rows = inv > 0 ? Q("SELECT v.VCislo, v.StavZsk AS Stav, z.DatExp FROM SKzInvVC v LEFT JOIN SKzVC z ON z.RefAG=v.RefSKz AND z.VCislo=v.VCislo WHERE v.RefInvPol=@p0", inv)
+                : Q("SELECT VCislo, StavVC AS Stav, DatExp FROM SKzVC WHERE RefAG=@p0" + (AB(r, "ALL") ? "" : " AND StavVC>0") + " ORDER BY VCislo", skz);
+            if (inTypes.Contains(t))
+                rows.AddRange(Q("SELECT DISTINCT VCislo, 0 AS Stav, Expirace AS DatExp FROM DokladPol WHERE RefAg=@p0 AND RefSKz=@p1 AND VCislo<>''", ss.doc, skz)
+                    .Where(x => !rows.Any(y => S(y["VCislo"]) == S(x["VCislo"]))));
+            return Reply("SERIALS", "SERIAL", rows.Select(x =>
+            {
+                double d = doc == null || inv > 0 ? 0 : InDoc(ss.doc, skz, S(x["VCislo"]));
+                var s = Row("SERIAL", x["VCislo"], "TYP", typ, "STAVVC", D(x["Stav"]) + (outTypes.Contains(t) ? -d : inTypes.Contains(t) ? d : 0));
+                if (Ticks(x["DatExp"], -1) > 0) s["EXPIRY"] = S(Ticks(x["DatExp"], -1));
+                return s;
+            }));
+        }
+
+        static string ValidateSerial(Session ss, XmlElement r)
+        {
+            int skz = AI(r, "SKZID"), t = AI(r, "TYPDOKLADU");
+            string vc = A(r, "SERIAL");
+            object q = t == 10 ? V("SELECT StavZsk FROM SKzInvVC WHERE RefInvPol=@p0 AND VCislo=@p1", AI(r, "SKZINVID"), vc)
+                : V("SELECT StavVC FROM SKzVC WHERE RefAG=@p0 AND VCislo=@p1", skz, vc);
+            double d = t == 10 || ss.doc < 0 ? 0 : InDoc(ss.doc, skz, vc);
+            return One("VALIDATESERIALS", "VALIDATESERIAL", Row("AVAILABLE", D(q) + (outTypes.Contains(t) ? -d : inTypes.Contains(t) ? d : 0), "BELONG", q != null));
+        }
+
+        static string Print(XmlElement r)
+        {
+            string action = A(r, "ACTION");
+            int id = AI(r, "ID");
+            if (action == "REPORTS")
+                return Reply("REPORTS", "REPORT", Q("SELECT * FROM Sestavy WHERE Typ=@p0 OR @p0=-1", AI(r, "DOKLADTYPE")).Select(x =>
+                    Row("REPORTID", x["ID"], "REPORTNAME", x["Nazev"], "REPORTPRINTERORIG", x["Tiskarna"], "REPORTPRINTERUSER", x["Tiskarna"])));
+            if (action == "PRINTERS")
+                return Reply("PRINTERS", "PRINTER", Q("SELECT * FROM Tiskarny").Select(x => Row("ORIGNAME", x["OrigName"], "USERNAME", x["UserName"])));
+            if (action == "PRINT") return State(X("UPDATE Doklad SET Vytisteno=1 WHERE ID=@p0 AND Stav=1", id) > 0 ? "OK" : "ERR");
+            return Reply("PRINTS", "PRINT", Q("SELECT d.*, a.Firma, a.Jmeno FROM Doklad d LEFT JOIN AD a ON a.ID=d.RefAD WHERE d.Stav=1 AND (d.ID=@p0 OR @p0=-1) " +
+                "ORDER BY d.ID DESC LIMIT 50", id).Select(x =>
+                {
+                    double net = 0, gross = 0;
+                    foreach (var l in Lines(I(x["ID"]))) { double n, g; Amount(l, out n, out g); net += n; gross += g; }
+                    return Row("CISLO", x["Cislo"], "FIRMA", x["Firma"] == null ? "bez vazby" : (S(x["Jmeno"]) + " " + S(x["Firma"])).Trim(), "DATUM", Day(x["Datum"]),
+                        "PRICE", Math.Round(net, 2), "PRICEVAT", Math.Round(gross, 2), "FOREIGN", x["Mena"], "PRINTED", B(x["Vytisteno"]), "ID", x["ID"],
+                        "DOKLADTYPE", x["Typ"], "DOKLADSUBTYPE", x["Podtyp"], "NOEET", false,
+                        "DEFREPORTID", V("SELECT ID FROM Sestavy WHERE Typ=@p0", x["Typ"]) ?? -1);
+                }));
+        }
+
+        static string Balik(Session ss, XmlElement r)
+        {
+            string cislo = A(r, "CISLO").TrimStart('#');
+            switch (A(r, "ACTION"))
+            {
+                case "CASE":
+                    return Reply("CASES", "CASE", Q("SELECT * FROM Obaly WHERE IDS=@p0", cislo).Select(x =>
+                        Row("IDOBALU", x["ID"], "IDSOBALU", x["IDS"], "CANOPEN", B(x["CanOpen"]), "NAZEVOBALU", x["Nazev"], "KAPACITA", x["Kapacita"])));
+                case "CLEAR":
+                    foreach (string c in A(r, "CASES").Split(',').Where(x => x != ""))
+                        X("DELETE FROM ObalyObsah WHERE RefObal IN (SELECT ID FROM Obaly WHERE IDS=@p0 OR ID=@p1)", c, I(c));
+                    return State("OK");
+                case "TRANSSTART": ss.fill.Clear(); return State("OK");
+                case "FILL": ss.fill.Add(new[] { A(r, "CASES"), A(r, "ID"), A(r, "QTY"), A(r, "SERIAL"), A(r, "EXP") }); return State("OK");
+                case "TRANSFER":
+                    foreach (string[] f in ss.fill)
+                        foreach (string c in f[0].Split(',').Where(x => x != ""))
+                        {
+                            long exp;
+                            X("INSERT INTO ObalyObsah SELECT ID, @p1, @p2, @p3, @p4 FROM Obaly WHERE IDS=@p0 OR ID=@p5", c, I(f[1]), D(f[2]), f[3],
+                                long.TryParse(f[4], out exp) && exp > 0 ? (object)new DateTime(exp) : null, I(c));
+                        }
+                    ss.fill.Clear();
+                    return State("OK");
+                case "PREPRAVCI": return Reply("PREPRAVCI", "PREPRAVCE", Q("SELECT Nazev FROM Prepravci").Select(x => Row("NAZEV", x["Nazev"])));
+                case "VALIDATE":
+                    return Reply("BALIKY", "BALIK", Q("SELECT b.*, a.Firma, a.Jmeno, a.Ulice, a.PSC, a.Obec FROM Baliky b LEFT JOIN AD a ON a.ID=b.RefAD WHERE b.Cislo=@p0", cislo).Select(x =>
+                        Row("ID", x["ID"], "FIRMA", x["Firma"], "JMENO", x["Jmeno"], "ULICE", x["Ulice"], "PSC", x["PSC"], "OBEC", x["Obec"], "BRUTTO", x["Brutto"],
+                            "EXTERNAL", x["External"], "PREPRAVCE", x["Prepravce"], "POZNAMKA", x["Pozn"], "VARIES", false)));
+                case "PAIR":
+                    return State(X("UPDATE Baliky SET Brutto=@p0, External=@p1, Pozn=@p2, Prepravce=@p3, Sparovano=1 WHERE ID=@p4", AD(r, "BRUTTO"), A(r, "EXTERNAL"),
+                        A(r, "POZNAMKA"), A(r, "PREPRAVCE"), AI(r, "ID")) > 0 ? "OK" : "ERR");
+                case "VYPRAZDNI":
+                    return State(X("UPDATE Baliky SET Brutto=0, External='', Prepravce='', Pozn=@p0, Sparovano=0 WHERE ID=@p1", A(r, "POZNAMKA"), AI(r, "ID")) > 0 ? "OK" : "ERR");
+                case "ASK":
+                    return Reply("BALIKY", "BALIK", Q("SELECT b.ID, count(p.ID) AS Pocet FROM Balni b JOIN BalniPol p ON p.RefAg=b.ID WHERE b.Cislo=@p0 GROUP BY b.ID", cislo)
+                        .Select(x => Row("POCET", x["Pocet"], "MOZNO", true)));
+                case "INSERT":
+                    // The package's content goes into the document as lines of the document's store.
+                    var doc = Doc(ss.doc);
+                    foreach (var p in Q("SELECT s.ID, p.Mnozstvi, p.VCislo, b.Cislo FROM Balni b JOIN BalniPol p ON p.RefAg=b.ID JOIN SKz s ON s.IDS=p.IDS " +
+                        "WHERE b.Cislo=@p0 AND s.RefSklad=@p1", A(r, "CISLOINSERT"), doc == null ? ss.stock : I(doc["Sklad"])))
+                    {
+                        Cena c = Price(I(p["ID"]), doc);
+                        X("INSERT INTO DokladPol (RefAg, RefSKz, Mnozstvi, Cena, SDPH, Sleva, RelDPH, VCislo, BalniID) VALUES (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7, @p8)",
+                            ss.doc, p["ID"], p["Mnozstvi"], c.price, c.sdph, c.disc, c.vat, S(p["VCislo"]), p["Cislo"]);
+                    }
+                    return State("OK");
+            }
+            return State("ERR");
+        }
+
+        static string Location(XmlElement r)
+        {
+            string loc = A(r, "LOCATION"), vc = A(r, "EVCISLO");
+            int id = AI(r, "ID");
+            object umist = V("SELECT ID FROM Umisteni WHERE IDS=@p0 OR EAN=@p0", loc);
+            switch (A(r, "OPERATION"))
+            {
+                case "ADD":
+                    if (umist != null && V("SELECT 1 FROM UmistStav WHERE RefUmist=@p0 AND RefSKz=@p1", umist, id) == null)
+                        X("INSERT INTO UmistStav (RefUmist, RefSKz, Stav) VALUES (@p0, @p1, 0)", umist, id);
+                    return One("LOCATIONS", "LOCATION", Row("INSERTOK", umist != null));
+                case "VAL":
+                    return One("LOCATIONS", "LOCATION", Row("INSERTOK", V("SELECT 1 FROM UmistStav WHERE RefUmist=@p0 AND RefSKz=@p1", umist, id) != null));
+                case "BAD": return State("OK");
+            }
+            var rows = id != -1
+                ? Q("SELECT m.ID, m.Nazev, m.IDS, m.EAN, u.Stav, u.VCislo FROM UmistStav u JOIN Umisteni m ON m.ID=u.RefUmist WHERE u.RefSKz=@p0 ORDER BY m.IDS", id)
+                : Q("SELECT s.ID, s.Nazev, s.IDS, s.EAN, u.Stav, u.VCislo FROM UmistStav u JOIN SKz s ON s.ID=u.RefSKz WHERE u.RefUmist=@p0 ORDER BY s.IDS", umist);
+            return Reply("LOCATIONS", "ITEM", rows.Select(x => Row("ID", x["ID"], "NAZEV", x["Nazev"], "IDS", x["IDS"], "EAN", x["EAN"], "STAV", x["Stav"],
+                "EVCISLO", x["VCislo"], "HIGH", vc != "" && S(x["VCislo"]) == vc)));
+        }
+    }
+}
