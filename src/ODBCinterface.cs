@@ -33,6 +33,10 @@ namespace WelviVio
                 oleComm.Connection = oleCon;
                 oleComm.CommandTimeout = 0;
 
+                if (doklady && !File.Exists(file))
+                {
+                    createDB();
+                }
                 oleCon.Open();
             }
             catch (Exception exc)
@@ -45,7 +49,7 @@ namespace WelviVio
                     // The archive is expected beside the executable, and the path is built by
                     // swapping the exe name in the code base URL. If the exe is renamed, the
                     // replace finds nothing and the path points at the exe itself.
-                    string zip = Assembly.GetExecutingAssembly().GetName().CodeBase.Replace("file:///", "").Replace("/", "\\").Replace("WelviVio.exe", "sqlce.wce5.armv4i.zip");
+                    string zip = Assembly.GetExecutingAssembly().GetName().CodeBase.Replace("file://", "").Replace("/", "\\").Replace("WelviVio.exe", "sqlce.wce5.armv4i.zip");
                     string filePath = zip.Replace("sqlce.wce5.armv4i.zip", "");
                     unzip(zip, filePath);
                     string cabFile = zip.Replace("sqlce.wce5.armv4i.zip", "sqlce.wce5.armv4i.cab");
@@ -88,6 +92,24 @@ namespace WelviVio
             {
                 checkDB();
             }
+        }
+
+        /// <summary>
+        /// Creates the documents database from its schema (src/schema/doklady.sql, current version).
+        /// </summary>
+        private void createDB()
+        {
+            new SqlCeEngine(oleCon.ConnectionString).CreateDatabase();
+            oleCon.Open();
+            using (StreamReader sr = new StreamReader(Assembly.GetExecutingAssembly().GetManifestResourceStream("doklady.sql")))
+            {
+                foreach (string command in sr.ReadToEnd().Split(';'))
+                {
+                    if (command.Trim() != "")
+                        updSQL(command);
+                }
+            }
+            oleCon.Close();
         }
 
         internal void checkDB()
