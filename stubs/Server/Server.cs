@@ -1,7 +1,7 @@
 // Stand-in for the program's server (the warehouse server that the terminal's phCommSync talks to).
 // Listens on 127.0.0.1; builds its databases at start from static.sql, server.sql and data.sql.
 // Usage: mono Server.exe [port] [-data folder] [-cert file] [-key file] [-version v]
-// The scale's reading (ASKWEIGHT) is the text "netto brutto tara" in <data folder>/scale.txt.
+// The scale (ASKWEIGHT, any IDVAHY) reads "netto brutto tara" from <data folder>/scale.txt.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
