@@ -106,5 +106,36 @@ namespace WelviVio.Tests
             Assert.Equal(45, conf.getValueDouble(Ask("ITEM", "TASK", "ASKITEM", "TYPDOKLADU", "-1", "ID", "102"), "STAVZ"));
             Assert.Equal(number, conf.getValue(Ask("PRINT", "TASK", "PRINT", "ACTION", "LIST", "ID", "-1"), "CISLO"));
         }
+
+        [Fact]
+        public void OrderListShowsEnteredAgainstOrderedAndExtraLines()
+        {
+            pc.getResponse("LOGIN:0:novak:heslo");
+            Ask("RESPONSE", "TASK", "CREATE", "TYPDOKLADU", "7", "ADID", "1", "ADDODACIID", "-1", "OBJID", "1", "FOREIGN", "", "RATIO", "1");
+            Ask("ITEM", "TASK", "ADDITEM", "TYPDOKLADU", "7", "ID", "101", "QTY", "50", "RADID", "1", "SERIAL", "", "EXPIRY", "-1");
+            Ask("ITEM", "TASK", "ADDITEM", "TYPDOKLADU", "7", "ID", "105", "QTY", "1", "RADID", "-1", "SERIAL", "", "EXPIRY", "-1");
+
+            XmlNodeList lines = Ask("LIST", "TASK", "LISTSLIP", "TYPDOKLADU", "7", "TYPPRODEJE", "-1", "DOKLADID", "-1").ChildNodes;
+
+            Assert.Equal(3, lines.Count);
+            Assert.Equal(50, conf.getValueDouble(lines[0], "QTY"));
+            Assert.Equal(200, conf.getValueDouble(lines[0], "QTYFINAL"));
+            Assert.Equal(0, conf.getValueDouble(lines[1], "QTY"));
+            Assert.Equal(2, conf.getValueInt(lines[1], "TYPVC"));
+            Assert.Equal(-1, conf.getValueInt(lines[2], "RADID"));
+            Assert.Equal(105, conf.getValueInt(lines[2], "ID"));
+            Assert.Equal("False", conf.getValue(Ask("SUMMARY", "TASK", "SUMMARY"), "COMPLETETOTAL"));
+        }
+
+        [Fact]
+        public void ChangedEanFindsTheItemAndAnotherItemsEanIsRefused()
+        {
+            Assert.True(pc.getState(pc.getResponseXML(pc.convertToXml("REQUEST", new Dictionary<string, string> {
+                { "TASK", "CHVALUE" }, { "ID", "106" }, { "EAN", "8594000199999" } }), false)));
+            Assert.Equal(106, conf.getValueInt(Ask("ITEM", "TASK", "ASKITEM", "TYPDOKLADU", "-1", "LOOKUP", "8594000199999", "FULL", "1"), "ID"));
+
+            Assert.Equal("ERR", pc.getResponse("CHVALUE:0:0:106:8594000100010"));
+            Assert.Equal("8594000199999", conf.getValue(Ask("ITEM", "TASK", "ASKITEM", "TYPDOKLADU", "-1", "ID", "106"), "EAN"));
+        }
     }
 }

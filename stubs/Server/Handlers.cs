@@ -262,7 +262,13 @@ namespace WelviVio.Server
                 if (f.Count == 1 && f[0]["VCislo"] != null) serial = batch = look;
             }
             if (f.Count > 1) return One("ITEMS", "ITEM", Row("MORERESULTS", f.Count, "FOUNDBY", found));
-            return Reply("ITEMS", "ITEM", f.Select(x => ItemInfo(ss, I(x["ID"]), typ, doc, serial, batch, A(r, "LOCATION"), size, mj, found)));
+            return Reply("ITEMS", "ITEM", f.Select(x =>
+            {
+                var d = ItemInfo(ss, I(x["ID"]), typ, doc, serial, batch, A(r, "LOCATION"), size, mj, found);
+                // A stock-take shows what has been counted so far.
+                if (typ == 10) d["CONTAINED"] = S(V("SELECT StavZsk FROM SKzInv WHERE ID=@p0", InvLine(inv, I(x["ID"]))) ?? 0);
+                return d;
+            }));
         }
 
         /// <summary>The full item answer (the attributes of phCommSync.getItemInfo).</summary>
@@ -279,7 +285,8 @@ namespace WelviVio.Server
                 "KURZ", doc == null ? 1 : D(doc["Kurs"]), "INFOPRICE", c.sdph ? c.price / (1 + rate) : c.price,
                 "INFOPRICEVAT", c.sdph ? c.price : c.price * (1 + rate), "INFORATEVAT", "s DPH " + rate * 100 + "%", "MENA", c.mena,
                 "PERCENTVAT", rate * 100, "STAVZ", stav, "STAVZDOSTUPNE", avail, "REZER", rez, "CONTAINED", inDoc, "MAXSLEVA", c.maxSleva,
-                "ISINDIVIDUAL", c.ind, "PACKAGESIZE", size ?? "1", "PACKAGEMJ", mj ?? S(k["MJ"]), "QTYVCCONTAINED", 0,
+                "ISINDIVIDUAL", c.ind, "VNAKUP", doc != null && S(doc["Mena"]) != "" && D(doc["Kurs"]) > 0 ? D(k["NakupC"]) / D(doc["Kurs"]) : D(k["NakupC"]),
+                "PACKAGESIZE", size ?? "1", "PACKAGEMJ", mj ?? S(k["MJ"]), "QTYVCCONTAINED", 0,
                 "LOCATIONS", string.Join("^", Q("SELECT m.IDS FROM UmistStav u JOIN Umisteni m ON m.ID=u.RefUmist WHERE u.RefSKz=@p0", id).Select(x => S(x["IDS"]))),
                 "STAVLOC", D(V("SELECT sum(u.Stav) FROM UmistStav u JOIN Umisteni m ON m.ID=u.RefUmist WHERE u.RefSKz=@p0 AND (m.IDS=@p1 OR m.EAN=@p1)", id, location)));
             int vc = I(k["RelSKzVC"], 0);
@@ -317,10 +324,13 @@ namespace WelviVio.Server
             string vc = A(r, "SERIAL");
             if (t == 10)
             {
-                // Stock-take: the count goes to the list's line (INVRESET replaces it).
-                int pol = AI(r, "SKZINVID") > 0 ? AI(r, "SKZINVID") : I(V("SELECT ID FROM SKzInv WHERE RefSKz=@p0", id));
+                // Stock-take: the count goes to the item's line of the list (INVRESET replaces it,
+                // the counts of its serial numbers too).
+                object pol = InvLine(AI(r, "SKZINVID"), id);
+                if (pol == null) return One("ADDITEM", "ITEM", Row("INSERTOK", false));
                 string set = AB(r, "INVRESET") ? "StavZsk=@p0" : "StavZsk=ifnull(StavZsk,0)+@p0";
                 X("UPDATE SKzInv SET " + set + " WHERE ID=@p1", q, pol);
+                if (AB(r, "INVRESET") && vc == "") X("UPDATE SKzInvVC SET StavZsk=0 WHERE RefInvPol=@p0", pol);
                 if (vc != "" && X("UPDATE SKzInvVC SET " + set + " WHERE RefInvPol=@p1 AND VCislo=@p2", q, pol, vc) == 0)
                     X("INSERT INTO SKzInvVC VALUES ((SELECT ifnull(max(ID),0)+1 FROM SKzInvVC), @p0, @p1, @p2, @p3)", pol, id, vc, q);
                 return One("ADDITEM", "ITEM", Row("INSERTOK", true));
@@ -334,13 +344,16 @@ namespace WelviVio.Server
             double disc = A(r, "DISCOUNT") == "" ? c.disc : AD(r, "DISCOUNT");
             long exp;
             object expiry = long.TryParse(A(r, "EXPIRY"), out exp) && exp > 0 && exp < DateTime.MaxValue.Ticks ? (object)new DateTime(exp) : null;
-            object same = V("SELECT ID FROM DokladPol WHERE RefAg=@p0 AND RefSKz=@p1 AND VCislo=@p2 AND Cena=@p3 AND Sleva=@p4 AND RadID=@p5",
-                ss.doc, id, vc, price, disc, AI(r, "RADID"));
+            // The line goes into the current package of a packing list (BALIK); the document's
+            // goods go to the target store given with the line.
+            object same = V("SELECT ID FROM DokladPol WHERE RefAg=@p0 AND RefSKz=@p1 AND VCislo=@p2 AND Cena=@p3 AND Sleva=@p4 AND RadID=@p5 AND BalniID=@p6",
+                ss.doc, id, vc, price, disc, AI(r, "RADID"), A(r, "BALIK"));
             if (same != null && B(Setting("Sdruzovani") ?? "True"))
                 X("UPDATE DokladPol SET Mnozstvi=Mnozstvi+@p0 WHERE ID=@p1", q, same);
             else
-                X("INSERT INTO DokladPol (RefAg, RefSKz, RadID, Mnozstvi, Cena, SDPH, Sleva, RelDPH, VCislo, Expirace, Pozn) " +
-                  "VALUES (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7, @p8, @p9, @p10)", ss.doc, id, AI(r, "RADID"), q, price, sdph, disc, vat, vc, expiry, A(r, "NOTE"));
+                X("INSERT INTO DokladPol (RefAg, RefSKz, RadID, Mnozstvi, Cena, SDPH, Sleva, RelDPH, VCislo, Expirace, Pozn, BalniID) " +
+                  "VALUES (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7, @p8, @p9, @p10, @p11)", ss.doc, id, AI(r, "RADID"), q, price, sdph, disc, vat, vc, expiry, A(r, "NOTE"), A(r, "BALIK"));
+            if (AI(r, "TARGETSTORE") > 0) X("UPDATE Doklad SET SkladCil=@p0 WHERE ID=@p1", AI(r, "TARGETSTORE"), ss.doc);
             return One("ADDITEM", "ITEM", Row("INSERTOK", true));
         }
 
@@ -371,29 +384,55 @@ namespace WelviVio.Server
             }));
         }
 
-        /// <summary>Lines of the order, invoice or checked slip that the document is made from,
-        /// with what the document already holds of each (QTY) against what is left (QTYMIN).</summary>
+        /// <summary>Lines of the order, invoice or checked slip that the document is made from
+        /// (RefAg the order or slip), with what the document holds against each line (Hotovo,
+        /// its lines with that RADID) and what the line asks for (Plan, what is left of an order).</summary>
         static List<Dictionary<string, object>> SlipLines(Dictionary<string, object> doc)
         {
             int t = I(doc["Typ"]);
             if (t == 9 || t == 19)
             {
                 string ids = t == 9 ? S(doc["RefObj"]) : string.Join(",", S(doc["Text"]).Split(',').Select(x => I(x)).Where(x => x > 0));
-                return Q("SELECT p.ID, p.RefSKz, p.Mnozstvi AS Plan, p.Cena, p.SDPH, p.Sleva, p.RelDPH, s.IDS, s.EAN, s.Nazev, s.SText, " +
-                    "(SELECT sum(Mnozstvi) FROM DokladPol d WHERE d.RefAg=@p0 AND d.RefSKz=p.RefSKz) AS Hotovo FROM DokladPol p " +
-                    "JOIN SKz s ON s.ID=p.RefSKz WHERE p.RefAg IN (" + (ids == "" ? "-1" : ids) + ")", doc["ID"]);
+                return Q("SELECT p.ID, p.RefAg, p.RefSKz, p.Mnozstvi AS Plan, p.Cena, p.SDPH, p.Sleva, p.RelDPH, p.VCislo, p.Pozn, s.IDS, s.EAN, s.Nazev, s.SText, " +
+                    "s.RelSKzVC, (SELECT sum(Mnozstvi) FROM DokladPol d WHERE d.RefAg=@p0 AND d.RadID=p.ID) AS Hotovo FROM DokladPol p " +
+                    "JOIN SKz s ON s.ID=p.RefSKz WHERE p.RefAg IN (" + (ids == "" ? "-1" : ids) + ") ORDER BY p.ID", doc["ID"]);
             }
-            return Q("SELECT p.ID, p.RefSKz, p.Mnozstvi-p.Plneno AS Plan, p.Cena, p.SDPH, p.Sleva, p.RelDPH, s.IDS, s.EAN, s.Nazev, s.SText, " +
-                "(SELECT sum(Mnozstvi) FROM DokladPol d WHERE d.RefAg=@p0 AND d.RadID=p.ID) AS Hotovo FROM ObjPol p JOIN SKz s ON s.ID=p.RefSKz " +
-                "WHERE p.RefAg=@p1", doc["ID"], orderTypes.Contains(t) ? doc["RefObj"] : -1);
+            return Q("SELECT p.ID, p.RefAg, p.RefSKz, p.Mnozstvi-p.Plneno AS Plan, p.Cena, p.SDPH, p.Sleva, p.RelDPH, '' AS VCislo, '' AS Pozn, s.IDS, s.EAN, " +
+                "s.Nazev, s.SText, s.RelSKzVC, (SELECT sum(Mnozstvi) FROM DokladPol d WHERE d.RefAg=@p0 AND d.RadID=p.ID) AS Hotovo FROM ObjPol p " +
+                "JOIN SKz s ON s.ID=p.RefSKz WHERE p.RefAg=@p1 ORDER BY p.ID", doc["ID"], orderTypes.Contains(t) ? doc["RefObj"] : -1);
         }
 
+        /// <summary>The document's lines that belong to no line of its order or slip.</summary>
+        static List<Dictionary<string, object>> Extra(Dictionary<string, object> doc, List<Dictionary<string, object>> slip)
+        {
+            return Lines(I(doc["ID"])).Where(l => I(l["RefSKz"]) > 0 && !slip.Any(x => I(x["ID"]) == I(l["RadID"]))).ToList();
+        }
+
+        /// <summary>An order is complete when every line has what it asks for; a checked slip
+        /// when every line was found in its quantity and nothing else was.</summary>
+        static bool Complete(Dictionary<string, object> doc)
+        {
+            var slip = SlipLines(doc);
+            if (I(doc["Typ"]) != 9 && I(doc["Typ"]) != 19) return slip.All(l => D(l["Hotovo"]) >= D(l["Plan"]));
+            return slip.All(l => D(l["Hotovo"]) == D(l["Plan"])) && Extra(doc, slip).Count == 0;
+        }
+
+        /// <summary>QTYFINAL what the line asks for, QTY what the document holds of it, QTYMIN
+        /// the least that counts as complete (ChybejiciProcenta may be missing); lines beyond the
+        /// order or slip follow with RADID -1.</summary>
         static string ListSlip(Session ss)
         {
-            return Reply("LIST", "ITEM", SlipLines(Doc(ss.doc)).Select(l => Row("IDRADEK", -1, "RADID", l["ID"], "ID", l["RefSKz"], "IDS", l["IDS"],
-                "EAN", l["EAN"], "NAZEV", l["Nazev"], "STEXT", l["SText"], "QTY", D(l["Hotovo"]), "QTYMIN", l["Plan"], "QTYFINAL", l["Plan"],
-                "PRICE", l["Cena"], "PRICEFINAL", D(l["Cena"]) * D(l["Plan"]) * (1 - D(l["Sleva"]) / 100), "PRICEINCLVAT", B(l["SDPH"]),
-                "DISCOUNT", l["Sleva"], "SERIAL", "")));
+            var doc = Doc(ss.doc);
+            var slip = SlipLines(doc);
+            double min = 1 - D(Setting("ChybejiciProcenta")) / 100;
+            return Reply("LIST", "ITEM", slip.Select(l => Row("IDRADEK", -1, "RADID", l["ID"], "POLID", l["RefAg"], "ID", l["RefSKz"], "IDS", l["IDS"],
+                "EAN", l["EAN"], "NAZEV", l["Nazev"], "STEXT", l["SText"], "POZN", l["Pozn"], "SERIAL", l["VCislo"], "TYPVC", l["RelSKzVC"] ?? 0,
+                "QTY", D(l["Hotovo"]), "QTYMIN", D(l["Plan"]) * min, "QTYFINAL", l["Plan"], "PRICE", l["Cena"],
+                "PRICEFINAL", D(l["Cena"]) * D(l["Plan"]) * (1 - D(l["Sleva"]) / 100), "PRICEINCLVAT", B(l["SDPH"]), "DISCOUNT", l["Sleva"], "HIDDEN", false))
+                .Concat(Extra(doc, slip).Select(l => Row("IDRADEK", -1, "RADID", -1, "POLID", -1, "ID", l["RefSKz"], "IDS", l["IDS"], "EAN", l["EAN"],
+                "NAZEV", l["Nazev"], "STEXT", l["SkzText"], "POZN", l["Pozn"], "SERIAL", l["VCislo"], "TYPVC", V("SELECT RelSKzVC FROM SKz WHERE ID=@p0", l["RefSKz"]) ?? 0,
+                "QTY", l["Mnozstvi"], "QTYMIN", 0, "QTYFINAL", 0, "PRICE", l["Cena"], "PRICEFINAL", D(l["Cena"]) * D(l["Mnozstvi"]) * (1 - D(l["Sleva"]) / 100),
+                "PRICEINCLVAT", B(l["SDPH"]), "DISCOUNT", l["Sleva"], "HIDDEN", false))));
         }
 
         static string Update(Session ss, XmlElement r)
@@ -419,10 +458,10 @@ namespace WelviVio.Server
             foreach (var l in lines) { double n, g; Amount(l, out n, out g); net += n; gross += g; }
             bool sklad = !outTypes.Contains(t) || lines.Where(l => I(l["RefSKz"]) > 0).All(l =>
                 D(V("SELECT Stav FROM SKzStav WHERE SKzID=@p0", l["RefSKz"])) >= InDoc(ss.doc, I(l["RefSKz"]), null));
-            bool total = SlipLines(doc).All(l => D(l["Hotovo"]) >= D(l["Plan"]));
+            bool total = Complete(doc);
             var res = Row("ITEMS", lines.Count, "QTY", lines.Sum(l => D(l["Mnozstvi"])), "PRICE", net * sleva, "PRICEVAT", gross * sleva,
                 "FOREIGN", doc["Mena"], "RATIO", doc["Kurs"], "DATE", Ticks(doc["Datum"], DateTime.Now.Ticks), "COMPLETESKLAD", sklad, "COMPLETETOTAL", total,
-                "BALIKY", V("SELECT count(*) FROM Baliky WHERE RefAD=@p0 AND Sparovano=0", doc["RefAD"]), "CRADA", doc["Rada"], "UCET", doc["Ucet"],
+                "BALIKY", lines.Select(l => S(l["BalniID"])).Where(x => x != "").Distinct().Count(), "CRADA", doc["Rada"], "UCET", doc["Ucet"],
                 "SLEVADOKLAD", doc["SlevaDoklad"], "SLEVAPOLOZKY", 0, "SLEVAZLEVNENE", false);
             if (t == 0)
             {
@@ -444,13 +483,29 @@ namespace WelviVio.Server
             string res = "OK";
             if (t == 9 || t == 19)
             {
-                // The checked slips are marked checked (2) or incomplete (1).
-                int state = SlipLines(doc).All(l => D(l["Hotovo"]) >= D(l["Plan"])) ? 2 : 1;
+                // The checked slips are marked checked (2) or incomplete (1): something missing,
+                // over or not on the slip.
+                int state = Complete(doc) ? 2 : 1;
                 string ids = t == 9 ? S(doc["RefObj"]) : S(doc["Text"]);
                 foreach (int id in ids.Split(',').Select(x => I(x)).Where(x => x > 0)) X("UPDATE Doklad SET Kontrola=@p0 WHERE ID=@p1", state, id);
                 X("UPDATE Doklad SET Stav=1 WHERE ID=@p0", ss.doc);
             }
-            else if (t == 15 || t == 17) X("UPDATE Doklad SET Stav=1 WHERE ID=@p0", ss.doc);
+            else if (t == 15 || t == 17)
+            {
+                // The packages of a packing list become packages with content (Balni), which
+                // BALIK ASK/INSERT puts whole into an issue.
+                foreach (var l in Lines(ss.doc).Where(x => S(x["BalniID"]) != "" && I(x["RefSKz"]) > 0))
+                {
+                    object bal = V("SELECT ID FROM Balni WHERE Cislo=@p0", l["BalniID"]);
+                    if (bal == null)
+                    {
+                        bal = I(V("SELECT max(ID) FROM Balni"), 0) + 1;
+                        X("INSERT INTO Balni VALUES (@p0, @p1, @p2)", bal, l["BalniID"], doc["Sklad"]);
+                    }
+                    X("INSERT INTO BalniPol VALUES ((SELECT ifnull(max(ID),0)+1 FROM BalniPol), @p0, @p1, @p2, @p3)", bal, l["IDS"], l["Mnozstvi"], l["VCislo"]);
+                }
+                X("UPDATE Doklad SET Stav=1 WHERE ID=@p0", ss.doc);
+            }
             else res = Close(ss.doc, AB(r, "VYRIZENO"));
             ss.doc = -1;
             return State(res);
@@ -610,7 +665,7 @@ namespace WelviVio.Server
 
         static string Serials(Session ss, XmlElement r)
         {
-            int skz = AI(r, "SKZID"), inv = AI(r, "SKZINVID");
+            int skz = AI(r, "SKZID"), inv = I(InvLine(AI(r, "SKZINVID"), skz));
             object typ = V("SELECT RelSKzVC FROM SKz WHERE ID=@p0", skz) ?? 0;
             var doc = Doc(ss.doc);
             int t = doc == null ? -1 : I(doc["Typ"]);
@@ -628,11 +683,18 @@ namespace WelviVio.Server
             }));
         }
 
+        /// <summary>The item's line of a stock-take list: SKZINVID carries the list (FrmPriceChecker,
+        /// FrmSerial), or the line itself.</summary>
+        static object InvLine(int inv, int skz)
+        {
+            return V("SELECT ID FROM SKzInv WHERE RefAg=@p0 AND RefSKz=@p1", inv, skz) ?? V("SELECT ID FROM SKzInv WHERE ID=@p0 AND RefSKz=@p1", inv, skz);
+        }
+
         static string ValidateSerial(Session ss, XmlElement r)
         {
             int skz = AI(r, "SKZID"), t = AI(r, "TYPDOKLADU");
             string vc = A(r, "SERIAL");
-            object q = t == 10 ? V("SELECT StavZsk FROM SKzInvVC WHERE RefInvPol=@p0 AND VCislo=@p1", AI(r, "SKZINVID"), vc)
+            object q = t == 10 ? V("SELECT StavZsk FROM SKzInvVC WHERE RefInvPol=@p0 AND VCislo=@p1", InvLine(AI(r, "SKZINVID"), skz), vc)
                 : V("SELECT StavVC FROM SKzVC WHERE RefAG=@p0 AND VCislo=@p1", skz, vc);
             double d = t == 10 || ss.doc < 0 ? 0 : InDoc(ss.doc, skz, vc);
             return One("VALIDATESERIALS", "VALIDATESERIAL", Row("AVAILABLE", D(q) + (outTypes.Contains(t) ? -d : inTypes.Contains(t) ? d : 0), "BELONG", q != null));
@@ -684,6 +746,20 @@ namespace WelviVio.Server
                         }
                     ss.fill.Clear();
                     return State("OK");
+                case "NEW":
+                    // The next free package number, kept for the document's partner.
+                    int n = I(V("SELECT max(ID) FROM Baliky"), 0) + 1, k = n;
+                    while (V("SELECT 1 FROM Baliky WHERE Cislo=@p0 UNION SELECT 1 FROM Balni WHERE Cislo=@p0", "BL" + k.ToString("000")) != null) k++;
+                    var d = Doc(ss.doc);
+                    X("INSERT INTO Baliky VALUES (@p0, @p1, @p2, 0, '', '', '', 0)", n, "BL" + k.ToString("000"), d == null ? -1 : d["RefAD"]);
+                    return One("BALIKY", "BALIK", Row("CISLO", "BL" + k.ToString("000")));
+                case "CLOSE":
+                    // A package of the document's lines gets its weight (a new parcel when unknown).
+                    var dc = Doc(ss.doc);
+                    if (dc == null || V("SELECT 1 FROM DokladPol WHERE RefAg=@p0 AND BalniID=@p1", ss.doc, cislo) == null) return State("ERR");
+                    if (X("UPDATE Baliky SET Brutto=@p0 WHERE Cislo=@p1", AD(r, "WEIGHT"), cislo) == 0)
+                        X("INSERT INTO Baliky VALUES ((SELECT ifnull(max(ID),0)+1 FROM Baliky), @p0, @p1, @p2, '', '', '', 0)", cislo, dc["RefAD"], AD(r, "WEIGHT"));
+                    return State("OK");
                 case "PREPRAVCI": return Reply("PREPRAVCI", "PREPRAVCE", Q("SELECT Nazev FROM Prepravci").Select(x => Row("NAZEV", x["Nazev"])));
                 case "VALIDATE":
                     return Reply("BALIKY", "BALIK", Q("SELECT b.*, a.Firma, a.Jmeno, a.Ulice, a.PSC, a.Obec FROM Baliky b LEFT JOIN AD a ON a.ID=b.RefAD WHERE b.Cislo=@p0", cislo).Select(x =>
@@ -710,6 +786,17 @@ namespace WelviVio.Server
                     return State("OK");
             }
             return State("ERR");
+        }
+
+        /// <summary>A new EAN of the item (its cards in every store); refused when empty or
+        /// carried by another item.</summary>
+        static bool ChangeEan(int id, string ean)
+        {
+            object ids = V("SELECT IDS FROM SKz WHERE ID=@p0", id);
+            if (ids == null || ean.Trim() == "" ||
+                V("SELECT 1 FROM SKz WHERE IDS<>@p0 AND (EAN=@p1 OR ID IN (SELECT RefAg FROM SKzNC WHERE EAN=@p1))", ids, ean) != null) return false;
+            X("UPDATE SKz SET EAN=@p0 WHERE IDS=@p1", ean, ids);
+            return true;
         }
 
         static string Location(XmlElement r)

@@ -38,14 +38,15 @@ INSERT INTO SKz VALUES
   (104,'AKU-18','8594000100041','Vrtačka AKU 18V','2 baterie','ks',NULL,NULL,NULL,NULL,1,2,2,2,1,1,NULL,2100,2541,NULL,'Aku vrtačka 18 V, 2 baterie, kufr.'),
   (105,'CHL-K','8594000100058','Chléb kmínový','1 kg','ks',NULL,NULL,NULL,NULL,1,3,1,1,1,0,NULL,30,33.6,NULL,NULL),
   (106,'KNI-S','8594000100065','Kniha Skladník','','ks',NULL,NULL,NULL,NULL,1,4,0,0,1,0,NULL,200,200,NULL,NULL),
+  (107,'SYR-E','2801070000000','Sýr eidam 30%','vážený','kg',NULL,NULL,NULL,NULL,1,3,1,1,1,0,NULL,120,134.4,NULL,NULL),
   (201,'SRB-M6','8594000100010','Šroub M6x40','pozinkovaný','ks','krt',100,NULL,NULL,2,1,2,2,1,0,'/8594000100997:100/',1.5,1.82,NULL,NULL),
   (204,'AKU-18','8594000100041','Vrtačka AKU 18V','2 baterie','ks',NULL,NULL,NULL,NULL,2,2,2,2,1,1,NULL,2100,2541,NULL,NULL);
-INSERT INTO SKzStav VALUES (101,500,20),(102,40,0),(103,30,0),(104,3,0),(105,25,0),(106,8,0),(201,100,0),(204,1,0);
+INSERT INTO SKzStav VALUES (101,500,20),(102,40,0),(103,30,0),(104,3,0),(105,25,0),(106,8,0),(107,12.5,0),(201,100,0),(204,1,0);
 INSERT INTO SKzVC VALUES (1,103,'B2601',20,'2027-06-30 00:00:00'),(2,103,'B2602',10,'2027-12-31 00:00:00'),
   (3,104,'SN1001',1,NULL),(4,104,'SN1002',1,NULL),(5,104,'SN1003',1,NULL),(6,204,'SN2001',1,NULL);
 INSERT INTO SKzNC VALUES (1,101,NULL,'8594000100980','krt',100,NULL,NULL,NULL,NULL),(2,102,2,NULL,NULL,NULL,42,NULL,0,NULL);
-INSERT INTO SKzCn VALUES (101,1,2.9),(102,1,89),(103,1,199),(104,1,3490),(105,1,39.9),(106,1,299),(201,1,2.9),(204,1,3490),
-  (101,2,2.5),(102,2,79),(103,2,179),(104,2,3190),(105,2,35),(106,2,279),(201,2,2.5),(204,2,3190);
+INSERT INTO SKzCn VALUES (101,1,2.9),(102,1,89),(103,1,199),(104,1,3490),(105,1,39.9),(106,1,299),(107,1,179.9),(201,1,2.9),(204,1,3490),
+  (101,2,2.5),(102,2,79),(103,2,179),(104,2,3190),(105,2,35),(106,2,279),(107,2,159),(201,2,2.5),(204,2,3190);
 -- Partner 1 has its own price of item 101, partner 2 a 10 % discount on tools.
 INSERT INTO ADcn VALUES (1,1,20,101,2.4,0,NULL),(2,2,22,2,NULL,0,10);
 INSERT INTO FA VALUES
@@ -64,7 +65,7 @@ INSERT INTO Settings VALUES ('vat0','0'),('vat1','0.12'),('vat2','0.21'),('vat3'
   ('enableOffline','True'),('roznos','True'),('pripravaEnable','True'),('kontrolaVice','True'),('useBaliky','True'),
   ('balniPredbalovani','True'),('balniCisteni','True'),('Umisteni','True'),('Evidencni','True'),('Expirace','True'),
   ('CiselnaRada','True'),('centre','True'),('useActivity','True'),('dodaci','True'),('searchEVC','True'),('povSecEAN','True'),
-  ('offSaldo','True'),('toler','7'),('ares','True'),('enabledScales','1'),('vahaBaliky','1'),('useVirt','True'),('company','Vzorový sklad s.r.o.');
+  ('offSaldo','True'),('toler','7'),('ares','True'),('enabledScales','1'),('vahaBaliky','1'),('useVirt','True'),('ZmenaEAN','True'),('SlevyVydej','True'),('maxSlevaEn','True'),('balAutoNumber','True'),('company','Vzorový sklad s.r.o.');
 INSERT INTO Ares VALUES ('13579240','CZ13579240','Gama Technik s.r.o.','Nová 7','37001','České Budějovice'),
   ('97531863','','Delta Služby, z.s.','Lipová 2','50002','Hradec Králové');
 INSERT INTO Obj VALUES (1,'OBP','OP250010','2025-12-28 00:00:00','2026-01-05 00:00:00','2026-01-10 00:00:00',1,2,-1,'Objednávka materiálu','',1,0,'',2),
