@@ -127,7 +127,12 @@ namespace WelviVio
             }
 
             setSyncState(1, 0, 1,0 ,"Načítám nastavení ze serveru...");
-            if (ds.performFullSync())
+            // The sync talks to the server, so offline answering is off while it runs.
+            Boolean offl = pc.offline;
+            pc.offline = false;
+            bool synced = ds.performFullSync();
+            pc.offline = offl;
+            if (synced)
             {
                 setSyncState(0, 0, "Generuji indexy...");
                 try
@@ -375,8 +380,7 @@ namespace WelviVio
         }
         private void btnCommSendSlips_Click(object sender, EventArgs e)
         {
-            // The offline flag is cleared for the upload and restored at the end. The early return
-            // after loadConf fails skips that restore.
+            // The offline flag is cleared for the upload and restored at the end.
             Boolean offl=pc.offline;
             pc.offline=false;
             setSyncState(1, 0, 1,0,"Načítám nastavení ze serveru...");
@@ -385,6 +389,7 @@ namespace WelviVio
                 FrmDialog fd = new FrmDialog(conf, "Není připojení k serveru", "Nelze provést synchronizaci, protože není k dispozici připojení k serveru", 12);
                 fd.ShowDialog(); fd.Dispose();
                 setSyncState(0, 0, 0,0, "");
+                pc.offline = offl;
                 return;
             }
 
