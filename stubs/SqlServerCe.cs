@@ -64,7 +64,10 @@ namespace System.Data.SqlServerCe
 
         public void CreateDatabase()
         {
-            SqliteConnection.CreateFile(SqlCeConnection.FileOf(connectionString));
+            string file = SqlCeConnection.FileOf(connectionString);
+            if (System.IO.File.Exists(file))
+                throw new System.IO.IOException("The database file already exists: " + file);
+            SqliteConnection.CreateFile(file);
         }
 
         public void Dispose() { }
