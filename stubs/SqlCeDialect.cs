@@ -40,6 +40,17 @@ namespace System.Data.SqlServerCe
             if (alter.Success)
                 sql = "ALTER TABLE " + alter.Groups[1].Value + " ADD " + string.Join("; ALTER TABLE " + alter.Groups[1].Value + " ADD ", SplitTopLevel(alter.Groups[2].Value));
 
+            // ORDER BY a bare name takes the select list's column of that name (SQLite would call
+            // it ambiguous where joined tables share the name).
+            Match order = Regex.Match(sql, @"\bORDER\s+BY\s+(\w+)\b(?!\s*\.)", ic);
+            Match from = Regex.Match(sql, @"\bFROM\b", ic);
+            if (order.Success && from.Success)
+            {
+                Match column = Regex.Match(sql.Substring(0, from.Index), @"\b\w+\." + order.Groups[1].Value + @"\b", ic);
+                if (column.Success)
+                    sql = sql.Substring(0, order.Groups[1].Index) + column.Value + sql.Substring(order.Groups[1].Index + order.Groups[1].Length);
+            }
+
             Match top = Regex.Match(sql, @"^\s*SELECT\s+TOP\s*\(?\s*(\d+)\s*\)?", ic);
             if (top.Success)
                 sql = "SELECT " + sql.Substring(top.Length) + " LIMIT " + top.Groups[1].Value;

@@ -9,9 +9,9 @@ namespace WelviVio.Tests
 {
     public class OfflineTests
     {
-        static string StaticDatabase(string dir, string data)
+        internal static string StaticDatabase(string dir, string name, string data)
         {
-            string file = Path.Combine(dir, "static.sdf");
+            string file = Path.Combine(dir, name);
             string schema = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "src", "schema", "static.sql");
             using (SqliteConnection c = new SqliteConnection("Data Source=" + file + ";Version=3;"))
             {
@@ -49,7 +49,7 @@ namespace WelviVio.Tests
                 conf.offHTML = false;
                 phCommSync pc = new phCommSync(conf, 1);
                 pc.offline = true;
-                pc.oiStatic = new ODBCinterface(StaticDatabase(dir,
+                pc.oiStatic = new ODBCinterface(StaticDatabase(dir, "static.sdf",
                     "INSERT INTO AD (ID, Firma, Jmeno) VALUES (1, 'Pekárna', 'Jan');" +
                     "INSERT INTO FA (ID, Cislo, Datum, RelTpFak, RefAD, KcCelkemBez, KcCelkem, CmCelkem, KcLikv, CmLikv) VALUES (7, 'FA001', '2024-03-01', 1, 1, 413.22, 500, 0, 500, 0);" +
                     "INSERT INTO sFormUh (ID, IDS, UseInAgPH, ForEET) VALUES (1, 'Hotově', 1, 1);"), false);

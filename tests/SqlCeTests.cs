@@ -65,36 +65,31 @@ namespace WelviVio.Tests
         [Fact]
         public void SqlServerCompactDialect_OfTheProgramsQueries_Runs()
         {
-            ODBCinterface oi = EmptyDb(TempDb());
+            string dir = Path.GetDirectoryName(TempDb());
+            ODBCinterface oi = new ODBCinterface(OfflineTests.StaticDatabase(dir, Guid.NewGuid().ToString("N") + ".sdf",
+                "INSERT INTO AD (ID, Firma) VALUES (1, 'Pekárna');" +
+                "INSERT INTO sCmeny (ID, Kod, Datum) VALUES (1, 'EUR', '2024-01-01');" +
+                "INSERT INTO skonfig VALUES (1, '2024-03-05 09:07:03');"), false);
             DateTime today = DateTime.Today;
-            oi.updSQL("CREATE TABLE FA (ID int, RefAD int, RelTpFak int, KcLikv float, DatSplat datetime)");
             // due 20 days ago (ISO text), 5 days ago (the device's text), in 3 days
-            oi.updSQL("INSERT INTO FA VALUES ('1','1','1','100','" + today.AddDays(-20).ToString("yyyy-MM-dd") + "')");
-            oi.updSQL("INSERT INTO FA VALUES ('2','1','1','30','" + today.AddDays(-5).ToString("d.M.yyyy") + "')");
-            oi.updSQL("INSERT INTO FA VALUES ('3','1','1','7','" + today.AddDays(3).ToString("yyyy-MM-dd") + "')");
+            oi.updSQL("INSERT INTO FA (ID, Cislo, Datum, RefAD, RelTpFak, KcLikv, DatSplat) VALUES (1, 'F1', '2024-01-05', 1, 1, 100, '" + today.AddDays(-20).ToString("yyyy-MM-dd") + "')");
+            oi.updSQL("INSERT INTO FA (ID, Cislo, Datum, RefAD, RelTpFak, KcLikv, DatSplat) VALUES (2, 'F2', '2024-01-03', 1, 1, 30, '" + today.AddDays(-5).ToString("d.M.yyyy") + "')");
+            oi.updSQL("INSERT INTO FA (ID, Cislo, Datum, RefAD, RelTpFak, KcLikv, DatSplat) VALUES (3, 'F3', '2024-01-04', 1, 1, 7, '" + today.AddDays(3).ToString("yyyy-MM-dd") + "')");
             Assert.Equal("130", oi.execSQL(sqlCommandSet.getADsplatInfoSplat("1"))[0, 0]);
             Assert.Equal("100", oi.execSQL(sqlCommandSet.getADsplatInfoToler("1", 14))[0, 0]);
             Assert.Equal(3, oi.updSQL("UPDATE FA SET KcLikv=KcLikv+1"));
+            // TOP(n) and ORDER BY a name that sCmeny shares with FA
+            string[,] found = oi.execSQL(sqlCommandSet.searchPPD("pek", 2));
+            Assert.Equal(new[] { "F2", "F3" }, new[] { found[0, 1], found[1, 1] });
 
-            oi.updSQL("CREATE TABLE skonfig (lastFull datetime)");
-            oi.updSQL("INSERT INTO skonfig VALUES ('2024-03-05 09:07:03')");
             Assert.Equal("05.03.2024 09:07:03", oi.execSQL("select convert (nvarchar(32),lastFull,104)+ ' '+convert (nvarchar(32),lastFull,108) from skonfig")[0, 0]);
             Assert.Equal(today.ToString("dd.MM.yyyy"), oi.execSQL("SELECT CONVERT(nVARCHAR(10), getdate(), 104)")[0, 0]);
             Assert.Equal("82,6", oi.execSQL("SELECT CAST('82.6' AS float)")[0, 0]);
 
-            oi.updSQL("CREATE TABLE SKz (ID int, RelSKzVC int)");
-            oi.updSQL("CREATE TABLE SKzVC (RefAg int, StavVC float, VCislo nvarchar(64), DatExp datetime)");
-            oi.updSQL("INSERT INTO SKz VALUES ('9','1')");
-            oi.updSQL("INSERT INTO SKzVC VALUES ('9','2','B1','2025-06-30')");
+            oi.updSQL("INSERT INTO SKz (ID, RelSKzVC) VALUES (9, 1)");
+            oi.updSQL("INSERT INTO SKzVC (ID, RefAG, VCislo, StavVC, DatExp) VALUES (1, 9, 'B1', 2, '2025-06-30')");
             string[,] serial = oi.execSQL(sqlCommandSet.getSerials(9, true));
             Assert.Equal(new[] { "B1", "30", "6", "2025" }, new[] { serial[0, 2], serial[0, 3], serial[0, 4], serial[0, 5] });
-
-            oi.updSQL("CREATE TABLE sCrady (ID int, IDS nvarchar(16), Cislo nvarchar(16), RelCrAg int, RelCRtyp int)");
-            oi.updSQL("INSERT INTO sCrady VALUES ('1','PB','0001','25','0')");
-            oi.updSQL("INSERT INTO sCrady VALUES ('2','PA','0001','25','0')");
-            string[,] first = oi.execSQL(sqlCommandSet.getCiselneRady(25, 0, true));
-            Assert.Equal(1, first.GetLength(0));
-            Assert.Equal("PA", first[0, 0]);
             oi.Dispose();
         }
     }
