@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using System.Xml;
 using Mono.Data.Sqlite;
 using Xunit;
@@ -77,6 +78,69 @@ namespace WelviVio.Tests
                 Assert.Equal(2, list.Count);
                 Assert.Equal(DateTime.Now.ToString("dd.MM.yyyy"), Attr(list[0], "DATUM"));
                 Assert.Contains("Pekárna", Attr(list[0], "FIRMA") + Attr(list[1], "FIRMA"));
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+    }
+
+    public class OfflineSyncTests : IClassFixture<ServerProcess>
+    {
+        private readonly ServerProcess server;
+
+        public OfflineSyncTests(ServerProcess server)
+        {
+            this.server = server;
+        }
+
+        static void Click(FrmOffline f, string handler)
+        {
+            typeof(FrmOffline).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(f, new object[] { null, null });
+        }
+
+        [Fact]
+        public void FullSync_FillsTheStaticDatabase_AndSentDocumentsAreUploadedAndCleanedUp()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "sync" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            try
+            {
+                Configuration conf = new Configuration();
+                conf.serverIP = "127.0.0.1";
+                conf.serverPort = server.port;
+                conf.staticFile = Path.Combine(dir, "static.sdf");
+                conf.dokladyFile = Path.Combine(dir, "doklady.sdf");
+                phCommSync pc = new phCommSync(conf, 1);
+                pc.offline = true;
+                FrmOffline f = new FrmOffline(conf, pc);
+
+                Click(f, "btnCommUpdateAll_Click");
+                Assert.NotEqual("0", pc.oiStatic.execSQL("SELECT count(*) FROM SKz")[0, 0]);
+                Assert.Equal(pc.oiStatic.execSQL("SELECT count(*) FROM sCrady")[0, 0], pc.oiDoklady.execSQL("SELECT count(*) FROM sCrady")[0, 0]);
+                Assert.True(pc.offline);
+
+                string skz = pc.oiStatic.execSQL("SELECT TOP(1) ID FROM SKz")[0, 0];
+                pc.oiDoklady.updSQL("INSERT INTO D VALUES ('5','0','0','P0041','P','" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "','2099-01-01','-1','-1','-1','','1','-1','-1','','','-1','1','','1','0','0','100','121','','" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fff") + "','','1','','-1','NULL','NULL','NULL')");
+                pc.oiDoklady.updSQL("INSERT INTO Dpol VALUES ('5','" + skz + "','2','60.5','0','True','2','','9999-12-31','','','')");
+                Click(f, "btnCommSendSlips_Click");
+                Assert.Equal("True", pc.oiDoklady.execSQL("SELECT Sent FROM D WHERE ID=5")[0, 0]);
+                Assert.True(pc.offline);
+                using (SqliteConnection c = new SqliteConnection("Data Source=" + Path.Combine(Path.GetTempPath(), "server-test-" + server.port, "server.db") + ";Version=3;"))
+                {
+                    c.Open();
+                    SqliteCommand cmd = c.CreateCommand();
+                    cmd.CommandText = "SELECT count(*) FROM Doklad, DokladPol WHERE DokladPol.RefAg=Doklad.ID AND Doklad.Cislo='P0041' AND DokladPol.Cena=60.5";
+                    Assert.Equal(1L, cmd.ExecuteScalar());
+                }
+
+                Click(f, "btnCommUpdateAll_Click");
+                Assert.Equal("0", pc.oiDoklady.execSQL("SELECT count(*) FROM D")[0, 0]);
+                Assert.Equal("0", pc.oiDoklady.execSQL("SELECT count(*) FROM Dpol")[0, 0]);
+                f.Dispose();
+                pc.oiStatic.Dispose();
+                pc.oiDoklady.Dispose();
             }
             finally
             {
