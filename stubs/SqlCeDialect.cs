@@ -158,7 +158,7 @@ namespace System.Data.SqlServerCe
             {
                 long number;
                 if (long.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out number))
-                    return type == "bigint" ? (object)number : (int)number;
+                    return (int)number;
             }
             else
             {
@@ -179,6 +179,7 @@ namespace System.Data.SqlServerCe
             }
         }
 
+        /// <summary>The code adds days only: dateadd(day|d, n, x).</summary>
         [SqliteFunction(Name = "dateadd", Arguments = 3, FuncType = FunctionType.Scalar)]
         private class DateAdd : SqliteFunction
         {
@@ -186,11 +187,7 @@ namespace System.Data.SqlServerCe
             {
                 DateTime date;
                 if (!ToDate(args[2], out date) || args[1] == null || args[1] is DBNull) return null;
-                int n = System.Convert.ToInt32(args[1]);
-                string unit = args[0].ToString().ToLowerInvariant();
-                if (unit.StartsWith("y")) return Iso(date.AddYears(n));
-                if (unit.StartsWith("m")) return Iso(date.AddMonths(n));
-                return Iso(date.AddDays(n));
+                return Iso(date.AddDays(System.Convert.ToInt32(args[1])));
             }
         }
 
@@ -201,9 +198,6 @@ namespace System.Data.SqlServerCe
             {
                 DateTime from, to;
                 if (!ToDate(args[1], out from) || !ToDate(args[2], out to)) return null;
-                string unit = args[0].ToString().ToLowerInvariant();
-                if (unit.StartsWith("y")) return (long)(to.Year - from.Year);
-                if (unit.StartsWith("m")) return (long)((to.Year - from.Year) * 12 + to.Month - from.Month);
                 return (long)(to.Date - from.Date).TotalDays;
             }
         }
