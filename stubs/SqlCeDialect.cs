@@ -40,6 +40,17 @@ namespace System.Data.SqlServerCe
             if (alter.Success)
                 sql = "ALTER TABLE " + alter.Groups[1].Value + " ADD " + string.Join("; ALTER TABLE " + alter.Groups[1].Value + " ADD ", SplitTopLevel(alter.Groups[2].Value));
 
+            // ORDER BY a bare name takes the select list's column of that name (SQLite would call
+            // it ambiguous where joined tables share the name).
+            Match order = Regex.Match(sql, @"\bORDER\s+BY\s+(\w+)\b(?!\s*\.)", ic);
+            Match from = Regex.Match(sql, @"\bFROM\b", ic);
+            if (order.Success && from.Success)
+            {
+                Match column = Regex.Match(sql.Substring(0, from.Index), @"\b\w+\." + order.Groups[1].Value + @"\b", ic);
+                if (column.Success)
+                    sql = sql.Substring(0, order.Groups[1].Index) + column.Value + sql.Substring(order.Groups[1].Index + order.Groups[1].Length);
+            }
+
             Match top = Regex.Match(sql, @"^\s*SELECT\s+TOP\s*\(?\s*(\d+)\s*\)?", ic);
             if (top.Success)
                 sql = "SELECT " + sql.Substring(top.Length) + " LIMIT " + top.Groups[1].Value;
@@ -147,7 +158,7 @@ namespace System.Data.SqlServerCe
             {
                 long number;
                 if (long.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out number))
-                    return type == "bigint" ? (object)number : (int)number;
+                    return (int)number;
             }
             else
             {
@@ -168,6 +179,7 @@ namespace System.Data.SqlServerCe
             }
         }
 
+        /// <summary>The code adds days only: dateadd(day|d, n, x).</summary>
         [SqliteFunction(Name = "dateadd", Arguments = 3, FuncType = FunctionType.Scalar)]
         private class DateAdd : SqliteFunction
         {
@@ -175,11 +187,7 @@ namespace System.Data.SqlServerCe
             {
                 DateTime date;
                 if (!ToDate(args[2], out date) || args[1] == null || args[1] is DBNull) return null;
-                int n = System.Convert.ToInt32(args[1]);
-                string unit = args[0].ToString().ToLowerInvariant();
-                if (unit.StartsWith("y")) return Iso(date.AddYears(n));
-                if (unit.StartsWith("m")) return Iso(date.AddMonths(n));
-                return Iso(date.AddDays(n));
+                return Iso(date.AddDays(System.Convert.ToInt32(args[1])));
             }
         }
 
@@ -190,9 +198,6 @@ namespace System.Data.SqlServerCe
             {
                 DateTime from, to;
                 if (!ToDate(args[1], out from) || !ToDate(args[2], out to)) return null;
-                string unit = args[0].ToString().ToLowerInvariant();
-                if (unit.StartsWith("y")) return (long)(to.Year - from.Year);
-                if (unit.StartsWith("m")) return (long)((to.Year - from.Year) * 12 + to.Month - from.Month);
                 return (long)(to.Date - from.Date).TotalDays;
             }
         }
