@@ -396,23 +396,23 @@ namespace WelviVio
             t[0, 9] = dp.zakazka.ToString();
 
 
-            // Text is cut to 255 characters before quotes are doubled for the SQL literal.
+            // Text is cut to 255 characters; rawInsert doubles the quotes for the SQL literal.
             if (dp.text.Length > 255) dp.text = dp.text.Substring(0, 255);
-            t[0, 10] = dp.text.Replace("'", "''");
+            t[0, 10] = dp.text;
             t[0, 11] = dp.paymentMethod.ToString();
             t[0, 12] = dp.srcCentre.ToString();
             t[0, 13] = dp.activity.ToString();
 
             if (dp.poznamka.Length > 255) dp.poznamka = dp.poznamka.Substring(0, 255);
-            t[0, 14] = dp.poznamka.Replace("'", "''");
+            t[0, 14] = dp.poznamka;
 
             // With this setting, the creation time is put in front of the internal note before it
             // is cut to 255 characters.
             if (conf.createDateToNote)
-                dp.intPoznamka = (string.Format("Vytvořeno: {0:G}", DateTime.Now)) + (dp.intPoznamka).Replace("'", "''");
+                dp.intPoznamka = (string.Format("Vytvořeno: {0:G}", DateTime.Now)) + (dp.intPoznamka);
 
             if (dp.intPoznamka.Length > 255) dp.intPoznamka = dp.intPoznamka.Substring(0, 255);
-            t[0, 15] = dp.intPoznamka.Replace("'", "''");
+            t[0, 15] = dp.intPoznamka;
             t[0, 16] = dp.targetStore.ToString();
             t[0, 17] = dp.srcStore.ToString();
             t[0, 18] = dp.foreign;

@@ -64,6 +64,7 @@ namespace WelviVio.Tests
                 Assert.Equal("300", Attr(Ask(pc, "SLIP", "TASK", "ASKRECEIPT", "LOOKUP", "FA001", "ID", "-1")[0], "LIKV"));
 
                 // a sale as saveDP stores it, paid in cash
+                // Paid by transfer: the sale needs no EET registration before it is sent.
                 pc.oiDoklady.updSQL("INSERT INTO D VALUES ('5','0','0','P0041','P','" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "','2099-01-01','1','-1','-1','','1','-1','-1','','','-1','1','','1','0','0','100','121','','" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fff") + "','','0','','-1','NULL','NULL','NULL')");
 
                 XmlNodeList byPayment = Ask(pc, "ITEM", "TASK", "OFFSUMMARY", "PERIOD", "0", "GROUP", "0", "PRINT", "0");
@@ -122,7 +123,8 @@ namespace WelviVio.Tests
                 Assert.True(pc.offline);
 
                 string skz = pc.oiStatic.execSQL("SELECT TOP(1) ID FROM SKz")[0, 0];
-                pc.oiDoklady.updSQL("INSERT INTO D VALUES ('5','0','0','P0041','P','" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "','2099-01-01','-1','-1','-1','','1','-1','-1','','','-1','1','','1','0','0','100','121','','" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fff") + "','','1','','-1','NULL','NULL','NULL')");
+                // Paid by transfer: the sale needs no EET registration before it is sent.
+                pc.oiDoklady.updSQL("INSERT INTO D VALUES ('5','0','0','P0041','P','" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "','2099-01-01','-1','-1','-1','','2','-1','-1','','','-1','1','','1','0','0','100','121','','" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fff") + "','','1','','-1','NULL','NULL','NULL')");
                 pc.oiDoklady.updSQL("INSERT INTO Dpol VALUES ('5','" + skz + "','2','60.5','0','True','2','','9999-12-31','','','')");
                 Click(f, "btnCommSendSlips_Click");
                 Assert.Equal("True", pc.oiDoklady.execSQL("SELECT Sent FROM D WHERE ID=5")[0, 0]);
