@@ -158,6 +158,27 @@ namespace WelviVio
             }
         }
 
+        /// <summary>
+        /// Switches between online and offline work; the next start begins in the same mode.
+        /// </summary>
+        private void switchMode()
+        {
+            if (pc.offline && !goOnline())
+            {
+                FrmDialog fd = new FrmDialog(conf, "Není připojení k serveru", "Server " + conf.server + " neodpovídá.", 12);
+                fd.ShowDialog();
+                fd.Dispose();
+                pc.offline = true;
+            }
+            else if (!pc.offline)
+            {
+                goOffline();
+            }
+            conf.lastOffline = pc.offline;
+            conf.saveConf();
+            showState();
+        }
+
         private void showState()
         {
             lbUser.Text = (pc != null && pc.offline ? "OFFLINE  " : "") + (conf.selectedUser == "" ? "nepřihlášen" : conf.selectedUser);
@@ -298,6 +319,7 @@ namespace WelviVio
             addItem(conf.names[-1], true, false, delegate { show(new FrmPriceChecker(conf, pc, -1, "", 0, "", false, -1, -1)); });
             addItem("Tisk a souhrny", conf.enableOffline, false, delegate { show(new FrmListOffline(conf, pc)); });
             addItem("Synchronizace", conf.enableOffline, false, delegate { show(new FrmOffline(conf, pc)); });
+            addItem(pc != null && pc.offline ? "Pracovat online" : "Pracovat offline", conf.enableOffline && pc != null, false, delegate { switchMode(); });
             addItem(conf.fastLogout ? "Odhlásit" : "Přihlášení", true, true, delegate { conf.selectedUser = ""; login(); });
             addItem("Uživatelské nastavení", true, false, delegate { show(new FrmUserSett(conf, pc, conf.canUserUpdate)); });
             addItem("Systémové nastavení", true, false, delegate { openSettings(); showState(); });
