@@ -398,6 +398,7 @@ namespace WelviVio.Server
             switch (action)
             {
                 case "DATA":
+                    X("UPDATE st.skonfig SET lastFull=@p0", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
                     using (FileStream f = new FileStream(staticFile, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                     {
                         MemoryStream m = new MemoryStream();
