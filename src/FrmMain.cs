@@ -163,16 +163,16 @@ namespace WelviVio
         /// </summary>
         private void switchMode()
         {
-            if (pc.offline && !goOnline())
+            if (!pc.offline)
+            {
+                goOffline();
+            }
+            else if (!goOnline())
             {
                 FrmDialog fd = new FrmDialog(conf, "Není připojení k serveru", "Server " + conf.server + " neodpovídá.", 12);
                 fd.ShowDialog();
                 fd.Dispose();
                 pc.offline = true;
-            }
-            else if (!pc.offline)
-            {
-                goOffline();
             }
             conf.lastOffline = pc.offline;
             conf.saveConf();
