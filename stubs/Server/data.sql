@@ -66,7 +66,7 @@ INSERT INTO Settings VALUES ('vat0','0'),('vat1','0.12'),('vat2','0.21'),('vat3'
   ('balniPredbalovani','True'),('balniCisteni','True'),('Umisteni','True'),('Evidencni','True'),('Expirace','True'),
   ('CiselnaRada','True'),('centre','True'),('useActivity','True'),('dodaci','True'),('searchEVC','True'),('povSecEAN','True'),
   ('offSaldo','True'),('toler','7'),('ares','True'),('enabledScales','1'),('vahaBaliky','1'),('useVirt','True'),('ZmenaEAN','True'),('SlevyVydej','True'),('maxSlevaEn','True'),('balAutoNumber','True'),('company','Vzorový sklad s.r.o.'),
-  ('formaProdejka','1'),('detailedSearch','True'),('eetUse','True'),('eetTest','True'),('eetDicPopl','CZ00000019'),('eetNazevProvoz','11'),('eetNazevPokladny','Pokl1'),
+  ('formaProdejka','1'),('detailedSearch','True'),('checkerZaznam','True'),('eetUse','True'),('eetTest','True'),('eetDicPopl','CZ00000019'),('eetNazevProvoz','11'),('eetNazevPokladny','Pokl1'),
   ('eetCertPass','Es3R5/EgAWRRjLz6zL/pDodwbLmJEJKtia6NSRdETlI='),('eetUrlTest','http://127.0.0.1:3701/'),('eetUrlProd','http://127.0.0.1:3701/');
 INSERT INTO Ares VALUES ('13579240','CZ13579240','Gama Technik s.r.o.','Nová 7','37001','České Budějovice'),
   ('97531863','','Delta Služby, z.s.','Lipová 2','50002','Hradec Králové');
