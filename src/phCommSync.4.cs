@@ -501,14 +501,14 @@ namespace WelviVio
 
                     tp[itemsAdded, 5] = item.inclVAT.ToString();
                     tp[itemsAdded, 6] = item.rateVAT.ToString();
-                    tp[itemsAdded, 7] = s(item.serial,64);
+                    tp[itemsAdded, 7] = s(item.serial, 64, false);
                     tp[itemsAdded, 8] = item.expirace.ToString("yyyy-MM-dd");
 
                     // An unset expiry is stored as 9999-01-01.
                     if (tp[itemsAdded, 8] == "0001-01-01")
                         tp[itemsAdded, 8] = "9999-01-01";
 
-                    tp[itemsAdded, 9] = s(item.info.name, 90);
+                    tp[itemsAdded, 9] = s(item.info.name, 90, false);
 
                     //serializuj seznam baleni
                     String pkgs = "";
@@ -520,7 +520,7 @@ namespace WelviVio
                     }
                     pkgs = pkgs.TrimEnd(new char[] { ',' });
                     tp[itemsAdded, 10] = pkgs;
-                    tp[itemsAdded, 11] = s(item.note, 64);
+                    tp[itemsAdded, 11] = s(item.note, 64, false);
                     itemsAdded++;
                 }
 
@@ -576,14 +576,14 @@ namespace WelviVio
 
 
         /// <summary>
-        /// Doubles single quotes for SQL string literals ("O'Neil" becomes "O''Neil") and cuts to
-        /// length only when length &gt; 0. Null gives "". The cut comes after doubling, so it can
-        /// split a quote pair.
+        /// With quote, doubles single quotes for SQL string literals ("O'Neil" becomes "O''Neil");
+        /// cuts to length only when length &gt; 0. Null gives "".
         /// </summary>
-        private string s(string s, int length)
+        private string s(string s, int length, bool quote = true)
         {
             if (s == null) return "";
-            s = s.Replace("'", "''");
+            // Values for rawInsert are not doubled here: rawInsert doubles them itself.
+            if (quote) s = s.Replace("'", "''");
             if (length > 0 && s.Length > length) s = s.Substring(0, length);
             return s;
         }

@@ -89,7 +89,7 @@ namespace WelviVio.Tests
                 Assert.Equal(2, conf.getValueDouble(sum, "ITEMS"));
                 Assert.Equal(6, conf.getValueDouble(sum, "QTY"));
 
-                XmlNode fin = ask(pc, "RESPONSE", "TASK", "FINISH", "NOTE", "Poznámka", "INTNOTE", "", "PRINT", "False",
+                XmlNode fin = ask(pc, "RESPONSE", "TASK", "FINISH", "NOTE", "Poznámka pro O'Neila", "INTNOTE", "", "PRINT", "False",
                     "DDTYPE", "0", "PAYMETHOD", "1", "DUE", "14");
                 Assert.Equal("P0041", fin.Attributes["STATE"].Value);
 
@@ -99,7 +99,7 @@ namespace WelviVio.Tests
                 Assert.Equal(141.32, conf.parseDouble(d[0, 2]), 6);
                 Assert.Equal(165, conf.parseDouble(d[0, 3]), 6);
                 Assert.Equal("1", d[0, 4]);
-                Assert.Equal("Poznámka", d[0, 5]);
+                Assert.Equal("Poznámka pro O'Neila", d[0, 5]);
                 string[,] pol = pc.oiDoklady.execSQL("SELECT RefSKz, Mnozstvi, PriceMJ, SDPH, RelSzDPH, SText FROM Dpol WHERE RefAg=" + d[0, 6] + " ORDER BY RefSKz");
                 Assert.Equal(2, pol.GetLength(0));
                 Assert.Equal(new[] { "1", "5", "10", "True", "2", "Rohlík" }, new[] { pol[0, 0], pol[0, 1], pol[0, 2], pol[0, 3], pol[0, 4], pol[0, 5] });
