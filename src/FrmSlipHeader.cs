@@ -166,22 +166,23 @@ namespace WelviVio
 
                 // A leading '@' forces preparation mode on and a leading '#' forces it off. Either
                 // prefix also locks the check-box and is stripped before the lookup. Input with no
-                // prefix clears the mode and leaves the check-box editable.
+                // prefix clears the mode and leaves the check-box editable. CheckState is set, as
+                // Mono raises CheckStateChanged (which switches the type) only for it.
                 if (conf.isIN(dokladType, "9,17") && conf.pripravaEnable)
                 {
                     if (tbText.Text.StartsWith("@"))
                     {
-                        cbRezimPripravy.Checked = true;
+                        cbRezimPripravy.CheckState = CheckState.Checked;
                         cbRezimPripravy.Enabled = false;
                         tbText.Text = tbText.Text.TrimStart('@');
                     } else if (tbText.Text.StartsWith("#"))
                     {
-                        cbRezimPripravy.Checked = false;
+                        cbRezimPripravy.CheckState = CheckState.Unchecked;
                         cbRezimPripravy.Enabled = false;
                         tbText.Text = tbText.Text.TrimStart('#');
                     } else
                     {
-                        cbRezimPripravy.Checked = false;
+                        cbRezimPripravy.CheckState = CheckState.Unchecked;
                         cbRezimPripravy.Enabled = true;
                     }
                 }
@@ -920,7 +921,7 @@ namespace WelviVio
         {
             if (conf.isIN(dokladType, "9,17"))
             {
-                cbRezimPripravy.Checked = false;
+                cbRezimPripravy.CheckState = CheckState.Unchecked;
                 cbRezimPripravy.Enabled = true;
             }
 
