@@ -16,6 +16,22 @@ namespace WelviVio.Tests
             this.server = server;
         }
 
+        /// <summary>A value from the stand-in's databases, its static one (items, stock) attached.</summary>
+        internal static object Data(ServerProcess server, string sql, params object[] values)
+        {
+            string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "server-test-" + server.port, "static.db");
+            return Screens.Server(server, "ATTACH '" + file + "' AS st; " + sql, values);
+        }
+
+        /// <summary>Answers a dialog with Yes, or OK (typing the code that a dialog of type 4 asks for).</summary>
+        internal static bool Confirm(Form f)
+        {
+            if (Screens.Get<TextBox>(f, "tbWrite").Visible)
+                Screens.Get<TextBox>(f, "tbWrite").Text = Screens.Get<Label>(f, "lbPattern").Text;
+            Screens.Call(f, Screens.Get<Button>(f, "btnAno").Visible ? "btnAno_Click" : "btnOK_Click");
+            return true;
+        }
+
         /// <summary>Answers the screens of a check: item entry scans the given codes with their
         /// quantities and goes on to the summary, which finishes; dialogs are confirmed.</summary>
         internal static Func<Form, bool> Checker(List<string> seen, params string[] scans)
@@ -24,17 +40,17 @@ namespace WelviVio.Tests
             answer = f =>
             {
                 if (f is FrmDialog)
-                {
-                    Screens.Call(f, Screens.Get<Button>(f, "btnAno").Visible ? "btnAno_Click" : "btnOK_Click");
-                    return true;
-                }
+                    return Confirm(f);
                 if (f is FrmPriceChecker)
                 {
-                    for (int i = 0; i < scans.Length; i += 2)
+                    seen.AddRange(Screens.Answering(answer, () =>
                     {
-                        Screens.Enter(f, "tbEAN", scans[i]);
-                        Screens.Enter(f, "tbNumber", scans[i + 1]);
-                    }
+                        for (int i = 0; i < scans.Length; i += 2)
+                        {
+                            Screens.Enter(f, "tbEAN", scans[i]);
+                            Screens.Enter(f, "tbNumber", scans[i + 1]);
+                        }
+                    }));
                     seen.AddRange(Screens.Answering(answer, () => Screens.Call(f, "btnNext_Click")));
                     return false;
                 }

@@ -1,0 +1,74 @@
+using System.Collections.Generic;
+using System.Windows.Forms;
+using Xunit;
+
+namespace WelviVio.Tests
+{
+    /// <summary>Stock-take (FrmInvHeader, 10) and the inventory list (14), as the menu opens them.</summary>
+    public class StockTakeTests : IClassFixture<ServerProcess>
+    {
+        private readonly ServerProcess server;
+
+        public StockTakeTests(ServerProcess server)
+        {
+            this.server = server;
+        }
+
+        private object Counted(string ids)
+        {
+            return CheckTests.Data(server, "SELECT i.StavZsk FROM SKzInv i JOIN SKz s ON s.ID=i.RefSKz WHERE i.RefAg=1 AND s.IDS=@p0", ids);
+        }
+
+        [Fact]
+        public void StockTake_CountsAddUp_ItemAndListResets()
+        {
+            Configuration conf;
+            phCommSync pc = Screens.SignIn(server, out conf);
+            object counted = null, reset = null;
+            using (FrmInvHeader header = new FrmInvHeader(conf, pc))
+            {
+                header.Show();
+                Screens.Answering(f =>
+                {
+                    Screens.Enter(f, "tbEAN", "SRB-M6");
+                    Screens.Enter(f, "tbNumber", "480");
+                    Screens.Enter(f, "tbEAN", "8594000100010");
+                    Screens.Enter(f, "tbNumber", "20");
+                    Screens.Enter(f, "tbEAN", "VRT-8");
+                    Screens.Enter(f, "tbNumber", "38");
+                    counted = Counted("VRT-8");
+                    // The item's count is reset from the item entry.
+                    Screens.Answering(CheckTests.Confirm, () => Screens.Call(f, "btnReset_Click"));
+                    reset = Counted("VRT-8");
+                    return false;
+                }, () => Screens.Call(header, "btnTransfer_Click"));
+                Assert.Equal(new object[] { 38.0, 0.0, 500.0 }, new[] { counted, reset, Counted("SRB-M6") });
+
+                // Only admin may reset the whole list.
+                Screens.Call(header, "btnTools_Click");
+                Assert.Contains("FrmDialog: Tato operace je nevratná a k jejímu provedení je oprávněn pouze uživatel 'admin'.",
+                    Screens.Answering(CheckTests.Confirm, () => Screens.Call(header, "btnReset_Click")));
+                Assert.Equal(500.0, Counted("SRB-M6"));
+                conf.selectedUser = "admin";
+                Screens.Answering(CheckTests.Confirm, () => Screens.Call(header, "btnReset_Click"));
+                Assert.Equal(0.0, Counted("SRB-M6"));
+            }
+        }
+
+        [Fact]
+        public void InventoryList_IsStoredForTheChosenStore()
+        {
+            Configuration conf;
+            phCommSync pc = Screens.SignIn(server, out conf);
+            FrmSlipHeader header = new FrmSlipHeader(conf, pc, 14);
+            header.Show();
+            ComboBox store = Screens.Get<ComboBox>(header, "cbInvSklad");
+            store.Text = "PRO";
+            Screens.Call(header, "cbStore_KeyPress", store, new KeyPressEventArgs('\r'));
+            Screens.Answering(CheckTests.Checker(new List<string>(), "SRB-M6", "95"), () => Screens.Call(header, "btnNext_Click"));
+
+            // Numbered from its series, its line on the store's own card of the item.
+            Assert.Equal("IN260001 201 95.0", Screens.Server(server, "SELECT d.Cislo || ' ' || p.RefSKz || ' ' || p.Mnozstvi FROM Doklad d JOIN DokladPol p ON p.RefAg=d.ID WHERE d.Typ=14 AND d.Stav=1"));
+        }
+    }
+}
