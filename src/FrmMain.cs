@@ -111,8 +111,11 @@ namespace WelviVio
                 fd.Dispose();
                 if (!conf.enableOffline || dr != DialogResult.Yes)
                 {
-                    openSettings();
-                    showState();
+                    // Saved settings start again with their address.
+                    if (openSettings())
+                        start();
+                    else
+                        showState();
                     return;
                 }
             }
@@ -205,15 +208,16 @@ namespace WelviVio
             showState();
         }
 
-        private void openSettings()
+        private bool openSettings()
         {
             if (!askPassword())
             {
-                return;
+                return false;
             }
             FrmSettings frm = new FrmSettings(conf, pc);
-            frm.ShowDialog();
+            bool saved = frm.ShowDialog() == DialogResult.OK;
             frm.Dispose();
+            return saved;
         }
 
         /// <summary>

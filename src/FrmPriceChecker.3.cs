@@ -52,8 +52,9 @@ namespace WelviVio
 
             // Only one of the two bars fits the slot: the current package of a packing list, or
             // the scan of full packages and crates into an issue.
-            pnlBalik.Visible = typ == 15 || (!pc.offline && conf.useBaliky && conf.isIN(typ, "0,2,4,5,7,11"));
-            pnlPrepravka.Visible = !pnlBalik.Visible && conf.useBaliky && conf.isIN(typ, "0,2,5,7,11");
+            bool balik = typ == 15 || (!pc.offline && conf.useBaliky && conf.isIN(typ, "0,2,4,5,7,11"));
+            pnlBalik.Visible = balik;
+            pnlPrepravka.Visible = !balik && conf.useBaliky && conf.isIN(typ, "0,2,5,7,11");
 
             btnVrat.Visible = conf.easyVrat && !conf.disableVratka && conf.isIN(typ, "0,2,5");
             btnAdvanced.Visible = !btnVrat.Visible && typ != -1 && typ != 10;
@@ -436,6 +437,9 @@ namespace WelviVio
         private double getQty()
         {
             double q = double.Parse(tbNumber.Text.Replace('.', ','));
+            // Mono's cs-CZ reads an empty text as NaN: refused like text that doesn't parse.
+            if (double.IsNaN(q))
+                throw new FormatException();
             if (qtyMode)
             {
                 double pkg = conf.getValueDouble(xn, "PACKAGESIZE");
@@ -540,6 +544,7 @@ namespace WelviVio
                 if (!double.IsNaN(stav) && qty > stav)
                 {
                     ask("Nedostatek zboží", "Na skladě je jen " + conf.formatNumber(stav, false, 3) + " " + lbMJ.Text + ". Výdej do záporu není povolen.", 2);
+                    focusEntry();
                     return;
                 }
             }
@@ -931,7 +936,8 @@ namespace WelviVio
 
         private void llStock_Click(object sender, EventArgs e)
         {
-            if (xn == null || conf.zakazKlikSklad)
+            // The locations come from the server only.
+            if (xn == null || conf.zakazKlikSklad || pc.offline)
                 return;
             FrmListLocation fl = new FrmListLocation(conf, pc, itemID, "", lbIDS.Text, llEAN.Text, tbName.Text, false, serial);
             fl.ShowDialog();

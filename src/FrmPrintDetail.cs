@@ -408,10 +408,12 @@ namespace WelviVio {
             printed = conf.getValueBool(xn, "PRINTED");
 
             // No printing is set up when offline with typMobilni of -1, or online with printerType
-            // of 0. Only Delete follows the configuration, and both print panels stay hidden.
+            // of 0. Only Delete follows the configuration, both print panels stay hidden and
+            // nothing can be printed.
             if (pc.offline && conf.typMobilni == -1 || (!pc.offline && conf.printerType == 0)) {
                 //bez tisku (offline s typMobilni = -1 / online s printerType = 0)
                 this.btnDel.Enabled = !(conf.offNoDel);
+                this.btnPrint.Enabled = false;
                 this.pnlOffline.Visible = this.pnlOnline.Visible = false;
                 return;
 

@@ -171,6 +171,7 @@ namespace WelviVio
             conf.password = tbPass1.Text;
             conf.wakeNet = cbTest.Checked;
             conf.saveConf();
+            this.DialogResult = DialogResult.OK;
             this.Close();
         }
 

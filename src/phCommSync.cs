@@ -849,7 +849,8 @@ namespace WelviVio
 
 
                 // TYPVC "0" means no tracking. "2" treats the code as a batch with an expiry. Any
-                // other value treats it as a serial number, and that branch also reads dp.
+                // other value treats it as a serial number, and that branch also reads dp (a goods
+                // check, -1, has no document).
                 if (res["TYPVC"] != "0")
                 {
                     if (res["TYPVC"] == "2")
@@ -863,7 +864,7 @@ namespace WelviVio
                     {
                         res.Add("STAVVC", zjistiStavVC(serial, Int32.Parse(info[0, 0])).ToString());
                         res.Add("EVCISLO", serial);
-                        res["QTYEVCCONTAINED"] = dp.getTotalQuantity(Int32.Parse(info[0, 0]),serial).ToString();
+                        res["QTYEVCCONTAINED"] = typDokladu == -1 ? "0" : dp.getTotalQuantity(Int32.Parse(info[0, 0]),serial).ToString();
                     }
                     
                 }
