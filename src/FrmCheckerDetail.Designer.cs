@@ -154,7 +154,6 @@ namespace WelviVio
             this.label2.Name = "label2";
             this.label2.Size = new System.Drawing.Size(240, 17);
             this.label2.TabIndex = 84;
-            this.label2.Text = "plusMobile - RalleZa s.r.o. (c) 2007-2017";
             this.label2.TextAlign = System.Drawing.ContentAlignment.TopRight;
             this.label2.Click += new System.EventHandler(this.label2_Click);
             // 

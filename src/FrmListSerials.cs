@@ -87,7 +87,6 @@ namespace WelviVio
             this.label1.Name = "label1";
             this.label1.Size = new System.Drawing.Size(240, 17);
             this.label1.TabIndex = 248;
-            this.label1.Text = "plusMobile - RalleZa s.r.o. (c) 2007-2017";
             this.label1.TextAlign = System.Drawing.ContentAlignment.TopRight;
             this.label1.Click += new System.EventHandler(this.label1_Click);
             // 

@@ -951,13 +951,13 @@ namespace WelviVio
                     cbAll.Visible = true;
                     if (dokladType == 9)
                         cbAll.Checked = false;
-                    // Setting Checked to a new value raises CheckStateChanged, which calls fillSN;
-                    // fillSN is called directly only when the value already matches, so the list
-                    // loads once either way.
+                    // Setting CheckState to a new value raises CheckStateChanged (on Mono too, unlike
+                    // Checked), which calls fillSN; fillSN is called directly only when the value
+                    // already matches, so the list loads once either way.
                     if (cbAll.Checked == (!conf.isIN(dokladType, "1,4,8,9")))
                         fillSN(!cbAll.Checked);
                     else
-                        cbAll.Checked = !conf.isIN(dokladType, "1,4,8,9");
+                        cbAll.CheckState = conf.isIN(dokladType, "1,4,8,9") ? CheckState.Unchecked : CheckState.Checked;
                 }
             
             
