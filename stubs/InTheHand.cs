@@ -1,5 +1,5 @@
 // Stand-in for InTheHand.Net (32feet Bluetooth library). Bluetooth radios are devices that this
-// machine has none of: the types carry their values, discovery finds no device, and a serial port
+// machine has none of: an address is parsed, discovery finds no device, and a serial port
 // over Bluetooth never opens.
 using System;
 using System.Collections.Generic;
@@ -15,20 +15,11 @@ namespace InTheHand.Net
         {
             return new BluetoothAddress(Convert.ToUInt64(address.Replace(":", "").Replace("-", ""), 16));
         }
-
-        public override string ToString() { return value.ToString("X12"); }
     }
 
     public class BluetoothEndPoint
     {
-        public BluetoothAddress Address { get; private set; }
-        public Guid Service { get; private set; }
-
-        public BluetoothEndPoint(BluetoothAddress address, Guid service)
-        {
-            Address = address;
-            Service = service;
-        }
+        public BluetoothEndPoint(BluetoothAddress address, Guid service) { }
     }
 }
 
@@ -44,8 +35,6 @@ namespace InTheHand.Net.Ports
 {
     public class BluetoothSerialPort
     {
-        public string PortName { get; private set; }
-
         public static BluetoothSerialPort CreateClient(string portName, InTheHand.Net.BluetoothEndPoint endPoint)
         {
             throw new System.IO.IOException("No Bluetooth radio: " + portName + " cannot be opened");
@@ -59,8 +48,6 @@ namespace InTheHand.Net.Sockets
 {
     public class BluetoothDeviceInfo
     {
-        public string DeviceName { get; set; }
-        public InTheHand.Net.BluetoothAddress DeviceAddress { get; set; }
     }
 
     public class BluetoothClient

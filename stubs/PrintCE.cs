@@ -25,11 +25,9 @@ namespace WelviVio
         public double BottomMargin { get; set; }
         public double FontSize { get; set; }
         public bool FontBold { get; set; }
-        public string FontName { get; set; }
         public double LineWidth { get; set; }
         public Color LineColor { get; set; }
         public Color FillColor { get; set; }
-        public Color TextColor { get; set; }
         public double BarcodeHeight { get; set; }
 
         /// <summary>Width of a 80 mm receipt roll in the current unit.</summary>

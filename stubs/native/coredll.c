@@ -5,7 +5,6 @@
  * left alone, and the Bluetooth driver reports that it did not load. */
 #include <stdint.h>
 #include <string.h>
-#include <time.h>
 
 #define SLOTS 256
 static intptr_t keys[SLOTS];
@@ -34,19 +33,7 @@ int32_t SetWindowLong(intptr_t hwnd, int32_t index, int32_t value)
 
 typedef struct { int16_t year, month, dayOfWeek, day, hour, minute, second, ms; } SYSTEMTIME;
 
-void GetSystemTime(SYSTEMTIME *t)
-{
-    struct timespec now;
-    struct tm u;
-    clock_gettime(CLOCK_REALTIME, &now);
-    gmtime_r(&now.tv_sec, &u);
-    t->year = u.tm_year + 1900; t->month = u.tm_mon + 1; t->dayOfWeek = u.tm_wday; t->day = u.tm_mday;
-    t->hour = u.tm_hour; t->minute = u.tm_min; t->second = u.tm_sec; t->ms = now.tv_nsec / 1000000;
-}
-
 uint32_t SetSystemTime(SYSTEMTIME *t) { (void)t; return 0; }
-
-int32_t SetSystemPowerState(void *state, int32_t flags, int32_t options) { (void)state; (void)flags; (void)options; return 0; }
 
 typedef struct {
     uint8_t acLineStatus, batteryFlag, batteryLifePercent, reserved1;
