@@ -75,7 +75,7 @@ namespace WelviVio
             this.amount = amount;
             this.forceCisRada = rada;
             this.print = print;
-            string[,] fa = oiStatic.execSQL("SELECT RefAD FROM FA WHERE ID=" + dokladId);
+            string[,] fa = oiStatic.execSQL("SELECT RefAD FROM FA WHERE ID=@p0", dokladId);
             if (fa.GetLength(0) > 0 && fa[0, 0] != "") customer = conf.parseInt(fa[0, 0]);
         }
 
@@ -105,7 +105,7 @@ namespace WelviVio
             // The partner's price list, read by getPriceFromKompletForCustomer.
             if (customer > -1)
             {
-                string[,] ad = oiStatic.execSQL("SELECT CenyIDS FROM AD WHERE ID=" + customer);
+                string[,] ad = oiStatic.execSQL("SELECT CenyIDS FROM AD WHERE ID=@p0", customer);
                 if (ad.GetLength(0) > 0) cenyID = ad[0, 0];
             }
         }
@@ -137,7 +137,7 @@ namespace WelviVio
         public itemInfo getItemInfo(int id)
         {
             itemInfo info = new itemInfo();
-            string[,] skz = oiStatic.execSQL("SELECT IDS, EAN, Nazev, MJ, SText, RelSkTyp FROM SKz WHERE ID=" + id);
+            string[,] skz = oiStatic.execSQL("SELECT IDS, EAN, Nazev, MJ, SText, RelSkTyp FROM SKz WHERE ID=@p0", id);
             if (skz.GetLength(0) > 0)
             {
                 info.ids = skz[0, 0];

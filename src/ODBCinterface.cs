@@ -361,6 +361,32 @@ namespace WelviVio
             }
         }
 
+        /// <summary>
+        /// execSQL and updSQL with the values handed to the command as parameters @p0, @p1, ...
+        /// </summary>
+        public string[,] execSQL(string command, params object[] values)
+        {
+            setParameters(values);
+            string[,] output = execSQL(command);
+            oleComm.Parameters.Clear();
+            return output;
+        }
+
+        public int updSQL(string command, params object[] values)
+        {
+            setParameters(values);
+            int i = updSQL(command);
+            oleComm.Parameters.Clear();
+            return i;
+        }
+
+        private void setParameters(object[] values)
+        {
+            oleComm.Parameters.Clear();
+            for (int i = 0; i < values.Length; i++)
+                oleComm.Parameters.AddWithValue("@p" + i, values[i]);
+        }
+
         public void disconnect()
         {
             oleCon.Close();

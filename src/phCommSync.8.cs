@@ -45,7 +45,7 @@ namespace WelviVio
         /// </summary>
         private tiskDoklad nactiDoklad(int cislo, bool noPrices)
         {
-            string[,] d = oiDoklady.execSQL("SELECT TypDokladu, TypDanoveho, Cislo, Datum, DatDo, RefAD, RefADdod, RelForUh, Poznamka, CiziMena, Ratio, PriceVAT, Rounding, FIK, BKP, PKP FROM D WHERE ID=" + cislo);
+            string[,] d = oiDoklady.execSQL("SELECT TypDokladu, TypDanoveho, Cislo, Datum, DatDo, RefAD, RefADdod, RelForUh, Poznamka, CiziMena, Ratio, PriceVAT, Rounding, FIK, BKP, PKP FROM D WHERE ID=@p0", cislo);
             if (d.GetLength(0) == 0) return null;
 
             tiskDoklad td = new tiskDoklad();
@@ -69,22 +69,22 @@ namespace WelviVio
             if (t.GetLength(0) > 0) tiskAdresa(td.firma, t, "IČ: ", "DIČ: ");
             if (conf.parseInt(d[0, 5]) > 0)
             {
-                t = oiStatic.execSQL("SELECT Firma, Jmeno, Ulice, PSC, Obec, ICO, DIC FROM AD WHERE ID=" + d[0, 5]);
+                t = oiStatic.execSQL("SELECT Firma, Jmeno, Ulice, PSC, Obec, ICO, DIC FROM AD WHERE ID=@p0", d[0, 5]);
                 if (t.GetLength(0) > 0) tiskAdresa(td.partner, t, "IČ: ", "DIČ: ");
             }
             if (conf.parseInt(d[0, 6]) > 0)
             {
-                t = oiStatic.execSQL("SELECT Firma2, Jmeno2, Ulice2, PSC2, Obec2 FROM ADdodaci WHERE ID=" + d[0, 6]);
+                t = oiStatic.execSQL("SELECT Firma2, Jmeno2, Ulice2, PSC2, Obec2 FROM ADdodaci WHERE ID=@p0", d[0, 6]);
                 if (t.GetLength(0) > 0) tiskAdresa(td.prijemce, t, "", "");
             }
             td.uhrada = "";
             if (conf.parseInt(d[0, 7]) > -1)
             {
-                t = oiStatic.execSQL("SELECT IDS FROM sFormUh WHERE ID=" + d[0, 7]);
+                t = oiStatic.execSQL("SELECT IDS FROM sFormUh WHERE ID=@p0", d[0, 7]);
                 if (t.GetLength(0) > 0) td.uhrada = t[0, 0];
             }
 
-            string[,] p = oiDoklady.execSQL("SELECT RefSKz, Mnozstvi, PriceMJ, Discount, SDPH, RelSzDPH, VCislo, SText, Pozn FROM Dpol WHERE RefAg=" + cislo);
+            string[,] p = oiDoklady.execSQL("SELECT RefSKz, Mnozstvi, PriceMJ, Discount, SDPH, RelSzDPH, VCislo, SText, Pozn FROM Dpol WHERE RefAg=@p0", cislo);
             for (int i = 0; i < p.GetLength(0); i++)
             {
                 tiskRadek r = new tiskRadek();
@@ -92,7 +92,7 @@ namespace WelviVio
                 r.serial = p[i, 6];
                 r.pozn = p[i, 8];
                 r.mj = "";
-                string[,] skz = oiStatic.execSQL("SELECT MJ, Nazev FROM SKz WHERE ID=" + p[i, 0]);
+                string[,] skz = oiStatic.execSQL("SELECT MJ, Nazev FROM SKz WHERE ID=@p0", p[i, 0]);
                 if (skz.GetLength(0) > 0)
                 {
                     r.mj = skz[0, 0];

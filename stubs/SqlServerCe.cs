@@ -78,6 +78,7 @@ namespace System.Data.SqlServerCe
         public SqlCeConnection Connection { get; set; }
         public string CommandText { get; set; }
         public int CommandTimeout { get; set; }
+        public SqlCeParameterCollection Parameters { get; } = new SqlCeParameterCollection();
 
         private SqliteCommand Build(string sql)
         {
@@ -85,6 +86,8 @@ namespace System.Data.SqlServerCe
                 throw new InvalidOperationException("The connection is not open");
             SqliteCommand cmd = Connection.inner.CreateCommand();
             cmd.CommandText = sql;
+            foreach (var p in Parameters)
+                cmd.Parameters.AddWithValue(p.Key, p.Value);
             return cmd;
         }
 
@@ -118,6 +121,12 @@ namespace System.Data.SqlServerCe
         }
 
         public void Dispose() { }
+    }
+
+    /// <summary>The command's values by name ("@p0"), handed on to SQLite's parameters.</summary>
+    public class SqlCeParameterCollection : System.Collections.Generic.Dictionary<string, object>
+    {
+        public void AddWithValue(string name, object value) { this[name] = value; }
     }
 
     public class SqlCeDataReader

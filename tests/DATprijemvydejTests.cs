@@ -100,7 +100,7 @@ namespace WelviVio.Tests
                 Assert.Equal(165, conf.parseDouble(d[0, 3]), 6);
                 Assert.Equal("1", d[0, 4]);
                 Assert.Equal("Poznámka pro O'Neila", d[0, 5]);
-                string[,] pol = pc.oiDoklady.execSQL("SELECT RefSKz, Mnozstvi, PriceMJ, SDPH, RelSzDPH, SText FROM Dpol WHERE RefAg=" + d[0, 6] + " ORDER BY RefSKz");
+                string[,] pol = pc.oiDoklady.execSQL("SELECT RefSKz, Mnozstvi, PriceMJ, SDPH, RelSzDPH, SText FROM Dpol WHERE RefAg=@p0 ORDER BY RefSKz", d[0, 6]);
                 Assert.Equal(2, pol.GetLength(0));
                 Assert.Equal(new[] { "1", "5", "10", "True", "2", "Rohlík" }, new[] { pol[0, 0], pol[0, 1], pol[0, 2], pol[0, 3], pol[0, 4], pol[0, 5] });
                 Assert.Equal(new[] { "2", "1", "100", "False", "1", "Mléko" }, new[] { pol[1, 0], pol[1, 1], pol[1, 2], pol[1, 3], pol[1, 4], pol[1, 5] });
