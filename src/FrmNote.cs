@@ -110,15 +110,15 @@ namespace WelviVio
             tbSlevaDoklad.Text = conf.getValueDoubleFormat(xn, "SLEVADOKLAD", false, 2);
             tbSlevaPolozky.Text = conf.getValueDoubleFormat(xn, "SLEVAPOLOZKY", false, 2);
 
-            // Setting Checked raises the CheckStateChanged handlers, which redo the enabling of
+            // Setting CheckState raises the CheckStateChanged handlers, which redo the enabling of
             // the text boxes set just above. They fire only when the value actually changes.
-            cbSlevaDoklad.Checked = (conf.getValueDouble(xn, "SLEVADOKLAD") == 0.0 ? false : true);
-            cbSlevaPolozky.Checked = (conf.getValueDouble(xn, "SLEVAPOLOZKY") == 0.0 ? false : true);
+            cbSlevaDoklad.CheckState = (conf.getValueDouble(xn, "SLEVADOKLAD") == 0.0 ? CheckState.Unchecked : CheckState.Checked);
+            cbSlevaPolozky.CheckState = (conf.getValueDouble(xn, "SLEVAPOLOZKY") == 0.0 ? CheckState.Unchecked : CheckState.Checked);
             cbSlevaPolZlevnene.Checked = (conf.getValueBool(xn, "SLEVAZLEVNENE"));
 
             if (conf.getValue(xn, "FOREIGN") != "")
             {
-                cbForeign.Checked = true;
+                cbForeign.CheckState = CheckState.Checked;
                 if (!cboForeign.Items.Contains(conf.getValue(xn, "FOREIGN")))
                 {
                     cboForeign.Items.Add(conf.getValue(xn, "FOREIGN"));
@@ -132,7 +132,7 @@ namespace WelviVio
             }
             else
             {
-                cbForeign.Checked = false;
+                cbForeign.CheckState = CheckState.Unchecked;
             }
 
 
@@ -140,18 +140,18 @@ namespace WelviVio
             {
                 if (cboCrada.Items.Contains(conf.getValue(xn, "CRADA")))
                 {
-                    cbCrada.Checked = true;
+                    cbCrada.CheckState = CheckState.Checked;
                     cboCrada.SelectedItem = conf.getValue(xn, "CRADA");
                 }
                 else
                 {
-                    cbCrada.Checked = false;
+                    cbCrada.CheckState = CheckState.Unchecked;
                 }
 
             }
             else if (conf.getValue(xn, "CRADAFADES") != "" && subType == 1)
             {
-                cbCrada.Checked = true;
+                cbCrada.CheckState = CheckState.Checked;
                 // A stored series the server did not list is appended here, so it can still be
                 // shown. loadCiselneRady leaves it unchecked in that case.
                 if (!cboCrada.Items.Contains(conf.getValue(xn, "CRADAFADES")))
@@ -163,7 +163,7 @@ namespace WelviVio
             }
             else
             {
-                cbCrada.Checked = false;
+                cbCrada.CheckState = CheckState.Unchecked;
             }
 
             lbDatum.Enabled = dtpDatum.Enabled = conf.canChangeDate;
@@ -203,7 +203,7 @@ namespace WelviVio
             }
             if (conf.getValue(xn, "FOREIGN") != "")
             {
-                cbForeign.Checked = true;
+                cbForeign.CheckState = CheckState.Checked;
                 // A stored currency missing from the server list is appended so it can be
                 // selected. It then has no entry in ratios.
                 if (!cboForeign.Items.Contains(conf.getValue(xn, "FOREIGN")))
@@ -214,7 +214,7 @@ namespace WelviVio
             }
             else
             {
-                cbForeign.Checked = false;
+                cbForeign.CheckState = CheckState.Unchecked;
                 if (cboForeign.Items.Count > 0)
                 {
                     cboForeign.SelectedIndex = 0;
@@ -252,28 +252,28 @@ namespace WelviVio
                 if (cboCrada.Items.Contains(conf.getValue(xn, "CRADA")))
                 {
                     cboCrada.SelectedItem = conf.getValue(xn, "CRADA");
-                    cbCrada.Checked = true;
+                    cbCrada.CheckState = CheckState.Checked;
                 }
                 else
                 {
-                    cbCrada.Checked = false;
+                    cbCrada.CheckState = CheckState.Unchecked;
                 }
             }
             else if (conf.getValue(xn, "CRADAFADES") != "" && subType == 1)
             {
                 if (cboCrada.Items.Contains(conf.getValue(xn, "CRADAFADES")))
                 {
-                    cbCrada.Checked = true;
+                    cbCrada.CheckState = CheckState.Checked;
                     cboCrada.SelectedItem = conf.getValue(xn, "CRADAFADES");
                 }
                 else
                 {
-                    cbCrada.Checked = false;
+                    cbCrada.CheckState = CheckState.Unchecked;
                 }
             }
             else
             {
-                cbCrada.Checked = false;
+                cbCrada.CheckState = CheckState.Unchecked;
             }
 
             // Ensures a selection exists whenever the list is non-empty. btnFinish_Click_1 calls
@@ -309,7 +309,7 @@ namespace WelviVio
             }
             if (conf.getValue(xn, "UCET") != "")
             {
-                cbVlastniUcet.Checked = true;
+                cbVlastniUcet.CheckState = CheckState.Checked;
                 if (!cbBanka.Items.Contains(conf.getValue(xn, "UCET")))
                 {
                     cbBanka.Items.Add(conf.getValue(xn, "UCET"));
@@ -318,7 +318,7 @@ namespace WelviVio
             }
             else
             {
-                cbVlastniUcet.Checked = false;
+                cbVlastniUcet.CheckState = CheckState.Unchecked;
                 if (cbBanka.Items.Count > 0)
                 {
                     cbBanka.SelectedIndex = 0;
@@ -336,7 +336,7 @@ namespace WelviVio
             cbSlevaDoklad.Enabled = tbSlevaDoklad.Enabled = !cboForeign.Enabled;
             if (cbForeign.Enabled)
             {
-                cbSlevaDoklad.Checked = false;
+                cbSlevaDoklad.CheckState = CheckState.Unchecked;
             }
         }
 

@@ -171,17 +171,17 @@ namespace WelviVio
                 {
                     if (tbText.Text.StartsWith("@"))
                     {
-                        cbRezimPripravy.Checked = true;
+                        cbRezimPripravy.CheckState = CheckState.Checked;
                         cbRezimPripravy.Enabled = false;
                         tbText.Text = tbText.Text.TrimStart('@');
                     } else if (tbText.Text.StartsWith("#"))
                     {
-                        cbRezimPripravy.Checked = false;
+                        cbRezimPripravy.CheckState = CheckState.Unchecked;
                         cbRezimPripravy.Enabled = false;
                         tbText.Text = tbText.Text.TrimStart('#');
                     } else
                     {
-                        cbRezimPripravy.Checked = false;
+                        cbRezimPripravy.CheckState = CheckState.Unchecked;
                         cbRezimPripravy.Enabled = true;
                     }
                 }
@@ -920,7 +920,7 @@ namespace WelviVio
         {
             if (conf.isIN(dokladType, "9,17"))
             {
-                cbRezimPripravy.Checked = false;
+                cbRezimPripravy.CheckState = CheckState.Unchecked;
                 cbRezimPripravy.Enabled = true;
             }
 

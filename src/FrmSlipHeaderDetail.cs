@@ -21,7 +21,7 @@ namespace WelviVio
             this.conf = conf;
             this.pc = pc;
             this.parent = parent;
-            cbText.Checked = parent.userText;
+            cbText.CheckState = parent.userText ? CheckState.Checked : CheckState.Unchecked;
             tbText.Text = parent.text;
             cbNoVAT.Checked = parent.noVAT;
             ratios = new Dictionary<string, double>();
@@ -68,7 +68,7 @@ namespace WelviVio
             // follow.
             if (foreign != "")
             {
-                cbForeign.Checked = true;
+                cbForeign.CheckState = CheckState.Checked;
                 if (!cboForeign.Items.Contains(foreign))
                     cboForeign.Items.Add(foreign);
                 cboForeign.SelectedItem = foreign;
@@ -77,7 +77,7 @@ namespace WelviVio
             }
             else
             {
-                cbForeign.Checked = false;
+                cbForeign.CheckState = CheckState.Unchecked;
                 // With no stored currency the first entry is preselected, so
                 // cboForeign_TextChanged_1 sets the rate label and the "1 X =" caption from the
                 // server ratios.
@@ -116,7 +116,7 @@ namespace WelviVio
             }
             if (cbCentre.Items.Count == 0)
             {
-                chbCentre.Checked = false;
+                chbCentre.CheckState = CheckState.Unchecked;
                 chbCentre.Enabled = false;
                 cbCentre.Enabled = false;
             }
@@ -130,11 +130,11 @@ namespace WelviVio
                 // parent by btnFinish_Click_1.
                 if (conf.lastCentre != -1)
                 {
-                    chbCentre.Checked = true;
+                    chbCentre.CheckState = CheckState.Checked;
                 }
                 else
                 {
-                    chbCentre.Checked = false;
+                    chbCentre.CheckState = CheckState.Unchecked;
                 }
             }
             t = new Dictionary<string, string>() { { "TASK", "ACTIVITIES" } };
@@ -164,7 +164,7 @@ namespace WelviVio
             }
             if (cbActivity.Items.Count == 0)
             {
-                chbActivity.Checked = false;
+                chbActivity.CheckState = CheckState.Unchecked;
                 chbActivity.Enabled = false;
                 cbActivity.Enabled = false;
             }
@@ -174,11 +174,11 @@ namespace WelviVio
                     cbActivity.SelectedIndex = 0;
                 if (conf.lastActivity != -1)
                 {
-                    chbActivity.Checked = true;
+                    chbActivity.CheckState = CheckState.Checked;
                 }
                 else
                 {
-                    chbActivity.Checked = false;
+                    chbActivity.CheckState = CheckState.Unchecked;
                 }
             }
 
