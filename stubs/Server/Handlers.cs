@@ -18,7 +18,7 @@ namespace WelviVio.Server
 
     internal static partial class Program
     {
-        static readonly int[] outTypes = { 0, 2, 5, 7, 11, 16, 20 }, inTypes = { 1, 4, 8 }, orderTypes = { 7, 8, 11, 16, 17, 20 };
+        static readonly int[] outTypes = { 0, 2, 5, 7, 11, 16, 20 }, inTypes = { 1, 4, 8 }, orderTypes = { 7, 8, 11, 16, 20 };
 
         static Dictionary<string, object> Doc(long id) { return Q("SELECT * FROM Doklad WHERE ID=@p0", id).FirstOrDefault(); }
 
@@ -234,7 +234,7 @@ namespace WelviVio.Server
             int typ = AI(r, "TYPDOKLADU"), inv = AI(r, "INVID");
             string look = A(r, "LOOKUP").Replace('#', '-').Replace('*', '-'), found = "", size = null, mj = null, serial = A(r, "SERIAL"), batch = A(r, "BATCH");
             var doc = typ != -1 && typ != 10 ? Doc(ss.doc) : null;
-            string scope = typ == 10 && inv > 0 ? " AND s.ID IN (SELECT RefSKz FROM SKzInv WHERE RefAg=" + inv + ")" : " AND s.RefSklad=" + (doc == null ? ss.stock : I(doc["Sklad"]));
+            string scope = typ == 10 && inv > 0 ? " AND s.ID IN (SELECT RefSKz FROM SKzInv WHERE RefAg=@p3)" : " AND s.RefSklad=@p4";
             List<Dictionary<string, object>> f = new List<Dictionary<string, object>>();
             if (A(r, "ID") != "")
             {
@@ -250,7 +250,8 @@ namespace WelviVio.Server
                     {
                         found = w[0];
                         f = Q("SELECT DISTINCT s.ID, s.secondaryEAN, n.MJkoefEAN, n.MJEAN, v.VCislo FROM SKz s LEFT JOIN SKzNC n ON n.RefAg=s.ID AND n.EAN=@p0 " +
-                            "LEFT JOIN SKzVC v ON v.RefAG=s.ID AND v.VCislo=@p0 WHERE " + w[1] + scope, look, "%/" + look + ":%", "%/" + look + "/%");
+                            "LEFT JOIN SKzVC v ON v.RefAG=s.ID AND v.VCislo=@p0 WHERE " + w[1] + scope, look, "%/" + look + ":%", "%/" + look + "/%",
+                            inv, doc == null ? ss.stock : I(doc["Sklad"]));
                     }
                 if (f.Count == 1 && f[0]["MJkoefEAN"] != null) { size = S(f[0]["MJkoefEAN"]); mj = S(f[0]["MJEAN"]); }
                 else if (f.Count == 1 && S(f[0]["secondaryEAN"]).Contains("/" + look + ":"))
@@ -390,16 +391,22 @@ namespace WelviVio.Server
         static List<Dictionary<string, object>> SlipLines(Dictionary<string, object> doc)
         {
             int t = I(doc["Typ"]);
-            if (t == 9 || t == 19)
+            if (t == 9 || t == 17 || t == 19)
             {
-                string ids = t == 9 ? S(doc["RefObj"]) : string.Join(",", S(doc["Text"]).Split(',').Select(x => I(x)).Where(x => x > 0));
+                string ids = t != 19 ? S(doc["RefObj"]) : string.Join(",", SlipIds(doc));
                 return Q("SELECT p.ID, p.RefAg, p.RefSKz, p.Mnozstvi AS Plan, p.Cena, p.SDPH, p.Sleva, p.RelDPH, p.VCislo, p.Pozn, s.IDS, s.EAN, s.Nazev, s.SText, " +
                     "s.RelSKzVC, (SELECT sum(Mnozstvi) FROM DokladPol d WHERE d.RefAg=@p0 AND d.RadID=p.ID) AS Hotovo FROM DokladPol p " +
-                    "JOIN SKz s ON s.ID=p.RefSKz WHERE p.RefAg IN (" + (ids == "" ? "-1" : ids) + ") ORDER BY p.ID", doc["ID"]);
+                    "JOIN SKz s ON s.ID=p.RefSKz WHERE instr(',' || @p1 || ',', ',' || p.RefAg || ',') > 0 ORDER BY p.ID", doc["ID"], ids);
             }
             return Q("SELECT p.ID, p.RefAg, p.RefSKz, p.Mnozstvi-p.Plneno AS Plan, p.Cena, p.SDPH, p.Sleva, p.RelDPH, '' AS VCislo, '' AS Pozn, s.IDS, s.EAN, " +
                 "s.Nazev, s.SText, s.RelSKzVC, (SELECT sum(Mnozstvi) FROM DokladPol d WHERE d.RefAg=@p0 AND d.RadID=p.ID) AS Hotovo FROM ObjPol p " +
                 "JOIN SKz s ON s.ID=p.RefSKz WHERE p.RefAg=@p1 ORDER BY p.ID", doc["ID"], orderTypes.Contains(t) ? doc["RefObj"] : -1);
+        }
+
+        /// <summary>The slips of a multi-document check: DOKLADY of its CREATE, "table.id,table.id".</summary>
+        static IEnumerable<int> SlipIds(Dictionary<string, object> doc)
+        {
+            return S(doc["Text"]).Split(',').Select(x => I(x.Substring(x.LastIndexOf('.') + 1))).Where(x => x > 0);
         }
 
         /// <summary>The document's lines that belong to no line of its order or slip.</summary>
@@ -486,8 +493,7 @@ namespace WelviVio.Server
                 // The checked slips are marked checked (2) or incomplete (1): something missing,
                 // over or not on the slip.
                 int state = Complete(doc) ? 2 : 1;
-                string ids = t == 9 ? S(doc["RefObj"]) : S(doc["Text"]);
-                foreach (int id in ids.Split(',').Select(x => I(x)).Where(x => x > 0)) X("UPDATE Doklad SET Kontrola=@p0 WHERE ID=@p1", state, id);
+                foreach (int id in t == 9 ? new[] { I(doc["RefObj"]) } : SlipIds(doc)) X("UPDATE Doklad SET Kontrola=@p0 WHERE ID=@p1", state, id);
                 X("UPDATE Doklad SET Stav=1 WHERE ID=@p0", ss.doc);
             }
             else if (t == 15 || t == 17)
@@ -731,18 +737,23 @@ namespace WelviVio.Server
                     return Reply("CASES", "CASE", Q("SELECT * FROM Obaly WHERE IDS=@p0", cislo).Select(x =>
                         Row("IDOBALU", x["ID"], "IDSOBALU", x["IDS"], "CANOPEN", B(x["CanOpen"]), "NAZEVOBALU", x["Nazev"], "KAPACITA", x["Kapacita"])));
                 case "CLEAR":
-                    foreach (string c in A(r, "CASES").Split(',').Where(x => x != ""))
+                    // An emptied crate can be filled again (CANOPEN), a filled one only emptied.
+                    foreach (string c in A(r, "CASES").Split(';').Where(x => x != ""))
+                    {
                         X("DELETE FROM ObalyObsah WHERE RefObal IN (SELECT ID FROM Obaly WHERE IDS=@p0 OR ID=@p1)", c, I(c));
+                        X("UPDATE Obaly SET CanOpen=1 WHERE IDS=@p0 OR ID=@p1", c, I(c));
+                    }
                     return State("OK");
                 case "TRANSSTART": ss.fill.Clear(); return State("OK");
                 case "FILL": ss.fill.Add(new[] { A(r, "CASES"), A(r, "ID"), A(r, "QTY"), A(r, "SERIAL"), A(r, "EXP") }); return State("OK");
                 case "TRANSFER":
                     foreach (string[] f in ss.fill)
-                        foreach (string c in f[0].Split(',').Where(x => x != ""))
+                        foreach (string c in f[0].Split(';').Where(x => x != ""))
                         {
                             long exp;
                             X("INSERT INTO ObalyObsah SELECT ID, @p1, @p2, @p3, @p4 FROM Obaly WHERE IDS=@p0 OR ID=@p5", c, I(f[1]), D(f[2]), f[3],
                                 long.TryParse(f[4], out exp) && exp > 0 ? (object)new DateTime(exp) : null, I(c));
+                            X("UPDATE Obaly SET CanOpen=0 WHERE IDS=@p0 OR ID=@p1", c, I(c));
                         }
                     ss.fill.Clear();
                     return State("OK");

@@ -71,7 +71,7 @@ namespace WelviVio.Server
                 Run(st, File.ReadAllText(Path.Combine(exeDir, "static.sql")));
             db = Open(serverFile);
             Run(db, File.ReadAllText(Path.Combine(exeDir, "server.sql")));
-            Run(db, "ATTACH '" + staticFile.Replace("'", "''") + "' AS st");
+            X("ATTACH @p0 AS st", staticFile);
             Run(db, File.ReadAllText(Path.Combine(exeDir, "data.sql")));
             // The SQL text command speaks the server database's own column names.
             erp = Open(staticFile);

@@ -7,7 +7,7 @@ CREATE TABLE Settings (Nazev nvarchar(64) PRIMARY KEY, Hodnota nvarchar(255));
 CREATE TABLE Ares (ICO nvarchar(10) PRIMARY KEY, DIC nvarchar(20), Firma nvarchar(64), Ulice nvarchar(64),
   PSC nvarchar(10), Obec nvarchar(64));
 -- Orders and invoices whose lines documents are made from. Druh OBP received order (types 7, 16,
--- 17, 20), OBV issued order (8), FA invoice (11, Cislo = FA.Cislo). Vyrizeno 1 when fulfilled.
+-- 20), OBV issued order (8), FA invoice (11, Cislo = FA.Cislo). Vyrizeno 1 when fulfilled.
 CREATE TABLE Obj (ID int PRIMARY KEY, Druh nvarchar(4), Cislo nvarchar(20), Datum datetime, DatOd datetime,
   DatDo datetime, RefAD int, RefDod int, RefZAK int, SText nvarchar(64), Mena nvarchar(3), Kurs float,
   Vyrizeno int DEFAULT 0, Storno nvarchar(32) DEFAULT '', Cil int DEFAULT 1);
