@@ -283,7 +283,7 @@ namespace WelviVio.Server
                         var set = Q("SELECT Nazev, Hodnota FROM Settings").ToDictionary(x => (string)x["Nazev"], x => (string)x["Hodnota"]);
                         set["presnyCas"] = DateTime.Now.ToString("yyyy-MM-dd-HH-mm-ss", Inv);
                         return One("SETTINGS", "SETTING", set);
-                    case "LOGIN": return Reply("USERS", "USER", ss.user == null ? new Dictionary<string, string>[0] : new[] { Row("USERNAME", ss.user) });
+                    case "LOGIN": return One("USERS", "USER", Row("USERNAME", ss.user ?? ""));
                     case "VERSION": return One("VERSIONS", "VERSION", Row("VERSION", version));
                     case "FILE": case "FILE4": return One("FILES", "FILE", Row("UPDATE", "", "TOOL", "", "XT", ""));
                     case "DLL4": return One("FILES", "DLL", Row("FILECONTENT", ""));
