@@ -18,6 +18,7 @@ namespace WelviVio.Server
 
     internal static partial class Program
     {
+        static readonly CultureInfo Cz = new CultureInfo("cs-CZ");
         static readonly int[] outTypes = { 0, 2, 5, 7, 11, 16, 20 }, inTypes = { 1, 4, 8 }, orderTypes = { 7, 8, 11, 16, 17, 20 };
 
         static Dictionary<string, object> Doc(long id) { return Q("SELECT * FROM Doklad WHERE ID=@p0", id).FirstOrDefault(); }
@@ -444,8 +445,9 @@ namespace WelviVio.Server
             if (mena != S(doc["Mena"]))
                 X("UPDATE DokladPol SET Cena=Cena*@p0/@p1 WHERE RefAg=@p2", S(doc["Mena"]) == "" ? 1 : old, mena == "" ? 1 : kurs, ss.doc);
             long date;
-            X("UPDATE Doklad SET Mena=@p0, Kurs=@p1, Rada=@p2, SlevaDoklad=@p3, Ucet=@p4, Datum=ifnull(@p5, Datum) WHERE ID=@p6", mena, mena == "" ? 1 : kurs,
-                A(r, "CRADA"), AD(r, "SLEVADOKLAD"), A(r, "UCET"), long.TryParse(A(r, "DATE"), out date) && date > 0 ? (object)new DateTime(date) : null, ss.doc);
+            X("UPDATE Doklad SET Mena=@p0, Kurs=@p1, Rada=@p2, SlevaDoklad=@p3, Ucet=@p4, Datum=ifnull(@p5, Datum), SlevaPolozky=@p7, SlevaZlevnene=@p8 WHERE ID=@p6", mena, mena == "" ? 1 : kurs,
+                A(r, "CRADA"), AD(r, "SLEVADOKLAD"), A(r, "UCET"), long.TryParse(A(r, "DATE"), out date) && date > 0 ? (object)new DateTime(date) : null, ss.doc,
+                AD(r, "SLEVAPOLOZKY"), AB(r, "SLEVAZLEVNENE"));
             return State("OK");
         }
 
@@ -454,16 +456,16 @@ namespace WelviVio.Server
             var doc = Doc(ss.doc);
             int t = I(doc["Typ"]);
             var lines = Lines(ss.doc);
-            double net = 0, gross = 0, sleva = 1 - D(doc["SlevaDoklad"]) / 100;
-            foreach (var l in lines) { double n, g; Amount(l, out n, out g); net += n; gross += g; }
+            double net, gross;
+            Totals(doc, out net, out gross);
             bool sklad = !outTypes.Contains(t) || lines.Where(l => I(l["RefSKz"]) > 0).All(l =>
                 D(V("SELECT Stav FROM SKzStav WHERE SKzID=@p0", l["RefSKz"])) >= InDoc(ss.doc, I(l["RefSKz"]), null));
             bool total = Complete(doc);
-            var res = Row("ITEMS", lines.Count, "QTY", lines.Sum(l => D(l["Mnozstvi"])), "PRICE", net * sleva, "PRICEVAT", gross * sleva,
+            var res = Row("ITEMS", lines.Count, "QTY", lines.Sum(l => D(l["Mnozstvi"])), "PRICE", net, "PRICEVAT", gross,
                 "FOREIGN", doc["Mena"], "RATIO", doc["Kurs"], "DATE", Ticks(doc["Datum"], DateTime.Now.Ticks), "COMPLETESKLAD", sklad, "COMPLETETOTAL", total,
                 "BALIKY", lines.Select(l => S(l["BalniID"])).Where(x => x != "").Distinct().Count(), "CRADA", doc["Rada"], "UCET", doc["Ucet"],
-                "SLEVADOKLAD", doc["SlevaDoklad"], "SLEVAPOLOZKY", 0, "SLEVAZLEVNENE", false);
-            if (t == 0)
+                "SLEVADOKLAD", doc["SlevaDoklad"], "SLEVAPOLOZKY", doc["SlevaPolozky"], "SLEVAZLEVNENE", B(doc["SlevaZlevnene"]));
+            if (t == 0 || t == 7)
             {
                 var a = Q("SELECT RelFormUh, Splatnost FROM AD WHERE ID=@p0", doc["RefAD"]).FirstOrDefault();
                 res["UHRADA"] = S(a == null || a["RelFormUh"] == null ? (object)1 : a["RelFormUh"]);
@@ -473,13 +475,38 @@ namespace WelviVio.Server
             return One("SUMMARYS", "SUMMARY", res);
         }
 
+        /// <summary>The document's totals after the line discount for every line (SlevaPolozky, on
+        /// lines with a discount of their own only with SlevaZlevnene, as DATitem.getTotalDiscount
+        /// joins them) and the document discount (SlevaDoklad).</summary>
+        static void Totals(Dictionary<string, object> doc, out double net, out double gross)
+        {
+            net = gross = 0;
+            double pol = D(doc["SlevaPolozky"]) / 100, sleva = 1 - D(doc["SlevaDoklad"]) / 100;
+            foreach (var l in Lines(I(doc["ID"])))
+            {
+                double n, g, k = (D(l["Sleva"]) == 0 || B(doc["SlevaZlevnene"]) ? 1 - pol : 1) * sleva;
+                Amount(l, out n, out g);
+                net += n * k;
+                gross += g * k;
+            }
+        }
+
+        /// <summary>A total with VAT rounded as the terminal rounds it (offRoundSmer 0 none, 1 nearest,
+        /// 2 up, 3 down; offRoundHal 0 whole units, 1 halves, 2 tenths: Configuration.formatNumberRound).</summary>
+        static double Rounded(double v)
+        {
+            int smer = I(Setting("offRoundSmer"), 1), hal = I(Setting("offRoundHal"), 0);
+            double step = hal == 1 ? 2 : hal == 2 ? 10 : 1;
+            return smer == 1 ? Math.Round(v * step, MidpointRounding.AwayFromZero) / step : smer == 2 ? Math.Ceiling(v * step) / step : smer == 3 ? Math.Floor(v * step) / step : v;
+        }
+
         static string Finish(Session ss, XmlElement r)
         {
             var doc = Doc(ss.doc);
             if (doc == null) return State("ERR");
             int t = I(doc["Typ"]);
-            X("UPDATE Doklad SET Pozn=@p0, PoznInt=@p1, Sledovani=@p2, Podtyp=@p3, FormUh=@p4, DatSplat=@p5 WHERE ID=@p6", A(r, "NOTE"), A(r, "INTNOTE"),
-                A(r, "TRACKING"), Math.Max(0, AI(r, "DDTYPE")), AI(r, "PAYMETHOD"), DateTime.Today.AddDays(Math.Max(0, AI(r, "DUE"))), ss.doc);
+            X("UPDATE Doklad SET Pozn=@p0, PoznInt=@p1, Sledovani=@p2, Podtyp=@p3, FormUh=@p4, DatSplat=@p5, Vytisteno=@p7 WHERE ID=@p6", A(r, "NOTE"), A(r, "INTNOTE"),
+                A(r, "TRACKING"), Math.Max(0, AI(r, "DDTYPE")), AI(r, "PAYMETHOD"), DateTime.Today.AddDays(Math.Max(0, AI(r, "DUE"))), ss.doc, AB(r, "PRINT"));
             string res = "OK";
             if (t == 9 || t == 19)
             {
@@ -585,6 +612,7 @@ namespace WelviVio.Server
                   DateTime.TryParseExact(f[7], "yyyy-MM-dd", Inv, DateTimeStyles.None, out exp) ? (object)exp : null, f[8], f[9], f.Length > 10 ? f[10] : "");
             }
             if (AI(r, "TYPDOKLADU") == 18) X("UPDATE FA SET KcLikv=KcLikv-@p0 WHERE ID=@p1", AD(r, "PRICEVAT"), AI(r, "DOKLADID"));
+            if (AI(r, "TYPDOKLADU") == 18) Paid(id, AI(r, "DOKLADID"), AD(r, "PRICEVAT"));
             return State(Close(id, false));
         }
 
@@ -594,10 +622,19 @@ namespace WelviVio.Server
             int fa = AI(r, "DOKLADID");
             double castka = AD(r, "CASTKA");
             if (V("SELECT ID FROM FA WHERE ID=@p0", fa) == null || !(castka > 0)) return State("ERR");
-            X("INSERT INTO Doklad (Typ, Datum, RefAD, Sklad, RefObj, Mena, Pozn, Rada) VALUES (18, @p0, (SELECT RefAD FROM FA WHERE ID=@p1), @p2, @p1, @p3, @p4, @p5)",
-                DateTime.Now, fa, I(Setting("stockid"), 1), A(r, "FOREIGN"), A(r, "POZNAMKA"), A(r, "RADA"));
+            X("INSERT INTO Doklad (Typ, Datum, RefAD, Sklad, RefObj, Mena, Pozn, Rada, Vytisteno) VALUES (18, @p0, (SELECT RefAD FROM FA WHERE ID=@p1), @p2, @p1, @p3, @p4, @p5, @p6)",
+                DateTime.Now, fa, I(Setting("stockid"), 1), A(r, "FOREIGN"), A(r, "POZNAMKA"), A(r, "RADA"), AB(r, "PRINT"));
+            long id = LastId();
+            Paid(id, fa, castka);
             X("UPDATE FA SET " + (A(r, "FOREIGN") == "" ? "KcLikv=KcLikv" : "CmLikv=CmLikv") + "-@p0 WHERE ID=@p1", castka, fa);
-            return State(Close(LastId(), false));
+            return State(Close(id, false));
+        }
+
+        /// <summary>The paid amount is the cash receipt's one line (no item, no VAT).</summary>
+        static void Paid(long id, int fa, double castka)
+        {
+            X("INSERT INTO DokladPol (RefAg, RefSKz, Mnozstvi, Cena, SDPH, RelDPH, SText) VALUES (@p0, -1, 1, @p1, 1, 0, @p2)",
+                id, castka, "Úhrada " + S(V("SELECT Cislo FROM FA WHERE ID=@p0", fa)));
         }
 
         static Dictionary<string, string> Header(Dictionary<string, string> p, object id, object cislo, string nadpis, string table, object datum,
@@ -705,20 +742,30 @@ namespace WelviVio.Server
             string action = A(r, "ACTION");
             int id = AI(r, "ID");
             if (action == "REPORTS")
-                return Reply("REPORTS", "REPORT", Q("SELECT * FROM Sestavy WHERE Typ=@p0 OR @p0=-1", AI(r, "DOKLADTYPE")).Select(x =>
-                    Row("REPORTID", x["ID"], "REPORTNAME", x["Nazev"], "REPORTPRINTERORIG", x["Tiskarna"], "REPORTPRINTERUSER", x["Tiskarna"])));
+                return Reply("REPORTS", "REPORT", Q("SELECT s.*, t.UserName FROM Sestavy s LEFT JOIN Tiskarny t ON t.OrigName=s.Tiskarna " +
+                    "WHERE s.Typ=@p0 OR s.Typ=-1 OR @p0=-1 ORDER BY s.Typ DESC, s.ID", AI(r, "DOKLADTYPE")).Select(x =>
+                    Row("REPORTID", x["ID"], "REPORTNAME", x["Nazev"], "REPORTPRINTERORIG", x["Tiskarna"], "REPORTPRINTERUSER", x["UserName"])));
             if (action == "PRINTERS")
                 return Reply("PRINTERS", "PRINTER", Q("SELECT * FROM Tiskarny").Select(x => Row("ORIGNAME", x["OrigName"], "USERNAME", x["UserName"])));
-            if (action == "PRINT") return State(X("UPDATE Doklad SET Vytisteno=1 WHERE ID=@p0 AND Stav=1", id) > 0 ? "OK" : "ERR");
+            if (action == "PRINT")
+            {
+                // Printing takes a report of the server and a printer (the chosen one or the report's own).
+                object rep = V("SELECT Nazev FROM Sestavy WHERE ID=@p0", AI(r, "REPORTID")), tisk = A(r, "PRINTER") == "" ?
+                    V("SELECT Tiskarna FROM Sestavy WHERE ID=@p0", AI(r, "REPORTID")) : V("SELECT OrigName FROM Tiskarny WHERE OrigName=@p0", A(r, "PRINTER"));
+                if (rep == null || tisk == null || X("UPDATE Doklad SET Vytisteno=1 WHERE ID=@p0 AND Stav=1", id) == 0) return State("ERR");
+                Console.WriteLine("Printed " + A(r, "CISLO") + ": " + rep + " on " + tisk);
+                return State("OK");
+            }
             return Reply("PRINTS", "PRINT", Q("SELECT d.*, a.Firma, a.Jmeno FROM Doklad d LEFT JOIN AD a ON a.ID=d.RefAD WHERE d.Stav=1 AND (d.ID=@p0 OR @p0=-1) " +
                 "ORDER BY d.ID DESC LIMIT 50", id).Select(x =>
                 {
-                    double net = 0, gross = 0;
-                    foreach (var l in Lines(I(x["ID"]))) { double n, g; Amount(l, out n, out g); net += n; gross += g; }
+                    // The totals as the terminal lists its own documents (formatted, rounded with VAT).
+                    double net, gross;
+                    Totals(x, out net, out gross);
                     return Row("CISLO", x["Cislo"], "FIRMA", x["Firma"] == null ? "bez vazby" : (S(x["Jmeno"]) + " " + S(x["Firma"])).Trim(), "DATUM", Day(x["Datum"]),
-                        "PRICE", Math.Round(net, 2), "PRICEVAT", Math.Round(gross, 2), "FOREIGN", x["Mena"], "PRINTED", B(x["Vytisteno"]), "ID", x["ID"],
+                        "PRICE", net.ToString("#,0.00", Cz), "PRICEVAT", Rounded(gross).ToString("#,0.00", Cz), "FOREIGN", x["Mena"], "PRINTED", B(x["Vytisteno"]), "ID", x["ID"],
                         "DOKLADTYPE", x["Typ"], "DOKLADSUBTYPE", x["Podtyp"], "NOEET", false,
-                        "DEFREPORTID", V("SELECT ID FROM Sestavy WHERE Typ=@p0", x["Typ"]) ?? -1);
+                        "DEFREPORTID", V("SELECT ID FROM Sestavy WHERE Typ=@p0 OR Typ=-1 ORDER BY Typ DESC", x["Typ"]) ?? -1);
                 }));
         }
 

@@ -66,7 +66,7 @@ INSERT INTO Settings VALUES ('vat0','0'),('vat1','0.12'),('vat2','0.21'),('vat3'
   ('balniPredbalovani','True'),('balniCisteni','True'),('Umisteni','True'),('Evidencni','True'),('Expirace','True'),
   ('CiselnaRada','True'),('centre','True'),('useActivity','True'),('dodaci','True'),('searchEVC','True'),('povSecEAN','True'),
   ('offSaldo','True'),('toler','7'),('ares','True'),('enabledScales','1'),('vahaBaliky','1'),('useVirt','True'),('ZmenaEAN','True'),('SlevyVydej','True'),('maxSlevaEn','True'),('balAutoNumber','True'),('company','Vzorový sklad s.r.o.'),
-  ('formaProdejka','1'),('detailedSearch','True'),('checkerZaznam','True'),('eetUse','True'),('eetTest','True'),('eetDicPopl','CZ00000019'),('eetNazevProvoz','11'),('eetNazevPokladny','Pokl1'),
+  ('formaProdejka','1'),('printerType','1'),('detailedSearch','True'),('checkerZaznam','True'),('eetUse','True'),('eetTest','True'),('eetDicPopl','CZ00000019'),('eetNazevProvoz','11'),('eetNazevPokladny','Pokl1'),
   ('eetCertPass','Es3R5/EgAWRRjLz6zL/pDodwbLmJEJKtia6NSRdETlI='),('eetUrlTest','http://127.0.0.1:3701/'),('eetUrlProd','http://127.0.0.1:3701/');
 INSERT INTO Ares VALUES ('13579240','CZ13579240','Gama Technik s.r.o.','Nová 7','37001','České Budějovice'),
   ('97531863','','Delta Služby, z.s.','Lipová 2','50002','Hradec Králové');
@@ -82,5 +82,5 @@ INSERT INTO Baliky VALUES (1,'BL001',1,0,'','','',0),(2,'BL002',2,0,'','','',0);
 INSERT INTO Prepravci VALUES ('PPL'),('DPD'),('Česká pošta');
 INSERT INTO Umisteni VALUES (1,'A-01-01','Regál A, police 1','A0101'),(2,'A-01-02','Regál A, police 2','A0102');
 INSERT INTO UmistStav VALUES (1,101,'',300),(2,101,'',200),(2,103,'B2601',20);
-INSERT INTO Sestavy VALUES (1,'Dodací list',2,'Kancelář'),(2,'Prodejka',0,'Kancelář'),(3,'Příjemka',1,'Sklad');
+INSERT INTO Sestavy VALUES (1,'Dodací list',2,'Kancelar'),(2,'Prodejka',0,'Kancelar'),(3,'Příjemka',1,'Sklad'),(4,'Doklad',-1,'Kancelar');
 INSERT INTO Tiskarny VALUES ('Kancelar','Kancelář'),('Sklad','Sklad');

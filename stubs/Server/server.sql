@@ -20,7 +20,7 @@ CREATE TABLE Doklad (ID INTEGER PRIMARY KEY, Typ int, Podtyp int DEFAULT 0, Cisl
   Sklad int, SkladCil int DEFAULT -1, RefObj int DEFAULT -1, Tabulka nvarchar(8) DEFAULT '', FormUh int DEFAULT -1,
   Str int DEFAULT -1, Cin int DEFAULT -1, Mena nvarchar(3) DEFAULT '', Kurs float DEFAULT 1, Text nvarchar(64) DEFAULT '',
   Pozn nvarchar(255) DEFAULT '', PoznInt nvarchar(255) DEFAULT '', Ucet nvarchar(20) DEFAULT '',
-  CisloObj nvarchar(32) DEFAULT '', Rada nvarchar(10) DEFAULT '', SlevaDoklad float DEFAULT 0,
+  CisloObj nvarchar(32) DEFAULT '', Rada nvarchar(10) DEFAULT '', SlevaDoklad float DEFAULT 0, SlevaPolozky float DEFAULT 0, SlevaZlevnene bit DEFAULT 0,
   Kontrola int DEFAULT 0, Stav int DEFAULT 0, Vytisteno bit DEFAULT 0, Sledovani nvarchar(64) DEFAULT '');
 CREATE TABLE DokladPol (ID INTEGER PRIMARY KEY, RefAg int, RefSKz int, RadID int DEFAULT -1, Mnozstvi float,
   Cena float, SDPH bit, Sleva float DEFAULT 0, RelDPH int, VCislo nvarchar(40) DEFAULT '', Expirace datetime,
