@@ -613,6 +613,12 @@ namespace WelviVio.Server
             }
             if (AI(r, "TYPDOKLADU") == 18) X("UPDATE FA SET KcLikv=KcLikv-@p0 WHERE ID=@p1", AD(r, "PRICEVAT"), AI(r, "DOKLADID"));
             if (AI(r, "TYPDOKLADU") == 18) Paid(id, AI(r, "DOKLADID"), AD(r, "PRICEVAT"));
+            // The terminal took its number from the series: the series moves on past it.
+            string rada = A(r, "IDSRADA"), cis = A(r, "CISLO");
+            var sr = Q("SELECT * FROM sCrady WHERE IDS=@p0", rada).FirstOrDefault();
+            long n;
+            if (sr != null && cis.StartsWith(rada) && long.TryParse(cis.Substring(rada.Length), out n) && n >= long.Parse(S(sr["Cislo"])))
+                X("UPDATE sCrady SET Cislo=@p0 WHERE ID=@p1", (n + 1).ToString().PadLeft(S(sr["Cislo"]).Length, '0'), sr["ID"]);
             return State(Close(id, false));
         }
 
