@@ -824,8 +824,10 @@ namespace WelviVio.Server
                 case "VYPRAZDNI":
                     return State(X("UPDATE Baliky SET Brutto=0, External='', Prepravce='', Pozn=@p0, Sparovano=0 WHERE ID=@p1", A(r, "POZNAMKA"), AI(r, "ID")) > 0 ? "OK" : "ERR");
                 case "ASK":
+                    // A package already in the document is not found again.
+                    if (V("SELECT 1 FROM DokladPol WHERE RefAg=@p0 AND BalniID=@p1", ss.doc, cislo) != null) return Reply("BALIKY", "BALIK", new Dictionary<string, string>[0]);
                     return Reply("BALIKY", "BALIK", Q("SELECT b.ID, count(p.ID) AS Pocet FROM Balni b JOIN BalniPol p ON p.RefAg=b.ID WHERE b.Cislo=@p0 GROUP BY b.ID", cislo)
-                        .Select(x => Row("POCET", x["Pocet"], "MOZNO", true)));
+                        .Select(x => Row("POCET", x["Pocet"], "MOZNO", InStock(ss, cislo))));
                 case "INSERT":
                     // The package's content goes into the document as lines of the document's store.
                     var doc = Doc(ss.doc);
@@ -839,6 +841,21 @@ namespace WelviVio.Server
                     return State("OK");
             }
             return State("ERR");
+        }
+
+        /// <summary>MOZNO of BALIK ASK (DATprijemvydej.validateBalik): an issue needs the package's
+        /// content available in its store, a serial or batch number its own stock, unless issuing
+        /// below zero is allowed.</summary>
+        static bool InStock(Session ss, string cislo)
+        {
+            var doc = Doc(ss.doc);
+            if (doc == null || !outTypes.Contains(I(doc["Typ"])) || B(Setting("VydejDoZaporu"))) return true;
+            var obsah = Q("SELECT s.ID, s.RelSKzVC, p.Mnozstvi, p.VCislo, t.Stav, t.StavRez FROM Balni b JOIN BalniPol p ON p.RefAg=b.ID JOIN SKz s ON s.IDS=p.IDS " +
+                "LEFT JOIN SKzStav t ON t.SKzID=s.ID WHERE b.Cislo=@p0 AND s.RefSklad=@p1", cislo, doc["Sklad"]);
+            Func<Dictionary<string, object>, bool> vc = x => I(x["RelSKzVC"], 0) > 0 && S(x["VCislo"]) != "";
+            return obsah.Where(vc).All(x => D(V("SELECT StavVC FROM SKzVC WHERE RefAG=@p0 AND VCislo=@p1", x["ID"], x["VCislo"])) -
+                    InDoc(ss.doc, I(x["ID"]), S(x["VCislo"])) >= D(x["Mnozstvi"])) &&
+                obsah.Where(x => !vc(x)).GroupBy(x => I(x["ID"])).All(g => D(g.First()["Stav"]) - D(g.First()["StavRez"]) - InDoc(ss.doc, g.Key, null) >= g.Sum(x => D(x["Mnozstvi"])));
         }
 
         /// <summary>A new EAN of the item (its cards in every store); refused when empty or
@@ -865,7 +882,10 @@ namespace WelviVio.Server
                     return One("LOCATIONS", "LOCATION", Row("INSERTOK", umist != null));
                 case "VAL":
                     return One("LOCATIONS", "LOCATION", Row("INSERTOK", V("SELECT 1 FROM UmistStav WHERE RefUmist=@p0 AND RefSKz=@p1", umist, id) != null));
-                case "BAD": return State("OK");
+                case "BAD":
+                    // A scan of a location that the item is not placed in, kept for the store.
+                    X("INSERT INTO ChybnaUmisteni VALUES (@p0, @p1, @p2)", DateTime.Now, id, loc);
+                    return State("OK");
             }
             var rows = id != -1
                 ? Q("SELECT m.ID, m.Nazev, m.IDS, m.EAN, u.Stav, u.VCislo FROM UmistStav u JOIN Umisteni m ON m.ID=u.RefUmist WHERE u.RefSKz=@p0 ORDER BY m.IDS", id)

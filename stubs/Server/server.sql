@@ -34,5 +34,7 @@ CREATE TABLE Baliky (ID int PRIMARY KEY, Cislo nvarchar(20), RefAD int, Brutto f
 CREATE TABLE Prepravci (Nazev nvarchar(32));
 CREATE TABLE Umisteni (ID int PRIMARY KEY, IDS nvarchar(20), Nazev nvarchar(64), EAN nvarchar(20));
 CREATE TABLE UmistStav (RefUmist int, RefSKz int, VCislo nvarchar(40) DEFAULT '', Stav float);
+-- Wrong locations reported by the put-away screen (LOCATION BAD).
+CREATE TABLE ChybnaUmisteni (Datum datetime, RefSKz int, Umisteni nvarchar(20));
 CREATE TABLE Sestavy (ID int PRIMARY KEY, Nazev nvarchar(64), Typ int, Tiskarna nvarchar(64));
 CREATE TABLE Tiskarny (OrigName nvarchar(64), UserName nvarchar(64));
