@@ -29,7 +29,8 @@ namespace WelviVio.Server
 
         static string Day(object o) { long t = Ticks(o, -1); return t < 0 ? "" : new DateTime(t).ToString("d.M.yyyy", Inv); }
 
-        /// <summary>The number series of a document type (phCommSync.getIdRady on the client).</summary>
+        /// <summary>The number series of a document type (phCommSync.getIdRady on the client; the
+        /// terminal has none for 13, 16 and 20: a quote has its own, the others are a transfer and an issue).</summary>
         static int Agenda(int t, int sub)
         {
             switch (t)
@@ -37,11 +38,12 @@ namespace WelviVio.Server
                 case 0: return sub == 0 ? 25 : sub == 1 || sub == 2 ? 22 : sub == 3 ? 27 : -1;
                 case 7: return sub == 0 ? 25 : sub == 1 ? 22 : sub == 2 ? 27 : -1;
                 case 1: case 8: return 26;
-                case 2: case 11: return 27;
+                case 2: case 11: case 20: return 27;
                 case 3: return 21;
                 case 4: return 32;
-                case 5: return 33;
+                case 5: case 16: return 33;
                 case 6: return 10;
+                case 13: return 24;
                 case 14: return 51;
                 case 18: return 3;
             }
@@ -674,7 +676,8 @@ namespace WelviVio.Server
             }));
         }
 
-        static readonly string[] names = { "Prodejka", "Příjemka", "Výdejka", "Objednávka přijatá", "Výroba", "Převodka", "Objednávka vydaná", "Výdejka", "Příjemka" };
+        static readonly string[] names = { "Prodejka", "Příjemka", "Výdejka", "Objednávka přijatá", "Výroba", "Převodka", "Objednávka vydaná", "Výdejka", "Příjemka",
+            "Kontrola", "Inventura", "Výdejka", "Převodka", "Nabídka", "Inventurní seznam", "Balní list", "Převodka", "Příprava", "Pokladní doklad", "Kontrola", "Výdejka" };
 
         static string AskChecker(XmlElement r)
         {

@@ -7,7 +7,8 @@ INSERT INTO sFormUh VALUES (1,'Hotově',1,'0',1),(2,'Převodem',0,'0',0),(3,'Kar
 INSERT INTO sCmeny VALUES (1,'EUR',25.0,'2026-01-02 00:00:00'),(2,'USD',23.0,'2026-01-02 00:00:00');
 INSERT INTO sCrady VALUES (1,'PR','260001',25,0,NULL),(2,'FV','260001',22,1,NULL),(3,'VY','260001',27,0,NULL),
   (4,'PJ','260001',26,0,NULL),(5,'OP','260001',21,0,NULL),(6,'OV','260001',10,0,NULL),(7,'VR','260001',32,0,NULL),
-  (8,'PV','260001',33,0,NULL),(9,'IN','260001',51,0,NULL),(10,'PD','260001',3,0,NULL),(11,'ZF','260001',22,8,NULL);
+  (8,'PV','260001',33,0,NULL),(9,'IN','260001',51,0,NULL),(10,'PD','260001',3,0,NULL),(11,'ZF','260001',22,8,NULL),
+  (12,'NA','260001',24,0,NULL);
 INSERT INTO sCompany VALUES ('Vzorový sklad s.r.o.','','Skladová 1','11000','Praha','24681351','CZ24681351',
   '+420 000 000 001','sklad@example.cz','Zapsáno v OR u MS v Praze, C 000000','www.example.cz');
 INSERT INTO skonfig VALUES (104,'2026-01-02 06:00:00');
