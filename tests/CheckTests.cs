@@ -41,6 +41,12 @@ namespace WelviVio.Tests
             {
                 if (f is FrmDialog)
                     return Confirm(f);
+                if (f is FrmPrintDialog)
+                {
+                    // Send without printing.
+                    f.DialogResult = DialogResult.Yes;
+                    return true;
+                }
                 if (f is FrmPriceChecker)
                 {
                     seen.AddRange(Screens.Answering(answer, () =>
