@@ -32,13 +32,16 @@ namespace WelviVio.Tests
             return true;
         }
 
-        /// <summary>Answers the screens of a check: item entry scans the given codes with their
-        /// quantities and goes on to the summary, which finishes; dialogs are confirmed.</summary>
-        internal static Func<Form, bool> Checker(List<string> seen, params string[] scans)
+        /// <summary>Answers the screens of a document: item entry scans the given codes with their
+        /// quantities and goes on to the summary, which finishes; dialogs are confirmed. Each form
+        /// goes to other first, which returns true where it has answered it.</summary>
+        internal static Func<Form, bool> Checker(List<string> seen, Func<Form, bool> other, params string[] scans)
         {
             Func<Form, bool> answer = null;
             answer = f =>
             {
+                if (other != null && other(f))
+                    return true;
                 if (f is FrmDialog)
                     return Confirm(f);
                 if (f is FrmPrintDialog)
@@ -92,10 +95,10 @@ namespace WelviVio.Tests
 
             // One line short: the check can't be finished; then the whole document.
             List<string> seen = new List<string>();
-            Screens.Answering(Checker(seen, "8594000100010", "10"), () => Screens.Call(header, "btnNext_Click"));
+            Screens.Answering(Checker(seen, null, "8594000100010", "10"), () => Screens.Call(header, "btnNext_Click"));
             Assert.Equal(new[] { "FrmDialog: Chybí 1 položek, doklad nelze dokončit." }, seen);
             Assert.Equal(0, Screens.Server(server, "SELECT Kontrola FROM Doklad WHERE Cislo='VY250099'"));
-            Screens.Answering(Checker(seen, "8594000100010", "10", "VRT-8", "2"), () => Screens.Call(header, "btnNext_Click"));
+            Screens.Answering(Checker(seen, null, "8594000100010", "10", "VRT-8", "2"), () => Screens.Call(header, "btnNext_Click"));
 
             Assert.Equal(2, Screens.Server(server, "SELECT Kontrola FROM Doklad WHERE Cislo='VY250099'"));
             Assert.Equal("2 2 rampa 2", Screens.Server(server, "SELECT Str || ' ' || Cin || ' ' || Text FROM Doklad WHERE Typ=9 AND Stav=1"));
@@ -118,7 +121,7 @@ namespace WelviVio.Tests
             // "@" switches the check to preparation.
             Screens.Enter(header, "tbText", "@VY250099");
             List<string> seen = new List<string>();
-            Screens.Answering(Checker(seen, "8594000100010", "10", "VRT-8", "2"), () => Screens.Call(header, "btnNext_Click"));
+            Screens.Answering(Checker(seen, null, "8594000100010", "10", "VRT-8", "2"), () => Screens.Call(header, "btnNext_Click"));
 
             Assert.Equal(12.0, Screens.Server(server, "SELECT sum(p.Mnozstvi) FROM DokladPol p JOIN Doklad d ON d.ID=p.RefAg " +
                 "WHERE d.Typ=17 AND d.Stav=1 AND p.RadID IN (SELECT ID FROM DokladPol WHERE RefAg=1)"));
@@ -137,7 +140,7 @@ namespace WelviVio.Tests
             Screens.Enter(f, "tbSearch", "VY250100");
             Screens.Enter(f, "tbSearch", "VY250101");
             List<string> seen = new List<string>();
-            Screens.Answering(Checker(seen, "CHL-K", "3", "8594000100010", "20"), () => Screens.Call(f, "btnNext_Click"));
+            Screens.Answering(Checker(seen, null, "CHL-K", "3", "8594000100010", "20"), () => Screens.Call(f, "btnNext_Click"));
 
             Assert.Equal(2L, Screens.Server(server, "SELECT count(*) FROM Doklad WHERE Cislo IN ('VY250100', 'VY250101') AND Kontrola=2"));
         }

@@ -65,7 +65,7 @@ namespace WelviVio.Tests
             ComboBox store = Screens.Get<ComboBox>(header, "cbInvSklad");
             store.Text = "PRO";
             Screens.Call(header, "cbStore_KeyPress", store, new KeyPressEventArgs('\r'));
-            Screens.Answering(CheckTests.Checker(new List<string>(), "SRB-M6", "95"), () => Screens.Call(header, "btnNext_Click"));
+            Screens.Answering(CheckTests.Checker(new List<string>(), null, "SRB-M6", "95"), () => Screens.Call(header, "btnNext_Click"));
 
             // Numbered from its series, its line on the store's own card of the item.
             Assert.Equal("IN260001 201 95.0", Screens.Server(server, "SELECT d.Cislo || ' ' || p.RefSKz || ' ' || p.Mnozstvi FROM Doklad d JOIN DokladPol p ON p.RefAg=d.ID WHERE d.Typ=14 AND d.Stav=1"));

@@ -1,0 +1,102 @@
+using System.Collections.Generic;
+using System.Windows.Forms;
+using Xunit;
+
+namespace WelviVio.Tests
+{
+    /// <summary>Packing: a new package in a document, filling and emptying crates (FrmBals'
+    /// FrmHromadne) and pairing a parcel (FrmParovaniBaliku).</summary>
+    public class PackingTests : IClassFixture<ServerProcess>
+    {
+        private readonly ServerProcess server;
+
+        public PackingTests(ServerProcess server)
+        {
+            this.server = server;
+        }
+
+        [Fact]
+        public void NewPackageInAnIssue_HoldsItsLinesAndWeight()
+        {
+            Configuration conf;
+            phCommSync pc = Screens.SignIn(server, out conf);
+            FrmSlipHeader header = new FrmSlipHeader(conf, pc, 2);
+            header.Show();
+            Screens.Enter(header, "tbText", "12345679");
+            Screens.Answering(CheckTests.Checker(new List<string>(), f =>
+            {
+                // "Nový" starts a package before the first item; FrmBalik weighs it at the end.
+                if (f is FrmPriceChecker)
+                    Screens.Call(f, "btnNovy_Click");
+                if (!(f is FrmBalik))
+                    return false;
+                Screens.Get<TextBox>(f, "tbVaha").Text = "2,5";
+                Screens.Call(f, "btnBalikAkceOK_Click");
+                return true;
+            }, "SRB-M6", "10"), () => Screens.Call(header, "btnNext_Click"));
+
+            Assert.Equal("VY260001", Screens.Server(server, "SELECT d.Cislo FROM Doklad d JOIN DokladPol p ON p.RefAg=d.ID WHERE p.BalniID='BL003' AND p.Mnozstvi=10"));
+            Assert.Equal(2.5, Screens.Server(server, "SELECT Brutto FROM Baliky WHERE Cislo='BL003' AND RefAD=1"));
+        }
+
+        private FrmHromadne Crates(Configuration conf, phCommSync pc, int direction, params string[] crates)
+        {
+            FrmHromadne f = new FrmHromadne(pc, conf, direction);
+            f.Show();
+            foreach (string c in crates)
+            {
+                Screens.Get<TextBox>(f, "tbBalik").Text = c;
+                Screens.Call(f, "textBox1_KeyPress", null, new KeyPressEventArgs('\r'));
+            }
+            return f;
+        }
+
+        [Fact]
+        public void TwoCratesAreFilled_ThenEmptied()
+        {
+            Configuration conf;
+            phCommSync pc = Screens.SignIn(server, out conf);
+            FrmHromadne fill = Crates(conf, pc, 0, "OB001", "#OB003");
+            Screens.Answering(f =>
+            {
+                if (f is FrmDialog)
+                    return CheckTests.Confirm(f);
+                Screens.Enter(f, "tbEAN", "SRB-M6");
+                Screens.Enter(f, "tbNumber", "20");
+                Screens.Answering(CheckTests.Confirm, () => Screens.Call(f, "btnNext_Click"));
+                return true;
+            }, () => Screens.Call(fill, "button3_Click"));
+            Assert.Equal(2L, Screens.Server(server, "SELECT count(*) FROM ObalyObsah o JOIN Obaly b ON b.ID=o.RefObal WHERE b.IDS IN ('OB001', 'OB003') AND o.RefSKz=101 AND o.Mnozstvi=20"));
+
+            // A filled crate is not filled again.
+            fill = Crates(conf, pc, 0, "OB001");
+            Assert.False(Screens.Get<Button>(fill, "btnInsert").Enabled);
+            fill.Dispose();
+
+            FrmHromadne empty = Crates(conf, pc, 1, "OB001", "OB003");
+            Screens.Answering(CheckTests.Confirm, () => Screens.Call(empty, "button3_Click"));
+            empty.Dispose();
+            Assert.Equal(0L, Screens.Server(server, "SELECT count(*) FROM ObalyObsah o JOIN Obaly b ON b.ID=o.RefObal WHERE b.IDS IN ('OB001', 'OB003')"));
+        }
+
+        [Fact]
+        public void ParcelIsPairedWithItsCarrier_UnknownOneIsRefused()
+        {
+            Configuration conf;
+            phCommSync pc = Screens.SignIn(server, out conf);
+            using (FrmParovaniBaliku f = new FrmParovaniBaliku(conf, pc))
+            {
+                f.Show();
+                Screens.Enter(f, "tbInternal", "BL999");
+                Assert.False(Screens.Get<Panel>(f, "pnlBalik").Visible);
+
+                Screens.Enter(f, "tbInternal", "BL002");
+                Assert.Equal("Beta Obchod a.s., Eva Malá", Screens.Get<Label>(f, "lbFirma").Text);
+                Screens.Get<TextBox>(f, "tbVaha").Text = "3,2";
+                Screens.Get<ComboBox>(f, "cbPrepravce").SelectedIndex = 1;
+                Screens.Enter(f, "tbExternal", "DPD123456");
+            }
+            Assert.Equal("3.2 DPD123456 DPD 1", Screens.Server(server, "SELECT Brutto || ' ' || External || ' ' || Prepravce || ' ' || Sparovano FROM Baliky WHERE Cislo='BL002'"));
+        }
+    }
+}
