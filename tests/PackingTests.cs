@@ -5,7 +5,7 @@ using Xunit;
 namespace WelviVio.Tests
 {
     /// <summary>Packing: a new package in a document, filling and emptying crates (FrmBals'
-    /// FrmHromadne) and pairing a parcel (FrmParovaniBaliku).</summary>
+    /// FrmHromadne) and pairing a parcel (FrmParovaniBaliku); put-away (FrmRoznos).</summary>
     public class PackingTests : IClassFixture<ServerProcess>
     {
         private readonly ServerProcess server;
@@ -97,6 +97,32 @@ namespace WelviVio.Tests
                 Screens.Enter(f, "tbExternal", "DPD123456");
             }
             Assert.Equal("3.2 DPD123456 DPD 1", Screens.Server(server, "SELECT Brutto || ' ' || External || ' ' || Prepravce || ' ' || Sparovano FROM Baliky WHERE Cislo='BL002'"));
+        }
+
+        [Fact]
+        public void PutAway_RightLocationConfirms_WrongOneIsReported_FirstOneIsAdded()
+        {
+            Configuration conf;
+            phCommSync pc = Screens.SignIn(server, out conf);
+            using (FrmRoznos f = new FrmRoznos(conf, pc, false))
+            {
+                f.Show();
+                // A refused location shows a message box.
+                List<string> seen = Screens.Answering(m => false, () =>
+                {
+                    Screens.Enter(f, "tbEAN", "SRB-M6");
+                    Screens.Enter(f, "tbEAN", "%A-02-05");
+                    Assert.Equal("Chybná pozice!", Screens.Get<Label>(f, "lbStatus").Text);
+                    Screens.Enter(f, "tbEAN", "%A-01-02");
+                    Assert.Equal("Položka uložena, načtěte další...", Screens.Get<Label>(f, "lbStatus").Text);
+                    // An item with no location yet is placed where it is first put.
+                    Screens.Enter(f, "tbEAN", "VRT-8");
+                    Screens.Enter(f, "tbEAN", "%A0101");
+                });
+                Assert.Empty(seen);
+            }
+            Assert.Equal(1L, Screens.Server(server, "SELECT count(*) FROM ChybnaUmisteni WHERE RefSKz=101 AND Umisteni='A-02-05'"));
+            Assert.Equal(1L, Screens.Server(server, "SELECT count(*) FROM UmistStav WHERE RefUmist=1 AND RefSKz=102"));
         }
     }
 }
