@@ -2,6 +2,8 @@
 // Listens on 127.0.0.1; builds its databases at start from static.sql, server.sql and data.sql.
 // Usage: mono Server.exe [port] [-data folder] [-cert file] [-key file] [-version v]
 // The scale (ASKWEIGHT, any IDVAHY) reads "netto brutto tara" from <data folder>/scale.txt.
+// The update (FILE, FILE4) serves WelviVio.exe, updTool.exe and zp_sdk.dll of the data folder, DLL4
+// the named file there; the program asks for it when -version differs from its own.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -285,8 +287,8 @@ namespace WelviVio.Server
                         return One("SETTINGS", "SETTING", set);
                     case "LOGIN": return One("USERS", "USER", Row("USERNAME", ss.user ?? ""));
                     case "VERSION": return One("VERSIONS", "VERSION", Row("VERSION", version));
-                    case "FILE": case "FILE4": return One("FILES", "FILE", Row("UPDATE", "", "TOOL", "", "XT", ""));
-                    case "DLL4": return One("FILES", "DLL", Row("FILECONTENT", ""));
+                    case "FILE": case "FILE4": return One("FILES", "FILE", Row("UPDATE", Served("WelviVio.exe"), "TOOL", Served("updTool.exe"), "XT", Served("zp_sdk.dll")));
+                    case "DLL4": return One("FILES", "DLL", Row("FILECONTENT", Served(Path.GetFileName(A(r, "FILENAME").Replace('\\', '/')))));
                     case "OFFLINE": return One("INFOS", "INFO", Row("SIZE", new FileInfo(staticFile).Length));
                     case "UPLOAD": return Upload(r);
                     case "ARES": return Ares(r);
@@ -411,6 +413,14 @@ namespace WelviVio.Server
                 case "KEY": return File.Exists(keyFile) ? File.ReadAllBytes(keyFile) : new byte[0];
             }
             return null;
+        }
+
+        /// <summary>A file of the data folder as the program writes it back (Configuration.performUpdate):
+        /// one code page 437 character a byte; empty when the folder has no such file.</summary>
+        static string Served(string name)
+        {
+            string f = Path.Combine(dataDir, name);
+            return File.Exists(f) ? Encoding.GetEncoding(437).GetString(File.ReadAllBytes(f)) : "";
         }
 
         static byte[] Logo(string text)
