@@ -36,5 +36,6 @@ CREATE TABLE Umisteni (ID int PRIMARY KEY, IDS nvarchar(20), Nazev nvarchar(64),
 CREATE TABLE UmistStav (RefUmist int, RefSKz int, VCislo nvarchar(40) DEFAULT '', Stav float);
 -- Wrong locations reported by the put-away screen (LOCATION BAD).
 CREATE TABLE ChybnaUmisteni (Datum datetime, RefSKz int, Umisteni nvarchar(20));
+-- Reports of PRINT (Typ -1 serves every document type), each printed on a printer's OrigName.
 CREATE TABLE Sestavy (ID int PRIMARY KEY, Nazev nvarchar(64), Typ int, Tiskarna nvarchar(64));
 CREATE TABLE Tiskarny (OrigName nvarchar(64), UserName nvarchar(64));
