@@ -18,7 +18,6 @@ namespace WelviVio.Server
 
     internal static partial class Program
     {
-        static readonly CultureInfo Cz = new CultureInfo("cs-CZ");
         static readonly int[] outTypes = { 0, 2, 5, 7, 11, 16, 20 }, inTypes = { 1, 4, 8 }, orderTypes = { 7, 8, 11, 16, 17, 20 };
 
         static Dictionary<string, object> Doc(long id) { return Q("SELECT * FROM Doklad WHERE ID=@p0", id).FirstOrDefault(); }

@@ -28,7 +28,7 @@ namespace WelviVio.Server
 
     internal static partial class Program
     {
-        static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
+        static readonly CultureInfo Inv = CultureInfo.InvariantCulture, Cz = new CultureInfo("cs-CZ");
         static string version = "5.4.5", dataDir, staticFile, certFile, keyFile;
         static SqliteConnection db, erp;
         static readonly object dbLock = new object();
