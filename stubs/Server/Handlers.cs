@@ -221,6 +221,10 @@ namespace WelviVio.Server
             }
             c.mena = doc == null || S(doc["Mena"]) == "" ? Setting("mena") : S(doc["Mena"]);
             if (doc != null && S(doc["Mena"]) != "" && D(doc["Kurs"]) > 0) c.price = Math.Round(c.price / D(doc["Kurs"]), 4);
+            // A document made from an order or invoice takes the price of the item's line there.
+            var o = orderTypes.Contains(typ) ? Q("SELECT Cena, SDPH, Sleva, RelDPH FROM ObjPol WHERE RefAg=@p0 AND RefSKz=@p1 ORDER BY Plneno>=Mnozstvi, ID",
+                doc["RefObj"], id).FirstOrDefault() : null;
+            if (o != null) { c.price = D(o["Cena"]); c.sdph = B(o["SDPH"]); c.disc = D(o["Sleva"]); c.vat = I(o["RelDPH"], 0); c.ids = Druh(typ); c.ind = false; }
             return c;
         }
 
@@ -525,6 +529,11 @@ namespace WelviVio.Server
             int t = I(doc["Typ"]), obj = I(doc["RefObj"]);
             string cislo = S(doc["Cislo"]);
             if (cislo == "") cislo = NextNumber(S(doc["Rada"]), t, I(doc["Podtyp"], 0)) ?? t + "-" + id;
+            // An order made on the terminal goes into the order table, to be fulfilled like the others.
+            int nova = t == 3 || t == 6 ? I(V("SELECT max(ID) FROM Obj"), 0) + 1 : -1;
+            if (nova > 0)
+                X("INSERT INTO Obj (ID, Druh, Cislo, Datum, RefAD, RefDod, RefZAK, SText, Mena, Kurs) VALUES (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7, @p8, @p9)",
+                    nova, t == 3 ? "OBP" : "OBV", cislo, doc["Datum"], doc["RefAD"], doc["RefDod"], doc["RefZAK"], doc["Text"], doc["Mena"], doc["Kurs"]);
             bool missing = false;
             foreach (var l in Lines(id).Where(x => I(x["RefSKz"]) > 0))
             {
@@ -533,6 +542,8 @@ namespace WelviVio.Server
                 if (outTypes.Contains(t)) missing |= Move(skz, -q, S(l["VCislo"]), l["Expirace"]);
                 if (inTypes.Contains(t)) Move(skz, q, S(l["VCislo"]), l["Expirace"]);
                 if ((t == 5 || t == 16) && I(doc["SkladCil"]) > 0) Move(Card(skz, I(doc["SkladCil"])), q, S(l["VCislo"]), l["Expirace"]);
+                if (nova > 0)
+                    X("INSERT INTO ObjPol VALUES ((SELECT ifnull(max(ID),0)+1 FROM ObjPol), @p0, @p1, @p2, 0, @p3, @p4, @p5, @p6)", nova, skz, q, l["Cena"], l["SDPH"], l["RelDPH"], l["Sleva"]);
                 if (obj > 0 && orderTypes.Contains(t))
                 {
                     object pol = I(l["RadID"]) > 0 ? l["RadID"] : V("SELECT ID FROM ObjPol WHERE RefAg=@p0 AND RefSKz=@p1 ORDER BY Plneno>=Mnozstvi, ID", obj, skz);
@@ -619,13 +630,18 @@ namespace WelviVio.Server
         {
             int t = AI(r, "TYPDOKLADU");
             string druh = Druh(t);
-            var o = AI(r, "OBJID") > 0 ? Q("SELECT * FROM Obj WHERE ID=@p0 AND Druh=@p1", AI(r, "OBJID"), druh)
+            // An invoice is looked up in FA; its lines are those of the order table's entry of its number.
+            var o = t == 11 ? Q("SELECT o.ID, f.Cislo, f.Datum, f.RefAD, -1 AS RefDod, -1 AS RefZAK, f.SText, m.Kod AS Mena, m.Kurs, ifnull(o.Vyrizeno, 0) AS Vyrizeno, " +
+                    "o.Storno, o.Cil, f.KcCelkemBez, f.KcCelkem FROM FA f LEFT JOIN sCmeny m ON m.ID=f.RefCM LEFT JOIN Obj o ON o.Druh=@p1 AND o.Cislo=f.Cislo WHERE f.Cislo=@p0",
+                    A(r, "LOOKUP"), druh)
+                : AI(r, "OBJID") > 0 ? Q("SELECT * FROM Obj WHERE ID=@p0 AND Druh=@p1", AI(r, "OBJID"), druh)
                 : AI(r, "SKZID") > 0 ? Q("SELECT * FROM Obj WHERE Druh=@p1 AND Vyrizeno=0 AND ID IN (SELECT RefAg FROM ObjPol WHERE RefSKz=@p0) ORDER BY Datum", AI(r, "SKZID"), druh)
                 : Q("SELECT * FROM Obj WHERE Cislo=@p0 AND Druh=@p1", A(r, "LOOKUP"), druh);
             return Reply(t == 11 ? "INVOICES" : "ORDERS", t == 11 ? "INVOICE" : "ORDER", o.Take(1).Select(x =>
             {
                 double net = 0, gross = 0;
-                foreach (var l in Q("SELECT Cena, Mnozstvi, Sleva, SDPH, RelDPH FROM ObjPol WHERE RefAg=@p0", x["ID"])) { double n, g; Amount(l, out n, out g); net += n; gross += g; }
+                if (t == 11) { net = D(x["KcCelkemBez"]); gross = D(x["KcCelkem"]); }
+                else foreach (var l in Q("SELECT Cena, Mnozstvi, Sleva, SDPH, RelDPH FROM ObjPol WHERE RefAg=@p0", x["ID"])) { double n, g; Amount(l, out n, out g); net += n; gross += g; }
                 var p = Header(Partner(I(x["RefAD"]), I(x["RefDod"]), t), x["ID"], x["Cislo"], druh == "OBV" ? "Objednávka vydaná" : druh == "FA" ? "Faktura" : "Objednávka přijatá",
                     druh, x["Datum"], net, gross, x["Mena"], x["Kurs"], x["SText"]);
                 p["ZAKID"] = S(x["RefZAK"]);
