@@ -32,6 +32,13 @@ namespace WelviVio.Tests
             return true;
         }
 
+        /// <summary>A screen that has set its own result is left to close with it (else Answering
+        /// closes it with Cancel).</summary>
+        private static bool Closing(Form f)
+        {
+            return f.DialogResult != DialogResult.None;
+        }
+
         /// <summary>Answers the screens of a document: item entry scans the given codes with their
         /// quantities and goes on to the summary, which finishes; dialogs are confirmed. Each form
         /// goes to other first, which returns true where it has answered it.</summary>
@@ -61,12 +68,12 @@ namespace WelviVio.Tests
                         }
                     }));
                     seen.AddRange(Screens.Answering(answer, () => Screens.Call(f, "btnNext_Click")));
-                    return false;
+                    return Closing(f);
                 }
                 if (f is FrmSlipSummary)
                 {
                     seen.AddRange(Screens.Answering(answer, () => Screens.Call(f, "btnFinish_Click")));
-                    return false;
+                    return Closing(f);
                 }
                 return false;
             };
@@ -78,37 +85,40 @@ namespace WelviVio.Tests
         {
             Configuration conf;
             phCommSync pc = Screens.SignIn(server, out conf);
-            FrmSlipHeader header = new FrmSlipHeader(conf, pc, 9);
-            header.Show();
-            Screens.Enter(header, "tbText", "VY250099");
-            Screens.Answering(f =>
+            using (FrmSlipHeader header = new FrmSlipHeader(conf, pc, 9))
             {
-                Screens.Get<CheckBox>(f, "chbCentre").Checked = true;
-                Screens.Get<ComboBox>(f, "cbCentre").SelectedIndex = 1;
-                Screens.Get<CheckBox>(f, "chbActivity").Checked = true;
-                Screens.Get<ComboBox>(f, "cbActivity").SelectedIndex = 1;
-                Screens.Get<CheckBox>(f, "cbText").Checked = true;
-                Screens.Get<TextBox>(f, "tbText").Text = "rampa 2";
-                Screens.Call(f, "btnFinish_Click");
-                return true;
-            }, () => Screens.Call(header, "btnDetails_Click"));
+                header.Show();
+                Screens.Enter(header, "tbText", "VY250099");
+                Screens.Answering(f =>
+                {
+                    Screens.Get<CheckBox>(f, "chbCentre").Checked = true;
+                    Screens.Get<ComboBox>(f, "cbCentre").SelectedIndex = 1;
+                    Screens.Get<CheckBox>(f, "chbActivity").Checked = true;
+                    Screens.Get<ComboBox>(f, "cbActivity").SelectedIndex = 1;
+                    Screens.Get<CheckBox>(f, "cbText").Checked = true;
+                    Screens.Get<TextBox>(f, "tbText").Text = "rampa 2";
+                    Screens.Call(f, "btnFinish_Click");
+                    return true;
+                }, () => Screens.Call(header, "btnDetails_Click"));
 
-            // One line short: the check can't be finished; then the whole document.
-            List<string> seen = new List<string>();
-            Screens.Answering(Checker(seen, null, "8594000100010", "10"), () => Screens.Call(header, "btnNext_Click"));
-            Assert.Equal(new[] { "FrmDialog: Chybí 1 položek, doklad nelze dokončit." }, seen);
-            Assert.Equal(0, Screens.Server(server, "SELECT Kontrola FROM Doklad WHERE Cislo='VY250099'"));
-            Screens.Answering(Checker(seen, null, "8594000100010", "10", "VRT-8", "2"), () => Screens.Call(header, "btnNext_Click"));
-
+                // One line short: the check can't be finished; then the whole document.
+                List<string> seen = new List<string>();
+                Screens.Answering(Checker(seen, null, "8594000100010", "10"), () => Screens.Call(header, "btnNext_Click"));
+                Assert.Equal(new[] { "FrmDialog: Chybí 1 položek, doklad nelze dokončit." }, seen);
+                Assert.Equal(0, Screens.Server(server, "SELECT Kontrola FROM Doklad WHERE Cislo='VY250099'"));
+                Screens.Answering(Checker(seen, null, "8594000100010", "10", "VRT-8", "2"), () => Screens.Call(header, "btnNext_Click"));
+                Assert.True(header.IsDisposed);
+            }
             Assert.Equal(2, Screens.Server(server, "SELECT Kontrola FROM Doklad WHERE Cislo='VY250099'"));
             Assert.Equal("2 2 rampa 2", Screens.Server(server, "SELECT Str || ' ' || Cin || ' ' || Text FROM Doklad WHERE Typ=9 AND Stav=1"));
 
             // A checked document is shown as such and is not checked again.
-            header = new FrmSlipHeader(conf, pc, 9);
-            header.Show();
-            Screens.Enter(header, "tbText", "VY250099");
-            Assert.False(Screens.Get<Button>(header, "btnNext").Visible);
-            header.Dispose();
+            using (FrmSlipHeader header = new FrmSlipHeader(conf, pc, 9))
+            {
+                header.Show();
+                Screens.Enter(header, "tbText", "VY250099");
+                Assert.False(Screens.Get<Button>(header, "btnNext").Visible);
+            }
         }
 
         [Fact]
@@ -116,12 +126,13 @@ namespace WelviVio.Tests
         {
             Configuration conf;
             phCommSync pc = Screens.SignIn(server, out conf);
-            FrmSlipHeader header = new FrmSlipHeader(conf, pc, 9);
-            header.Show();
-            // "@" switches the check to preparation.
-            Screens.Enter(header, "tbText", "@VY250099");
-            List<string> seen = new List<string>();
-            Screens.Answering(Checker(seen, null, "8594000100010", "10", "VRT-8", "2"), () => Screens.Call(header, "btnNext_Click"));
+            using (FrmSlipHeader header = new FrmSlipHeader(conf, pc, 9))
+            {
+                header.Show();
+                // "@" switches the check to preparation.
+                Screens.Enter(header, "tbText", "@VY250099");
+                Screens.Answering(Checker(new List<string>(), null, "8594000100010", "10", "VRT-8", "2"), () => Screens.Call(header, "btnNext_Click"));
+            }
 
             Assert.Equal(12.0, Screens.Server(server, "SELECT sum(p.Mnozstvi) FROM DokladPol p JOIN Doklad d ON d.ID=p.RefAg " +
                 "WHERE d.Typ=17 AND d.Stav=1 AND p.RadID IN (SELECT ID FROM DokladPol WHERE RefAg=1)"));
@@ -135,12 +146,14 @@ namespace WelviVio.Tests
                 "(51, 2, 'VY250101', '2025-12-31', 1, 1, 1); INSERT INTO DokladPol (RefAg, RefSKz, Mnozstvi, Cena, SDPH, RelDPH) VALUES (50, 105, 3, 39.9, 0, 1), (51, 101, 20, 2.9, 0, 2)");
             Configuration conf;
             phCommSync pc = Screens.SignIn(server, out conf);
-            FrmKontrola f = new FrmKontrola(conf, pc);
-            f.Show();
-            Screens.Enter(f, "tbSearch", "VY250100");
-            Screens.Enter(f, "tbSearch", "VY250101");
-            List<string> seen = new List<string>();
-            Screens.Answering(Checker(seen, null, "CHL-K", "3", "8594000100010", "20"), () => Screens.Call(f, "btnNext_Click"));
+            using (FrmKontrola f = new FrmKontrola(conf, pc))
+            {
+                f.Show();
+                Screens.Enter(f, "tbSearch", "VY250100");
+                Screens.Enter(f, "tbSearch", "VY250101");
+                Screens.Answering(Checker(new List<string>(), null, "CHL-K", "3", "8594000100010", "20"), () => Screens.Call(f, "btnNext_Click"));
+                Assert.True(f.IsDisposed);
+            }
 
             Assert.Equal(2L, Screens.Server(server, "SELECT count(*) FROM Doklad WHERE Cislo IN ('VY250100', 'VY250101') AND Kontrola=2"));
         }

@@ -20,21 +20,22 @@ namespace WelviVio.Tests
         {
             Configuration conf;
             phCommSync pc = Screens.SignIn(server, out conf);
-            FrmSlipHeader header = new FrmSlipHeader(conf, pc, 2);
-            header.Show();
-            Screens.Enter(header, "tbText", "12345679");
-            Screens.Answering(CheckTests.Checker(new List<string>(), f =>
+            using (FrmSlipHeader header = new FrmSlipHeader(conf, pc, 2))
             {
-                // "Nový" starts a package before the first item; FrmBalik weighs it at the end.
-                if (f is FrmPriceChecker)
-                    Screens.Call(f, "btnNovy_Click");
-                if (!(f is FrmBalik))
-                    return false;
-                Screens.Get<TextBox>(f, "tbVaha").Text = "2,5";
-                Screens.Call(f, "btnBalikAkceOK_Click");
-                return true;
-            }, "SRB-M6", "10"), () => Screens.Call(header, "btnNext_Click"));
-
+                header.Show();
+                Screens.Enter(header, "tbText", "12345679");
+                Screens.Answering(CheckTests.Checker(new List<string>(), f =>
+                {
+                    // "Nový" starts a package before the first item; FrmBalik weighs it at the end.
+                    if (f is FrmPriceChecker)
+                        Screens.Call(f, "btnNovy_Click");
+                    if (!(f is FrmBalik))
+                        return false;
+                    Screens.Get<TextBox>(f, "tbVaha").Text = "2,5";
+                    Screens.Call(f, "btnBalikAkceOK_Click");
+                    return true;
+                }, "SRB-M6", "10"), () => Screens.Call(header, "btnNext_Click"));
+            }
             Assert.Equal("VY260001", Screens.Server(server, "SELECT d.Cislo FROM Doklad d JOIN DokladPol p ON p.RefAg=d.ID WHERE p.BalniID='BL003' AND p.Mnozstvi=10"));
             Assert.Equal(2.5, Screens.Server(server, "SELECT Brutto FROM Baliky WHERE Cislo='BL003' AND RefAD=1"));
         }
@@ -66,6 +67,7 @@ namespace WelviVio.Tests
                 Screens.Answering(CheckTests.Confirm, () => Screens.Call(f, "btnNext_Click"));
                 return true;
             }, () => Screens.Call(fill, "button3_Click"));
+            fill.Dispose();
             Assert.Equal(2L, Screens.Server(server, "SELECT count(*) FROM ObalyObsah o JOIN Obaly b ON b.ID=o.RefObal WHERE b.IDS IN ('OB001', 'OB003') AND o.RefSKz=101 AND o.Mnozstvi=20"));
 
             // A filled crate is not filled again.

@@ -18,10 +18,13 @@ namespace WelviVio.Tests
             this.server = server;
         }
 
-        /// <summary>Opens the list's first document in FrmPrintDetail, which answer drives.</summary>
+        /// <summary>Opens the list's first document in FrmPrintDetail, which answer drives; the
+        /// list leaves the detail undisposed, so it is disposed here.</summary>
         private static void Detail(FrmListOffline list, Func<Form, bool> answer)
         {
-            Screens.Answering(answer, () => Screens.Call(list, "FrmPrint_Click", Screens.Get<LinkLabel[]>(list, "llsNumber")[0], EventArgs.Empty));
+            Form detail = null;
+            Screens.Answering(f => answer(detail = f), () => Screens.Call(list, "FrmPrint_Click", Screens.Get<LinkLabel[]>(list, "llsNumber")[0], EventArgs.Empty));
+            detail.Dispose();
         }
 
         [Fact]

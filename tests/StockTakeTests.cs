@@ -25,11 +25,13 @@ namespace WelviVio.Tests
             Configuration conf;
             phCommSync pc = Screens.SignIn(server, out conf);
             object counted = null, reset = null;
+            Form entry = null;
             using (FrmInvHeader header = new FrmInvHeader(conf, pc))
             {
                 header.Show();
                 Screens.Answering(f =>
                 {
+                    entry = f;
                     Screens.Enter(f, "tbEAN", "SRB-M6");
                     Screens.Enter(f, "tbNumber", "480");
                     Screens.Enter(f, "tbEAN", "8594000100010");
@@ -42,6 +44,8 @@ namespace WelviVio.Tests
                     reset = Counted("VRT-8");
                     return false;
                 }, () => Screens.Call(header, "btnTransfer_Click"));
+                // FrmInvHeader leaves the item entry undisposed.
+                entry.Dispose();
                 Assert.Equal(new object[] { 38.0, 0.0, 500.0 }, new[] { counted, reset, Counted("SRB-M6") });
 
                 // Only admin may reset the whole list.
@@ -60,12 +64,14 @@ namespace WelviVio.Tests
         {
             Configuration conf;
             phCommSync pc = Screens.SignIn(server, out conf);
-            FrmSlipHeader header = new FrmSlipHeader(conf, pc, 14);
-            header.Show();
-            ComboBox store = Screens.Get<ComboBox>(header, "cbInvSklad");
-            store.Text = "PRO";
-            Screens.Call(header, "cbStore_KeyPress", store, new KeyPressEventArgs('\r'));
-            Screens.Answering(CheckTests.Checker(new List<string>(), null, "SRB-M6", "95"), () => Screens.Call(header, "btnNext_Click"));
+            using (FrmSlipHeader header = new FrmSlipHeader(conf, pc, 14))
+            {
+                header.Show();
+                ComboBox store = Screens.Get<ComboBox>(header, "cbInvSklad");
+                store.Text = "PRO";
+                Screens.Call(header, "cbStore_KeyPress", store, new KeyPressEventArgs('\r'));
+                Screens.Answering(CheckTests.Checker(new List<string>(), null, "SRB-M6", "95"), () => Screens.Call(header, "btnNext_Click"));
+            }
 
             // Numbered from its series, its line on the store's own card of the item.
             Assert.Equal("IN260001 201 95.0", Screens.Server(server, "SELECT d.Cislo || ' ' || p.RefSKz || ' ' || p.Mnozstvi FROM Doklad d JOIN DokladPol p ON p.RefAg=d.ID WHERE d.Typ=14 AND d.Stav=1"));
