@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Windows.Forms;
 using Xunit;
@@ -56,6 +57,58 @@ namespace WelviVio.Tests
                 pc.oiDoklady?.Dispose();
                 Directory.Delete(dir, true);
             }
+        }
+
+        [Fact]
+        public void OnlineSaleIsStoredWithItsPaymentFormAndDiscount()
+        {
+            Configuration conf;
+            phCommSync pc = Screens.SignIn(server, out conf);
+            List<string> opened = new List<string>();
+            string done = "";
+            Func<Form, bool> answer = null;
+            // A modal screen opened from a handler is answered by a timer of its own.
+            Action<Form, string> click = (f, handler) => opened.AddRange(Screens.Answering(answer, () => Screens.Call(f, handler)));
+            answer = f =>
+            {
+                if (f is FrmPriceChecker)
+                {
+                    Screens.Enter(f, "tbEAN", "CHL-K");
+                    Screens.Enter(f, "tbNumber", "2");
+                    click(f, "btnNext_Click");
+                }
+                else if (f is FrmSlipSummary)
+                {
+                    // A receipt (Prodejka) paid by card instead of the partner's invoice by transfer.
+                    Screens.Get<ComboBox>(f, "cbTypDokladu").SelectedIndex = 0;
+                    ComboBox pay = Screens.Get<ComboBox>(f, "cbPayMethod");
+                    foreach (payMethod m in pay.Items)
+                        if (m.id == 3)
+                            pay.SelectedItem = m;
+                    click(f, "btnClear_Click");
+                    click(f, "btnFinish_Click");
+                    done = Screens.Get<Label>(f, "lbHlaska").Text;
+                }
+                else if (f is FrmNote)
+                {
+                    Screens.Get<CheckBox>(f, "cbSlevaDoklad").Checked = true;
+                    Screens.Get<TextBox>(f, "tbSlevaDoklad").Text = "10";
+                    Screens.Call(f, "btnFinish_Click_1");
+                }
+                else
+                    f.DialogResult = DialogResult.Yes;
+                return true;
+            };
+            using (FrmSlipHeader header = new FrmSlipHeader(conf, pc, 0))
+            {
+                header.Show();
+                Screens.Enter(header, "tbText", "12345679");
+                click(header, "btnNext_Click");
+            }
+            Assert.EndsWith("byl v pořádku importován", done);
+            string number = done.Split(' ')[2];
+            Assert.Equal("1/3/10.0/0", Screens.Server(server, "SELECT RefAD || '/' || FormUh || '/' || SlevaDoklad || '/' || Podtyp FROM Doklad WHERE Typ=0 AND Cislo=@p0", number));
+            Assert.Equal("105x2.0", Screens.Server(server, "SELECT group_concat(RefSKz || 'x' || Mnozstvi) FROM DokladPol WHERE RefAg=(SELECT ID FROM Doklad WHERE Cislo=@p0)", number));
         }
     }
 }
