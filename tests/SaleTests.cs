@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Windows.Forms;
 using Xunit;
@@ -64,11 +63,10 @@ namespace WelviVio.Tests
         {
             Configuration conf;
             phCommSync pc = Screens.SignIn(server, out conf);
-            List<string> opened = new List<string>();
             string done = "";
             Func<Form, bool> answer = null;
             // A modal screen opened from a handler is answered by a timer of its own.
-            Action<Form, string> click = (f, handler) => opened.AddRange(Screens.Answering(answer, () => Screens.Call(f, handler)));
+            Action<Form, string> click = (f, handler) => Screens.Answering(answer, () => Screens.Call(f, handler));
             answer = f =>
             {
                 if (f is FrmPriceChecker)
