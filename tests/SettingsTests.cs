@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Windows.Forms;
 using Xunit;
 
@@ -71,6 +74,70 @@ namespace WelviVio.Tests
                 Environment.CurrentDirectory = cwd;
                 File.Delete(exeConf);
                 Directory.Delete(dir, true);
+            }
+        }
+    }
+
+    public class UpdateTests
+    {
+        const string Child = "WELVIVIO_UPDATE_PORT";
+
+        /// <summary>An accepted update ends the process (Process.Kill after starting the update tool),
+        /// so the update runs in a second test runner, against a stand-in that offers version 5.4.6
+        /// with a new program and an update tool in its data folder.</summary>
+        [Fact]
+        public void AcceptedUpdateWritesTheServedProgramAndTool()
+        {
+            if (Environment.GetEnvironmentVariable(Child) != null)
+            {
+                // The child: FrmMain.goOnline's first step. The newer version in the reply asks for the
+                // update ("Aktualizace systému": "Ano"); where starting the tool fails, the question of
+                // the version check that follows is declined, which ends the process as well.
+                Configuration conf = new Configuration { serverIP = "127.0.0.1", serverPort = int.Parse(Environment.GetEnvironmentVariable(Child)) };
+                Screens.Answering(f => { f.DialogResult = DialogResult.Yes; return f is FrmDialog; }, () => conf.performUpdate(new phCommSync(conf, 1), false, false));
+                return;
+            }
+            string data = Path.Combine(Path.GetTempPath(), "upd" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(data);
+            string bin = Path.GetDirectoryName(typeof(FrmMain).Assembly.Location);
+            byte[] program = File.ReadAllBytes(typeof(FrmMain).Assembly.Location);
+            byte[] tool = Enumerable.Range(0, 256).Select(b => (byte)b).ToArray();
+            File.WriteAllBytes(Path.Combine(data, "WelviVio.exe"), program);
+            File.WriteAllBytes(Path.Combine(data, "updTool.exe"), tool);
+            string dir = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(dir, "stubs/Server/bin/Server.exe"))) dir = Path.GetDirectoryName(dir.TrimEnd('/'));
+            TcpListener l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            int port = ((IPEndPoint)l.LocalEndpoint).Port;
+            l.Stop();
+            Process server = Process.Start(new ProcessStartInfo("mono", "\"" + Path.Combine(dir, "stubs/Server/bin/Server.exe") + "\" " + port + " -data \"" + data + "\" -version 5.4.6")
+                { UseShellExecute = false, RedirectStandardOutput = true });
+            try
+            {
+                server.BeginOutputReadLine();
+                for (int i = 0; i < 100; i++)
+                    try { new TcpClient("127.0.0.1", port).Close(); break; }
+                    catch (SocketException) { System.Threading.Thread.Sleep(200); }
+                ProcessStartInfo psi = new ProcessStartInfo("mono", "\"" + Environment.GetCommandLineArgs()[0] + "\" \"" + typeof(UpdateTests).Assembly.Location +
+                    "\" -noshadow -method WelviVio.Tests.UpdateTests.AcceptedUpdateWritesTheServedProgramAndTool") { UseShellExecute = false, RedirectStandardOutput = true };
+                psi.EnvironmentVariables[Child] = port.ToString();
+                using (Process child = Process.Start(psi))
+                {
+                    child.StandardOutput.ReadToEnd();
+                    Assert.True(child.WaitForExit(120000));
+                }
+                Assert.Equal(program, File.ReadAllBytes(Path.Combine(bin, "WelviVio.exe.new")));
+                Assert.Equal(tool, File.ReadAllBytes(Path.Combine(bin, "updTool.exe")));
+                // The stand-in has no XT library, so none is written.
+                Assert.False(File.Exists(Path.Combine(bin, "zp_sdk.dll")));
+            }
+            finally
+            {
+                server.Kill();
+                server.Dispose();
+                File.Delete(Path.Combine(bin, "WelviVio.exe.new"));
+                File.Delete(Path.Combine(bin, "updTool.exe"));
+                Directory.Delete(data, true);
             }
         }
     }
