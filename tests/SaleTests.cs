@@ -22,12 +22,12 @@ namespace WelviVio.Tests
             using (FrmPriceChecker f = new FrmPriceChecker(conf, pc, -1, "", 0, "", false, -1, -1))
             {
                 f.Show();
-                Screens.Enter(f, "tbEAN", "VRT-8");
-                // data.sql: item 102, base price 89 without VAT (21 %), 40 in stock.
-                Assert.Equal("Vrták do betonu 8 mm", Screens.Get<TextBox>(f, "tbName").Text);
-                Assert.Equal("89,00", Screens.Get<LinkLabel>(f, "lbPrice").Text);
-                Assert.Equal("107,69", Screens.Get<LinkLabel>(f, "lbPriceVAT").Text);
-                Assert.Equal("40", Screens.Get<LinkLabel>(f, "llStock").Text);
+                Screens.Enter(f, "tbEAN", "SRB-M6");
+                // data.sql: item 101, base price 2.90 without VAT (21 %), 500 in stock of which 20 reserved.
+                Assert.Equal("Šroub M6x40", Screens.Get<TextBox>(f, "tbName").Text);
+                Assert.Equal("2,90", Screens.Get<LinkLabel>(f, "lbPrice").Text);
+                Assert.Equal("3,51", Screens.Get<LinkLabel>(f, "lbPriceVAT").Text);
+                Assert.Equal("480", Screens.Get<LinkLabel>(f, "llStock").Text);
             }
 
             string dir = Path.Combine(Path.GetTempPath(), "check" + Guid.NewGuid().ToString("N"));
