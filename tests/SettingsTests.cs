@@ -12,14 +12,6 @@ namespace WelviVio.Tests
 {
     public class SettingsTests
     {
-        static List<string> Menu(FrmMain main, string entry, Func<Form, bool> answer)
-        {
-            foreach (Control c in Screens.Get<Panel>(main, "pnlMenu").Controls)
-                if (c.Text == entry)
-                    return Screens.Answering(answer, () => typeof(Button).GetMethod("OnClick", Screens.Priv).Invoke(c, new object[] { EventArgs.Empty }));
-            throw new ArgumentException(entry);
-        }
-
         /// <summary>The system settings' password box (FrmMain.askPassword).</summary>
         static bool Password(Form f, string password)
         {
@@ -43,9 +35,9 @@ namespace WelviVio.Tests
                 {
                     // The menu as FrmMain's Load shows it before the start.
                     typeof(FrmMain).GetMethod("showState", Screens.Priv).Invoke(main, null);
-                    Assert.Equal(new[] { "Form" }, Menu(main, "Systémové nastavení", f => Password(f, "1")));
+                    Assert.Equal(new[] { "Form" }, StartTests.Menu(main, "Systémové nastavení", f => Password(f, "1")));
 
-                    List<string> opened = Menu(main, "Systémové nastavení", f =>
+                    List<string> opened = StartTests.Menu(main, "Systémové nastavení", f =>
                     {
                         if (!(f is FrmSettings))
                             return Password(f, "0000");
@@ -60,7 +52,7 @@ namespace WelviVio.Tests
                     Assert.Equal(3800, FrmMain.loadSavedConf().serverPort);
 
                     Assert.False(FrmMain.loadSavedConf().noDialog);
-                    Menu(main, "Uživatelské nastavení", f =>
+                    StartTests.Menu(main, "Uživatelské nastavení", f =>
                     {
                         Screens.Get<CheckBox>(f, "cbNoDialog").Checked = true;
                         Screens.Call(f, "btnSave_Click");

@@ -23,7 +23,8 @@ namespace WelviVio.Tests
             return Screens.Answering(answer, () => typeof(FrmMain).GetMethod("start", Screens.Priv).Invoke(main, null));
         }
 
-        static List<string> Menu(FrmMain main, string entry, Func<Form, bool> answer)
+        /// <summary>Clicks a menu entry, answering the screens it opens.</summary>
+        internal static List<string> Menu(FrmMain main, string entry, Func<Form, bool> answer)
         {
             foreach (Control c in Screens.Get<Panel>(main, "pnlMenu").Controls)
                 if (c.Text == entry)
