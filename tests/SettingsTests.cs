@@ -35,6 +35,7 @@ namespace WelviVio.Tests
                 {
                     // The menu as FrmMain's Load shows it before the start.
                     typeof(FrmMain).GetMethod("showState", Screens.Priv).Invoke(main, null);
+                    // They open only with the settings' password (0000 unless the server's settings say otherwise).
                     Assert.Equal(new[] { "Form" }, StartTests.Menu(main, "Systémové nastavení", f => Password(f, "1")));
 
                     List<string> opened = StartTests.Menu(main, "Systémové nastavení", f =>
