@@ -54,6 +54,9 @@ namespace WelviVio.Tests
             {
                 pc.oiStatic?.Dispose();
                 pc.oiDoklady?.Dispose();
+                // The complete synchronisation puts the EET certificate and key beside the program.
+                File.Delete(Path.Combine(Path.GetDirectoryName(typeof(FrmMain).Assembly.Location), "cert.cer"));
+                File.Delete(Path.Combine(Path.GetDirectoryName(typeof(FrmMain).Assembly.Location), "cert.key"));
                 Directory.Delete(dir, true);
             }
         }

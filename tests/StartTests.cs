@@ -108,6 +108,9 @@ namespace WelviVio.Tests
             {
                 Environment.CurrentDirectory = cwd;
                 File.Delete(exeConf);
+                // The complete synchronisation puts the EET certificate and key beside the program.
+                File.Delete(Path.Combine(Path.GetDirectoryName(typeof(FrmMain).Assembly.Location), "cert.cer"));
+                File.Delete(Path.Combine(Path.GetDirectoryName(typeof(FrmMain).Assembly.Location), "cert.key"));
                 Directory.Delete(dir, true);
             }
         }
