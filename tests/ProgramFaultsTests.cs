@@ -17,16 +17,6 @@ namespace WelviVio.Tests
             this.server = server;
         }
 
-        static T Get<T>(object o, string name)
-        {
-            return (T)o.GetType().GetField(name, Priv).GetValue(o);
-        }
-
-        static void Call(object o, string name, params object[] args)
-        {
-            o.GetType().GetMethod(name, Priv).Invoke(o, args);
-        }
-
         [Fact]
         public void IssueWithPackages_ShowsThePackageBarAlone()
         {
@@ -34,8 +24,8 @@ namespace WelviVio.Tests
             using (FrmPriceChecker f = new FrmPriceChecker(conf, new phCommSync(conf, 1), 2, "", -1, "", false, -1, -1))
             {
                 f.Show();
-                Assert.True(Get<Panel>(f, "pnlBalik").Visible);
-                Assert.False(Get<Panel>(f, "pnlPrepravka").Visible);
+                Assert.True(Screens.Get<Panel>(f, "pnlBalik").Visible);
+                Assert.False(Screens.Get<Panel>(f, "pnlPrepravka").Visible);
             }
         }
 
@@ -53,11 +43,10 @@ namespace WelviVio.Tests
             using (FrmPriceChecker f = new FrmPriceChecker(conf, pc, -1, "", 0, "", false, -1, -1))
             {
                 f.Show();
-                Get<TextBox>(f, "tbEAN").Text = "AKU-18";
-                Call(f, "tbEAN_KeyPress", null, new KeyPressEventArgs('\r'));
-                Assert.Equal("Vrtačka AKU 18V", Get<TextBox>(f, "tbName").Text);
+                Screens.Enter(f, "tbEAN", "AKU-18");
+                Assert.Equal("Vrtačka AKU 18V", Screens.Get<TextBox>(f, "tbName").Text);
                 // The locations come from the server only: nothing opens offline.
-                Call(f, "llStock_Click", null, EventArgs.Empty);
+                Screens.Call(f, "llStock_Click");
             }
             pc.oiStatic.Dispose();
             pc.oiDoklady.Dispose();
@@ -73,8 +62,8 @@ namespace WelviVio.Tests
             conf.printerType = 0;
             using (FrmPrintDetail f = new FrmPrintDetail(conf, pc, new printItem(2, 0, "VY250099", 1)))
             {
-                Assert.Equal("VY250099", Get<Label>(f, "lbCisloDokladu").Text);
-                Assert.False(Get<Button>(f, "btnPrint").Enabled);
+                Assert.Equal("VY250099", Screens.Get<Label>(f, "lbCisloDokladu").Text);
+                Assert.False(Screens.Get<Button>(f, "btnPrint").Enabled);
             }
         }
 
@@ -94,28 +83,17 @@ namespace WelviVio.Tests
                     typeof(FrmMain).GetField("conf", Priv).SetValue(main, conf);
                     // The dialogs of the start: "Server neodpovídá", the password, the settings
                     // (the stand-in's port saved), the sign-in (left).
-                    Timer answer = new Timer { Interval = 300 };
-                    answer.Tick += delegate
+                    Screens.Answering(f =>
                     {
-                        foreach (Form f in Application.OpenForms)
-                        {
-                            FrmSettings s = f as FrmSettings;
-                            if (s != null)
-                            {
-                                Get<TextBox>(s, "tbPort").Text = server.port.ToString();
-                                Call(s, "btnSave_Click_1", null, EventArgs.Empty);
-                            }
-                            else if (!(f is FrmMain))
-                                f.DialogResult = f.GetType() == typeof(Form) ? DialogResult.OK : DialogResult.Cancel;
-                            if (!(f is FrmMain))
-                                break;
-                        }
-                    };
-                    answer.Start();
-                    Call(main, "start");
-                    answer.Stop();
+                        FrmSettings s = f as FrmSettings;
+                        if (s == null)
+                            return f.GetType() == typeof(Form) && (f.DialogResult = DialogResult.OK) == DialogResult.OK;
+                        Screens.Get<TextBox>(s, "tbPort").Text = server.port.ToString();
+                        Screens.Call(s, "btnSave_Click_1");
+                        return true;
+                    }, () => typeof(FrmMain).GetMethod("start", Priv).Invoke(main, null));
                     Assert.Equal("127.0.0.1:" + server.port, conf.server);
-                    Assert.False(Get<phCommSync>(main, "pc").offline);
+                    Assert.False(Screens.Get<phCommSync>(main, "pc").offline);
                     Assert.NotEmpty(conf.payMethods);
                     Assert.NotEqual("", conf.selectedSklad);
                 }
