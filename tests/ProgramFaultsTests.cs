@@ -30,30 +30,6 @@ namespace WelviVio.Tests
         }
 
         [Fact]
-        public void OfflineGoodsCheck_ShowsASerialItem_AndNoLocations()
-        {
-            string dir = Path.Combine(Path.GetTempPath(), "faults" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            Configuration conf = new Configuration { ratio = new SizeF(1, 1) };
-            phCommSync pc = new phCommSync(conf, 1) { offline = true };
-            pc.oiStatic = new ODBCinterface(OfflineTests.StaticDatabase(dir, "static.sdf",
-                "INSERT INTO SKz (ID, IDS, EAN, Nazev, MJ, RefSklad, RelDPHn, RelDPHp, RelSkTyp, RelSKzVC) VALUES (104, 'AKU-18', '8594000100041', 'Vrtačka AKU 18V', 'ks', 1, 2, 2, 1, 1);" +
-                "INSERT INTO SKzStav VALUES (104, 3, 0);"), false);
-            pc.oiDoklady = new ODBCinterface(Path.Combine(dir, "doklady.sdf"), true);
-            using (FrmPriceChecker f = new FrmPriceChecker(conf, pc, -1, "", 0, "", false, -1, -1))
-            {
-                f.Show();
-                Screens.Enter(f, "tbEAN", "AKU-18");
-                Assert.Equal("Vrtačka AKU 18V", Screens.Get<TextBox>(f, "tbName").Text);
-                // The locations come from the server only: nothing opens offline.
-                Screens.Call(f, "llStock_Click");
-            }
-            pc.oiStatic.Dispose();
-            pc.oiDoklady.Dispose();
-            Directory.Delete(dir, true);
-        }
-
-        [Fact]
         public void OnlineReprint_WithoutPrinting_CanNotBeStarted()
         {
             Configuration conf = new Configuration { serverIP = "127.0.0.1", serverPort = server.port, ratio = new SizeF(1, 1) };

@@ -48,6 +48,8 @@ namespace WelviVio.Tests
                     Assert.Equal("V.č.", Screens.Get<LinkLabel>(f, "llSNcapt").Text);
                     Assert.Equal(conf.formatNumber(3490, true, 2), Screens.Get<LinkLabel>(f, "lbPrice").Text);
                     Assert.Equal("3", Screens.Get<LinkLabel>(f, "llStock").Text);
+                    // Issue 14 item 3: the locations come from the server only, nothing opens offline.
+                    Assert.Empty(Screens.Answering(s => false, () => Screens.Call(f, "llStock_Click")));
                 }
             }
             finally
