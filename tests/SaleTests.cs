@@ -64,6 +64,29 @@ namespace WelviVio.Tests
         }
 
         [Fact]
+        public void GoodsCheckChangesAnItemsEan_AnotherItemsEanIsRefused()
+        {
+            Configuration conf;
+            phCommSync pc = Screens.SignIn(server, out conf);
+            using (FrmPriceChecker f = new FrmPriceChecker(conf, pc, -1, "", 0, "", false, -1, -1))
+            {
+                f.Show();
+                Screens.Enter(f, "tbEAN", "KNI-S");
+                Screens.Call(f, "llEAN_Click");
+                // 8594000100010 is item 101's EAN.
+                Screens.Enter(f, "tbNewValue", "8594000100010");
+                Assert.True(Screens.Get<Panel>(f, "pnlChange").Visible);
+                Screens.Enter(f, "tbNewValue", "8594000199999");
+                Assert.False(Screens.Get<Panel>(f, "pnlChange").Visible);
+
+                Screens.Enter(f, "tbEAN", "8594000199999");
+                Assert.Equal("Kniha Skladník", Screens.Get<TextBox>(f, "tbName").Text);
+                Screens.Enter(f, "tbEAN", "8594000100065");
+                Assert.NotEqual("Kniha Skladník", Screens.Get<TextBox>(f, "tbName").Text);
+            }
+        }
+
+        [Fact]
         public void OnlineSaleIsStoredWithItsPaymentFormAndDiscount()
         {
             Configuration conf;

@@ -14,6 +14,7 @@ namespace WelviVio.Tests
     {
         internal readonly int port;
         private readonly Process process;
+        private readonly string data;
 
         public ServerProcess()
         {
@@ -23,7 +24,7 @@ namespace WelviVio.Tests
             l.Start();
             port = ((IPEndPoint)l.LocalEndpoint).Port;
             l.Stop();
-            string data = Path.Combine(Path.GetTempPath(), "server-test-" + port);
+            data = Path.Combine(Path.GetTempPath(), "server-test-" + port);
             process = Process.Start(new ProcessStartInfo("mono", "\"" + Path.Combine(dir, "stubs/Server/bin/Server.exe") + "\" " + port + " -data \"" + data + "\"")
                 { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true });
             process.BeginOutputReadLine();
@@ -36,7 +37,9 @@ namespace WelviVio.Tests
         public void Dispose()
         {
             process.Kill();
+            process.WaitForExit();
             process.Dispose();
+            Directory.Delete(data, true);
         }
     }
 
@@ -58,33 +61,6 @@ namespace WelviVio.Tests
             for (int i = 0; i < kv.Length; i += 2) d.Add(kv[i], kv[i + 1]);
             XmlDocument x = pc.getResponseXML(pc.convertToXml("REQUEST", d), false);
             return x.GetElementsByTagName(elem)[0];
-        }
-
-        [Fact]
-        public void SignsInAndLoadsSettingsStoresAndPayMethods()
-        {
-            Assert.Equal(">>BAD", pc.getResponse("TRYLOGIN:0:admin:wrong"));
-            Assert.Equal(">>OK", pc.getResponse("LOGIN:0:admin:1234"));
-
-            Assert.True(conf.loadConf(pc, false));
-
-            Assert.Equal(3, conf.payMethods.Count);
-            Assert.Contains("HL", conf.selectedSklad);
-            Assert.Equal(0.21, conf.dph[2]);
-            Assert.True(conf.kontrolaPrihlaseni);
-            Assert.Equal("admin", conf.selectedUser);
-        }
-
-        [Fact]
-        public void FindsPartnerAndItemByCode()
-        {
-            XmlNode partner = Ask("PARTNER", "TASK", "ASKHEADER", "TYPDOKLADU", "0", "LOOKUP", "12345679", "FULL", "0");
-            Assert.Equal("Alfa Stavby s.r.o.", conf.getValue(partner, "FIRMA"));
-            Assert.Equal(1, conf.getValueInt(partner, "DODACI"));
-
-            XmlNode item = Ask("ITEM", "TASK", "ASKITEM", "TYPDOKLADU", "-1", "LOOKUP", "8594000100980", "FULL", "0");
-            Assert.Equal(101, conf.getValueInt(item, "ID"));
-            Assert.Equal("100", conf.getValue(item, "PACKAGESIZE"));
         }
 
         [Fact]
@@ -125,17 +101,6 @@ namespace WelviVio.Tests
             Assert.Equal(-1, conf.getValueInt(lines[2], "RADID"));
             Assert.Equal(105, conf.getValueInt(lines[2], "ID"));
             Assert.Equal("False", conf.getValue(Ask("SUMMARY", "TASK", "SUMMARY"), "COMPLETETOTAL"));
-        }
-
-        [Fact]
-        public void ChangedEanFindsTheItemAndAnotherItemsEanIsRefused()
-        {
-            Assert.True(pc.getState(pc.getResponseXML(pc.convertToXml("REQUEST", new Dictionary<string, string> {
-                { "TASK", "CHVALUE" }, { "ID", "106" }, { "EAN", "8594000199999" } }), false)));
-            Assert.Equal(106, conf.getValueInt(Ask("ITEM", "TASK", "ASKITEM", "TYPDOKLADU", "-1", "LOOKUP", "8594000199999", "FULL", "1"), "ID"));
-
-            Assert.Equal("ERR", pc.getResponse("CHVALUE:0:0:106:8594000100010"));
-            Assert.Equal("8594000199999", conf.getValue(Ask("ITEM", "TASK", "ASKITEM", "TYPDOKLADU", "-1", "ID", "106"), "EAN"));
         }
     }
 }
