@@ -1,0 +1,114 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Windows.Forms;
+using Xunit;
+
+namespace WelviVio.Tests
+{
+    public class DocumentTests : IClassFixture<ServerProcess>
+    {
+        private readonly ServerProcess server;
+        private readonly Configuration conf;
+        private readonly phCommSync pc;
+
+        public DocumentTests(ServerProcess server)
+        {
+            this.server = server;
+            pc = Screens.SignIn(server, out conf);
+            // The finished document's number is confirmed in a dialog instead of a pause.
+            conf.numberInterval = 0;
+        }
+
+        /// <summary>Goes through the screens that the first one opens: a header looks up the
+        /// partner or document and goes on, item entry takes each code with its quantity and goes
+        /// to the summary, which sends the document; FrmSerial and FrmPokladna are confirmed, every
+        /// question answered yes. fill may enter more into a screen first, or give the action that
+        /// goes on from it. Returns the document's number from the closing dialog, else what opened.</summary>
+        internal static string Finish(Form first, string lookup, Func<Form, Action> fill, params string[] items)
+        {
+            List<string> opened = new List<string>();
+            Func<Form, bool> answer = null;
+            Action<Action> answered = a => opened.AddRange(Screens.Answering(answer, a));
+            answer = f =>
+            {
+                Action next = fill == null ? null : fill(f);
+                if (next == null && f is FrmSlipHeader && lookup != null)
+                    answered(() => Screens.Enter(f, "tbText", lookup));
+                if (next == null && f is FrmPriceChecker)
+                    for (int i = 0; i < items.Length; i += 2)
+                    {
+                        answered(() => Screens.Enter(f, "tbEAN", items[i]));
+                        answered(() => Screens.Enter(f, "tbNumber", items[i + 1]));
+                    }
+                string handler = f is FrmSlipHeader || f is FrmPriceChecker ? "btnNext_Click" : f is FrmSlipSummary || f is FrmPokladna ? "btnFinish_Click"
+                    : f is FrmSerial ? "button3_Click" : null;
+                if (next != null || handler != null)
+                    answered(next ?? (() => Screens.Call(f, handler)));
+                else
+                    f.DialogResult = DialogResult.Yes;
+                return true;
+            };
+            answered(() => { first.ShowDialog(); first.Dispose(); });
+            foreach (string o in opened)
+                if (o.StartsWith("FrmDialog: Doklad č. "))
+                    return o.Split(' ')[3];
+            return string.Join(" | ", opened);
+        }
+
+        /// <summary>A value from the stand-in's databases: its own and the static one (stock, batches).</summary>
+        internal static object Server(ServerProcess server, string sql, params object[] values)
+        {
+            List<object> v = new List<object>(values);
+            v.Add(Path.Combine(Path.GetTempPath(), "server-test-" + server.port, "static.db"));
+            return Screens.Server(server, "ATTACH @p" + values.Length + " AS st; " + sql, v.ToArray());
+        }
+
+        private object Server(string sql, params object[] values)
+        {
+            return Server(server, sql, values);
+        }
+
+        private string Lines(string number)
+        {
+            return (string)Server("SELECT group_concat(p.RefSKz || ' ' || p.Mnozstvi || ' ' || p.VCislo || ' ' || ifnull(date(p.Expirace), '-'), ', ') " +
+                "FROM DokladPol p JOIN Doklad d ON d.ID=p.RefAg WHERE d.Cislo=@p0 AND d.Stav=1", number);
+        }
+
+        private double Stock(int item)
+        {
+            return (double)Server("SELECT Stav FROM SKzStav WHERE SKzID=@p0", item);
+        }
+
+        /// <summary>Types a quantity and a serial or batch number into FrmSerial.</summary>
+        internal static void Batch(Form f, string qty, string serial)
+        {
+            KeyPressEventArgs enter = new KeyPressEventArgs('\r');
+            ((FrmSerial)f).tbMJ.Text = qty;
+            Screens.Call(f, "textBox1_KeyPress", f, enter);
+            Screens.Get<ComboBox>(f, "tbSN").Text = serial;
+            Screens.Call(f, "tbSN_KeyPress", f, enter);
+        }
+
+        [Fact]
+        public void Receipt_TakesAKnownBatchWithItsExpiryAndANewOneAsEntered()
+        {
+            string number = Finish(new FrmSlipHeader(conf, pc, 1), "87654326", f =>
+            {
+                if (!(f is FrmSerial))
+                    return null;
+                Batch(f, "3", "B2601");
+                Batch(f, "2", "B2603");
+                DateTimePicker exp = Screens.Get<DateTimePicker>(f, "dtpExpirace");
+                exp.Value = new DateTime(2028, 3, 31);
+                Screens.Call(f, "dtpExpirace_KeyPress", exp, new KeyPressEventArgs('\r'));
+                return null;
+            }, "BAR-B1", "5");
+
+            Assert.Equal("103 3.0 B2601 2027-06-30, 103 2.0 B2603 2028-03-31", Lines(number));
+            Assert.Equal(35, Stock(103));
+            Assert.Equal("23.0 2.0 2028-03-31", Server("SELECT (SELECT StavVC FROM SKzVC WHERE RefAG=103 AND VCislo='B2601') || ' ' || StavVC || ' ' || date(DatExp) " +
+                "FROM SKzVC WHERE RefAG=103 AND VCislo='B2603'"));
+        }
+    }
+}
