@@ -110,5 +110,39 @@ namespace WelviVio.Tests
             Assert.Equal("23.0 2.0 2028-03-31", Server("SELECT (SELECT StavVC FROM SKzVC WHERE RefAG=103 AND VCislo='B2601') || ' ' || StavVC || ' ' || date(DatExp) " +
                 "FROM SKzVC WHERE RefAG=103 AND VCislo='B2603'"));
         }
+
+        [Fact]
+        public void Issue_LowersStock_ItsReturnRaisesIt()
+        {
+            string issue = Finish(new FrmSlipHeader(conf, pc, 2), "12345679", null, "VRT-8", "3");
+            string back = Finish(new FrmSlipHeader(conf, pc, 2), "12345679", f =>
+            {
+                if (f is FrmSlipHeader)
+                    Screens.Get<CheckBox>(f, "cbVratka").Checked = true;
+                return null;
+            }, "VRT-8", "1");
+
+            Assert.Equal("102 3.0  -", Lines(issue));
+            Assert.Equal("102 -1.0  -", Lines(back));
+            Assert.Equal(38, Stock(102));
+        }
+
+        [Fact]
+        public void Production_RaisesStockOfTheProduct()
+        {
+            string number = Finish(new FrmSlipHeader(conf, pc, 4), null, null, "CHL-K", "10");
+
+            Assert.Equal("105 10.0  -", Lines(number));
+            Assert.Equal(35, Stock(105));
+        }
+
+        [Fact]
+        public void Transfer_MovesStockFromTheSourceToTheTargetStore()
+        {
+            string number = Finish(new FrmSlipHeader(conf, pc, 5), null, null, "SRB-M6", "20");
+
+            Assert.Equal("101 20.0  -", Lines(number));
+            Assert.Equal(new[] { 480.0, 120.0 }, new[] { Stock(101), Stock(201) });
+        }
     }
 }
