@@ -144,5 +144,30 @@ namespace WelviVio.Tests
             Assert.Equal("101 20.0  -", Lines(number));
             Assert.Equal(new[] { 480.0, 120.0 }, new[] { Stock(101), Stock(201) });
         }
+
+        [Fact]
+        public void IssueToInvoice_FindsTheInvoicesAndTakesTheInvoicesPrices()
+        {
+            double before = Stock(101);
+            string amounts = "";
+            string number = Finish(new FrmSlipHeader(conf, pc, 11), null, f =>
+            {
+                if (!(f is FrmSlipHeader))
+                    return null;
+                return () =>
+                {
+                    foreach (string invoice in new[] { "ZF250001", "FV250102", "FV250101" })
+                    {
+                        Screens.Enter(f, "tbText", invoice);
+                        amounts += (Screens.Get<Label>(f, "lbPrice").Text + " / " + Screens.Get<Label>(f, "lbPriceVAT").Text + ", ").Replace('\u00a0', ' ');
+                    }
+                    Screens.Call(f, "btnNext_Click");
+                };
+            }, "SRB-M6", "10");
+
+            Assert.Equal("500,00 / 605,00, 2 000,00 / 2 420,00, 1 000,00 / 1 210,00, ", amounts);
+            Assert.Equal("101 10.0 2.9", Server("SELECT group_concat(p.RefSKz || ' ' || p.Mnozstvi || ' ' || p.Cena) FROM DokladPol p JOIN Doklad d ON d.ID=p.RefAg WHERE d.Cislo=@p0", number));
+            Assert.Equal(before - 10, Stock(101));
+        }
     }
 }
