@@ -139,10 +139,11 @@ namespace WelviVio.Tests
         [Fact]
         public void Transfer_MovesStockFromTheSourceToTheTargetStore()
         {
+            double[] before = { Stock(101), Stock(201) };
             string number = Finish(new FrmSlipHeader(conf, pc, 5), null, null, "SRB-M6", "20");
 
             Assert.Equal("101 20.0  -", Lines(number));
-            Assert.Equal(new[] { 480.0, 120.0 }, new[] { Stock(101), Stock(201) });
+            Assert.Equal(new[] { before[0] - 20, before[1] + 20 }, new[] { Stock(101), Stock(201) });
         }
 
         [Fact]
