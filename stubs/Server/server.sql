@@ -7,7 +7,7 @@ CREATE TABLE Settings (Nazev nvarchar(64) PRIMARY KEY, Hodnota nvarchar(255));
 CREATE TABLE Ares (ICO nvarchar(10) PRIMARY KEY, DIC nvarchar(20), Firma nvarchar(64), Ulice nvarchar(64),
   PSC nvarchar(10), Obec nvarchar(64));
 -- Orders and invoices whose lines documents are made from. Druh OBP received order (types 7, 16,
--- 17, 20), OBV issued order (8), FA invoice (11, Cislo = FA.Cislo). Vyrizeno 1 when fulfilled.
+-- 20), OBV issued order (8), FA invoice (11, Cislo = FA.Cislo). Vyrizeno 1 when fulfilled.
 CREATE TABLE Obj (ID int PRIMARY KEY, Druh nvarchar(4), Cislo nvarchar(20), Datum datetime, DatOd datetime,
   DatDo datetime, RefAD int, RefDod int, RefZAK int, SText nvarchar(64), Mena nvarchar(3), Kurs float,
   Vyrizeno int DEFAULT 0, Storno nvarchar(32) DEFAULT '', Cil int DEFAULT 1);
@@ -20,7 +20,7 @@ CREATE TABLE Doklad (ID INTEGER PRIMARY KEY, Typ int, Podtyp int DEFAULT 0, Cisl
   Sklad int, SkladCil int DEFAULT -1, RefObj int DEFAULT -1, Tabulka nvarchar(8) DEFAULT '', FormUh int DEFAULT -1,
   Str int DEFAULT -1, Cin int DEFAULT -1, Mena nvarchar(3) DEFAULT '', Kurs float DEFAULT 1, Text nvarchar(64) DEFAULT '',
   Pozn nvarchar(255) DEFAULT '', PoznInt nvarchar(255) DEFAULT '', Ucet nvarchar(20) DEFAULT '',
-  CisloObj nvarchar(32) DEFAULT '', Rada nvarchar(10) DEFAULT '', SlevaDoklad float DEFAULT 0,
+  CisloObj nvarchar(32) DEFAULT '', Rada nvarchar(10) DEFAULT '', SlevaDoklad float DEFAULT 0, SlevaPolozky float DEFAULT 0, SlevaZlevnene bit DEFAULT 0,
   Kontrola int DEFAULT 0, Stav int DEFAULT 0, Vytisteno bit DEFAULT 0, Sledovani nvarchar(64) DEFAULT '');
 CREATE TABLE DokladPol (ID INTEGER PRIMARY KEY, RefAg int, RefSKz int, RadID int DEFAULT -1, Mnozstvi float,
   Cena float, SDPH bit, Sleva float DEFAULT 0, RelDPH int, VCislo nvarchar(40) DEFAULT '', Expirace datetime,
@@ -34,5 +34,7 @@ CREATE TABLE Baliky (ID int PRIMARY KEY, Cislo nvarchar(20), RefAD int, Brutto f
 CREATE TABLE Prepravci (Nazev nvarchar(32));
 CREATE TABLE Umisteni (ID int PRIMARY KEY, IDS nvarchar(20), Nazev nvarchar(64), EAN nvarchar(20));
 CREATE TABLE UmistStav (RefUmist int, RefSKz int, VCislo nvarchar(40) DEFAULT '', Stav float);
+-- Wrong locations reported by the put-away screen (LOCATION BAD).
+CREATE TABLE ChybnaUmisteni (Datum datetime, RefSKz int, Umisteni nvarchar(20));
 CREATE TABLE Sestavy (ID int PRIMARY KEY, Nazev nvarchar(64), Typ int, Tiskarna nvarchar(64));
 CREATE TABLE Tiskarny (OrigName nvarchar(64), UserName nvarchar(64));
