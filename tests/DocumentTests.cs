@@ -47,7 +47,8 @@ namespace WelviVio.Tests
                     answered(next ?? (() => Screens.Call(f, handler)));
                 else
                     f.DialogResult = DialogResult.Yes;
-                return true;
+                // A screen left open without a result (a refused step) is cancelled.
+                return f.DialogResult != DialogResult.None;
             };
             answered(() => { first.ShowDialog(); first.Dispose(); });
             foreach (string o in opened)
