@@ -1,0 +1,115 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+using Xunit;
+
+namespace WelviVio.Tests
+{
+    public class SaleTests : IClassFixture<ServerProcess>
+    {
+        private readonly ServerProcess server;
+
+        public SaleTests(ServerProcess server)
+        {
+            this.server = server;
+        }
+
+        [Fact]
+        public void GoodsCheckShowsPriceAndStock_OnlineAndOfflineForASerialNumberedItem()
+        {
+            Configuration conf;
+            phCommSync pc = Screens.SignIn(server, out conf);
+            using (FrmPriceChecker f = new FrmPriceChecker(conf, pc, -1, "", 0, "", false, -1, -1))
+            {
+                f.Show();
+                Screens.Enter(f, "tbEAN", "SRB-M6");
+                // data.sql: item 101, base price 2.90 without VAT (21 %), 500 in stock of which 20 reserved.
+                Assert.Equal("Šroub M6x40", Screens.Get<TextBox>(f, "tbName").Text);
+                Assert.Equal("2,90", Screens.Get<LinkLabel>(f, "lbPrice").Text);
+                Assert.Equal("3,51", Screens.Get<LinkLabel>(f, "lbPriceVAT").Text);
+                Assert.Equal("480", Screens.Get<LinkLabel>(f, "llStock").Text);
+            }
+
+            string dir = Path.Combine(Path.GetTempPath(), "check" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            try
+            {
+                conf.staticFile = Path.Combine(dir, "static.sdf");
+                conf.dokladyFile = Path.Combine(dir, "doklady.sdf");
+                pc.offline = true;
+                using (FrmOffline sync = new FrmOffline(conf, pc))
+                    Screens.Call(sync, "btnCommUpdateAll_Click");
+                // Issue 14 item 2: a serial-numbered item (104, three serial numbers in stock).
+                using (FrmPriceChecker f = new FrmPriceChecker(conf, pc, -1, "", 0, "", false, -1, -1))
+                {
+                    f.Show();
+                    Screens.Enter(f, "tbEAN", "AKU-18");
+                    Assert.Equal("Vrtačka AKU 18V", Screens.Get<TextBox>(f, "tbName").Text);
+                    Assert.Equal("V.č.", Screens.Get<LinkLabel>(f, "llSNcapt").Text);
+                    Assert.Equal(conf.formatNumber(3490, true, 2), Screens.Get<LinkLabel>(f, "lbPrice").Text);
+                    Assert.Equal("3", Screens.Get<LinkLabel>(f, "llStock").Text);
+                }
+            }
+            finally
+            {
+                pc.oiStatic?.Dispose();
+                pc.oiDoklady?.Dispose();
+                // The complete synchronisation puts the EET certificate and key beside the program.
+                File.Delete(Path.Combine(Path.GetDirectoryName(typeof(FrmMain).Assembly.Location), "cert.cer"));
+                File.Delete(Path.Combine(Path.GetDirectoryName(typeof(FrmMain).Assembly.Location), "cert.key"));
+                Directory.Delete(dir, true);
+            }
+        }
+
+        [Fact]
+        public void OnlineSaleIsStoredWithItsPaymentFormAndDiscount()
+        {
+            Configuration conf;
+            phCommSync pc = Screens.SignIn(server, out conf);
+            string done = "";
+            Func<Form, bool> answer = null;
+            // A modal screen opened from a handler is answered by a timer of its own.
+            Action<Form, string> click = (f, handler) => Screens.Answering(answer, () => Screens.Call(f, handler));
+            answer = f =>
+            {
+                if (f is FrmPriceChecker)
+                {
+                    Screens.Enter(f, "tbEAN", "CHL-K");
+                    Screens.Enter(f, "tbNumber", "2");
+                    click(f, "btnNext_Click");
+                }
+                else if (f is FrmSlipSummary)
+                {
+                    // A receipt (Prodejka) paid by card instead of the partner's invoice by transfer.
+                    Screens.Get<ComboBox>(f, "cbTypDokladu").SelectedIndex = 0;
+                    ComboBox pay = Screens.Get<ComboBox>(f, "cbPayMethod");
+                    foreach (payMethod m in pay.Items)
+                        if (m.id == 3)
+                            pay.SelectedItem = m;
+                    click(f, "btnClear_Click");
+                    click(f, "btnFinish_Click");
+                    done = Screens.Get<Label>(f, "lbHlaska").Text;
+                }
+                else if (f is FrmNote)
+                {
+                    Screens.Get<CheckBox>(f, "cbSlevaDoklad").Checked = true;
+                    Screens.Get<TextBox>(f, "tbSlevaDoklad").Text = "10";
+                    Screens.Call(f, "btnFinish_Click_1");
+                }
+                else
+                    f.DialogResult = DialogResult.Yes;
+                return true;
+            };
+            using (FrmSlipHeader header = new FrmSlipHeader(conf, pc, 0))
+            {
+                header.Show();
+                Screens.Enter(header, "tbText", "12345679");
+                click(header, "btnNext_Click");
+            }
+            Assert.EndsWith("byl v pořádku importován", done);
+            string number = done.Split(' ')[2];
+            Assert.Equal("1/3/10.0/0", Screens.Server(server, "SELECT RefAD || '/' || FormUh || '/' || SlevaDoklad || '/' || Podtyp FROM Doklad WHERE Typ=0 AND Cislo=@p0", number));
+            Assert.Equal("105x2.0", Screens.Server(server, "SELECT group_concat(RefSKz || 'x' || Mnozstvi) FROM DokladPol WHERE RefAg=(SELECT ID FROM Doklad WHERE Cislo=@p0)", number));
+        }
+    }
+}
