@@ -31,7 +31,7 @@ namespace WelviVio.Tests
         }
 
         [Fact]
-        public void NewOrder_IsStoredWithThePartnersPrices_AndCanBeFulfilled()
+        public void NewOrder_IsStoredWithThePartnersPrices_AndIsFoundForFulfilment()
         {
             double stock = (double)Server("SELECT Stav FROM SKzStav WHERE SKzID=101");
             string number = Orders("btnOrderRecv", "12345679", null, "SRB-M6", "50", "VRT-8", "4");
