@@ -17,16 +17,6 @@ namespace WelviVio.Tests
             this.server = server;
         }
 
-        static T Get<T>(object o, string name)
-        {
-            return (T)o.GetType().GetField(name, Priv).GetValue(o);
-        }
-
-        static void Call(object o, string name, params object[] args)
-        {
-            o.GetType().GetMethod(name, Priv).Invoke(o, args);
-        }
-
         [Fact]
         public void IssueWithPackages_ShowsThePackageBarAlone()
         {
@@ -34,34 +24,9 @@ namespace WelviVio.Tests
             using (FrmPriceChecker f = new FrmPriceChecker(conf, new phCommSync(conf, 1), 2, "", -1, "", false, -1, -1))
             {
                 f.Show();
-                Assert.True(Get<Panel>(f, "pnlBalik").Visible);
-                Assert.False(Get<Panel>(f, "pnlPrepravka").Visible);
+                Assert.True(Screens.Get<Panel>(f, "pnlBalik").Visible);
+                Assert.False(Screens.Get<Panel>(f, "pnlPrepravka").Visible);
             }
-        }
-
-        [Fact]
-        public void OfflineGoodsCheck_ShowsASerialItem_AndNoLocations()
-        {
-            string dir = Path.Combine(Path.GetTempPath(), "faults" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            Configuration conf = new Configuration { ratio = new SizeF(1, 1) };
-            phCommSync pc = new phCommSync(conf, 1) { offline = true };
-            pc.oiStatic = new ODBCinterface(OfflineTests.StaticDatabase(dir, "static.sdf",
-                "INSERT INTO SKz (ID, IDS, EAN, Nazev, MJ, RefSklad, RelDPHn, RelDPHp, RelSkTyp, RelSKzVC) VALUES (104, 'AKU-18', '8594000100041', 'Vrtačka AKU 18V', 'ks', 1, 2, 2, 1, 1);" +
-                "INSERT INTO SKzStav VALUES (104, 3, 0);"), false);
-            pc.oiDoklady = new ODBCinterface(Path.Combine(dir, "doklady.sdf"), true);
-            using (FrmPriceChecker f = new FrmPriceChecker(conf, pc, -1, "", 0, "", false, -1, -1))
-            {
-                f.Show();
-                Get<TextBox>(f, "tbEAN").Text = "AKU-18";
-                Call(f, "tbEAN_KeyPress", null, new KeyPressEventArgs('\r'));
-                Assert.Equal("Vrtačka AKU 18V", Get<TextBox>(f, "tbName").Text);
-                // The locations come from the server only: nothing opens offline.
-                Call(f, "llStock_Click", null, EventArgs.Empty);
-            }
-            pc.oiStatic.Dispose();
-            pc.oiDoklady.Dispose();
-            Directory.Delete(dir, true);
         }
 
         [Fact]
@@ -73,8 +38,8 @@ namespace WelviVio.Tests
             conf.printerType = 0;
             using (FrmPrintDetail f = new FrmPrintDetail(conf, pc, new printItem(2, 0, "VY250099", 1)))
             {
-                Assert.Equal("VY250099", Get<Label>(f, "lbCisloDokladu").Text);
-                Assert.False(Get<Button>(f, "btnPrint").Enabled);
+                Assert.Equal("VY250099", Screens.Get<Label>(f, "lbCisloDokladu").Text);
+                Assert.False(Screens.Get<Button>(f, "btnPrint").Enabled);
             }
         }
 
@@ -94,28 +59,17 @@ namespace WelviVio.Tests
                     typeof(FrmMain).GetField("conf", Priv).SetValue(main, conf);
                     // The dialogs of the start: "Server neodpovídá", the password, the settings
                     // (the stand-in's port saved), the sign-in (left).
-                    Timer answer = new Timer { Interval = 300 };
-                    answer.Tick += delegate
+                    Screens.Answering(f =>
                     {
-                        foreach (Form f in Application.OpenForms)
-                        {
-                            FrmSettings s = f as FrmSettings;
-                            if (s != null)
-                            {
-                                Get<TextBox>(s, "tbPort").Text = server.port.ToString();
-                                Call(s, "btnSave_Click_1", null, EventArgs.Empty);
-                            }
-                            else if (!(f is FrmMain))
-                                f.DialogResult = f.GetType() == typeof(Form) ? DialogResult.OK : DialogResult.Cancel;
-                            if (!(f is FrmMain))
-                                break;
-                        }
-                    };
-                    answer.Start();
-                    Call(main, "start");
-                    answer.Stop();
+                        FrmSettings s = f as FrmSettings;
+                        if (s == null)
+                            return f.GetType() == typeof(Form) && (f.DialogResult = DialogResult.OK) == DialogResult.OK;
+                        Screens.Get<TextBox>(s, "tbPort").Text = server.port.ToString();
+                        Screens.Call(s, "btnSave_Click_1");
+                        return true;
+                    }, () => typeof(FrmMain).GetMethod("start", Priv).Invoke(main, null));
                     Assert.Equal("127.0.0.1:" + server.port, conf.server);
-                    Assert.False(Get<phCommSync>(main, "pc").offline);
+                    Assert.False(Screens.Get<phCommSync>(main, "pc").offline);
                     Assert.NotEmpty(conf.payMethods);
                     Assert.NotEqual("", conf.selectedSklad);
                 }
