@@ -166,8 +166,7 @@ namespace WelviVio
 
                 // A leading '@' forces preparation mode on and a leading '#' forces it off. Either
                 // prefix also locks the check-box and is stripped before the lookup. Input with no
-                // prefix clears the mode and leaves the check-box editable. CheckState is set, as
-                // Mono raises CheckStateChanged (which switches the type) only for it.
+                // prefix clears the mode and leaves the check-box editable.
                 if (conf.isIN(dokladType, "9,17") && conf.pripravaEnable)
                 {
                     if (tbText.Text.StartsWith("@"))
