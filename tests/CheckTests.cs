@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Windows.Forms;
 using Xunit;
 
@@ -16,13 +15,6 @@ namespace WelviVio.Tests
             this.server = server;
         }
 
-        /// <summary>A value from the stand-in's databases, its static one (items, stock) attached.</summary>
-        internal static object Data(ServerProcess server, string sql, params object[] values)
-        {
-            string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "server-test-" + server.port, "static.db");
-            return Screens.Server(server, "ATTACH '" + file + "' AS st; " + sql, values);
-        }
-
         /// <summary>Answers a dialog with Yes, or OK (typing the code that a dialog of type 4 asks for).</summary>
         internal static bool Confirm(Form f)
         {
@@ -32,64 +24,28 @@ namespace WelviVio.Tests
             return true;
         }
 
-        /// <summary>A screen that has set its own result is left to close with it (else Answering
-        /// closes it with Cancel).</summary>
-        private static bool Closing(Form f)
-        {
-            return f.DialogResult != DialogResult.None;
-        }
-
-        /// <summary>Answers the screens of a document: item entry scans the given codes with their
-        /// quantities and goes on to the summary, which finishes; dialogs are confirmed. Each form
-        /// goes to other first, which returns true where it has answered it.</summary>
-        internal static Func<Form, bool> Checker(List<string> seen, Func<Form, bool> other, params string[] scans)
-        {
-            Func<Form, bool> answer = null;
-            answer = f =>
-            {
-                if (other != null && other(f))
-                    return true;
-                if (f is FrmDialog)
-                    return Confirm(f);
-                if (f is FrmPrintDialog)
-                {
-                    // Send without printing.
-                    f.DialogResult = DialogResult.Yes;
-                    return true;
-                }
-                if (f is FrmPriceChecker)
-                {
-                    seen.AddRange(Screens.Answering(answer, () =>
-                    {
-                        for (int i = 0; i < scans.Length; i += 2)
-                        {
-                            Screens.Enter(f, "tbEAN", scans[i]);
-                            Screens.Enter(f, "tbNumber", scans[i + 1]);
-                        }
-                    }));
-                    seen.AddRange(Screens.Answering(answer, () => Screens.Call(f, "btnNext_Click")));
-                    return Closing(f);
-                }
-                if (f is FrmSlipSummary)
-                {
-                    seen.AddRange(Screens.Answering(answer, () => Screens.Call(f, "btnFinish_Click")));
-                    return Closing(f);
-                }
-                return false;
-            };
-            return answer;
-        }
-
         [Fact]
         public void CheckWithItsRecord_MarksTheDocumentChecked()
         {
             Configuration conf;
             phCommSync pc = Screens.SignIn(server, out conf);
-            using (FrmSlipHeader header = new FrmSlipHeader(conf, pc, 9))
+            // One line short: the check can't be finished.
+            Assert.Contains("FrmDialog: Chybí 1 položek, doklad nelze dokončit.", DocumentTests.Finish(new FrmSlipHeader(conf, pc, 9), "VY250099", null, "8594000100010", "10"));
+            Assert.Equal(0, Screens.Server(server, "SELECT Kontrola FROM Doklad WHERE Cislo='VY250099'"));
+
+            // The whole document, with the check's own record.
+            DocumentTests.Finish(new FrmSlipHeader(conf, pc, 9), null, f =>
             {
-                header.Show();
-                Screens.Enter(header, "tbText", "VY250099");
-                Screens.Answering(f =>
+                if (f is FrmSlipHeader)
+                    return () =>
+                    {
+                        Screens.Enter(f, "tbText", "VY250099");
+                        Screens.Call(f, "btnDetails_Click");
+                        Screens.Call(f, "btnNext_Click");
+                    };
+                if (!(f is FrmCheckerDetail))
+                    return null;
+                return () =>
                 {
                     Screens.Get<CheckBox>(f, "chbCentre").Checked = true;
                     Screens.Get<ComboBox>(f, "cbCentre").SelectedIndex = 1;
@@ -98,17 +54,8 @@ namespace WelviVio.Tests
                     Screens.Get<CheckBox>(f, "cbText").Checked = true;
                     Screens.Get<TextBox>(f, "tbText").Text = "rampa 2";
                     Screens.Call(f, "btnFinish_Click");
-                    return true;
-                }, () => Screens.Call(header, "btnDetails_Click"));
-
-                // One line short: the check can't be finished; then the whole document.
-                List<string> seen = new List<string>();
-                Screens.Answering(Checker(seen, null, "8594000100010", "10"), () => Screens.Call(header, "btnNext_Click"));
-                Assert.Equal(new[] { "FrmDialog: Chybí 1 položek, doklad nelze dokončit." }, seen);
-                Assert.Equal(0, Screens.Server(server, "SELECT Kontrola FROM Doklad WHERE Cislo='VY250099'"));
-                Screens.Answering(Checker(seen, null, "8594000100010", "10", "VRT-8", "2"), () => Screens.Call(header, "btnNext_Click"));
-                Assert.True(header.IsDisposed);
-            }
+                };
+            }, "8594000100010", "10", "VRT-8", "2");
             Assert.Equal(2, Screens.Server(server, "SELECT Kontrola FROM Doklad WHERE Cislo='VY250099'"));
             Assert.Equal("2 2 rampa 2", Screens.Server(server, "SELECT Str || ' ' || Cin || ' ' || Text FROM Doklad WHERE Typ=9 AND Stav=1"));
 
@@ -126,13 +73,8 @@ namespace WelviVio.Tests
         {
             Configuration conf;
             phCommSync pc = Screens.SignIn(server, out conf);
-            using (FrmSlipHeader header = new FrmSlipHeader(conf, pc, 9))
-            {
-                header.Show();
-                // "@" switches the check to preparation.
-                Screens.Enter(header, "tbText", "@VY250099");
-                Screens.Answering(Checker(new List<string>(), null, "8594000100010", "10", "VRT-8", "2"), () => Screens.Call(header, "btnNext_Click"));
-            }
+            // "@" switches the check to preparation.
+            DocumentTests.Finish(new FrmSlipHeader(conf, pc, 9), "@VY250099", null, "8594000100010", "10", "VRT-8", "2");
 
             Assert.Equal(12.0, Screens.Server(server, "SELECT sum(p.Mnozstvi) FROM DokladPol p JOIN Doklad d ON d.ID=p.RefAg " +
                 "WHERE d.Typ=17 AND d.Stav=1 AND p.RadID IN (SELECT ID FROM DokladPol WHERE RefAg=1)"));
@@ -146,14 +88,12 @@ namespace WelviVio.Tests
                 "(51, 2, 'VY250101', '2025-12-31', 1, 1, 1); INSERT INTO DokladPol (RefAg, RefSKz, Mnozstvi, Cena, SDPH, RelDPH) VALUES (50, 105, 3, 39.9, 0, 1), (51, 101, 20, 2.9, 0, 2)");
             Configuration conf;
             phCommSync pc = Screens.SignIn(server, out conf);
-            using (FrmKontrola f = new FrmKontrola(conf, pc))
+            DocumentTests.Finish(new FrmKontrola(conf, pc), null, f => !(f is FrmKontrola) ? null : (Action)(() =>
             {
-                f.Show();
                 Screens.Enter(f, "tbSearch", "VY250100");
                 Screens.Enter(f, "tbSearch", "VY250101");
-                Screens.Answering(Checker(new List<string>(), null, "CHL-K", "3", "8594000100010", "20"), () => Screens.Call(f, "btnNext_Click"));
-                Assert.True(f.IsDisposed);
-            }
+                Screens.Call(f, "btnNext_Click");
+            }), "CHL-K", "3", "8594000100010", "20");
 
             Assert.Equal(2L, Screens.Server(server, "SELECT count(*) FROM Doklad WHERE Cislo IN ('VY250100', 'VY250101') AND Kontrola=2"));
         }

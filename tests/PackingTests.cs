@@ -20,23 +20,21 @@ namespace WelviVio.Tests
         {
             Configuration conf;
             phCommSync pc = Screens.SignIn(server, out conf);
-            using (FrmSlipHeader header = new FrmSlipHeader(conf, pc, 2))
+            conf.numberInterval = 0;
+            string number = DocumentTests.Finish(new FrmSlipHeader(conf, pc, 2), "12345679", f =>
             {
-                header.Show();
-                Screens.Enter(header, "tbText", "12345679");
-                Screens.Answering(CheckTests.Checker(new List<string>(), f =>
+                // "Nový" starts a package before the first item; FrmBalik weighs it at the end.
+                if (f is FrmPriceChecker)
+                    Screens.Call(f, "btnNovy_Click");
+                if (!(f is FrmBalik))
+                    return null;
+                return () =>
                 {
-                    // "Nový" starts a package before the first item; FrmBalik weighs it at the end.
-                    if (f is FrmPriceChecker)
-                        Screens.Call(f, "btnNovy_Click");
-                    if (!(f is FrmBalik))
-                        return false;
                     Screens.Get<TextBox>(f, "tbVaha").Text = "2,5";
                     Screens.Call(f, "btnBalikAkceOK_Click");
-                    return true;
-                }, "SRB-M6", "10"), () => Screens.Call(header, "btnNext_Click"));
-            }
-            Assert.Equal("VY260001", Screens.Server(server, "SELECT d.Cislo FROM Doklad d JOIN DokladPol p ON p.RefAg=d.ID WHERE p.BalniID='BL003' AND p.Mnozstvi=10"));
+                };
+            }, "SRB-M6", "10");
+            Assert.Equal(10.0, Screens.Server(server, "SELECT p.Mnozstvi FROM Doklad d JOIN DokladPol p ON p.RefAg=d.ID WHERE d.Cislo=@p0 AND p.BalniID='BL003'", number));
             Assert.Equal(2.5, Screens.Server(server, "SELECT Brutto FROM Baliky WHERE Cislo='BL003' AND RefAD=1"));
         }
 

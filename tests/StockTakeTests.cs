@@ -1,4 +1,4 @@
-using System.Collections.Generic;
+using System;
 using System.Windows.Forms;
 using Xunit;
 
@@ -16,7 +16,7 @@ namespace WelviVio.Tests
 
         private object Counted(string ids)
         {
-            return CheckTests.Data(server, "SELECT i.StavZsk FROM SKzInv i JOIN SKz s ON s.ID=i.RefSKz WHERE i.RefAg=1 AND s.IDS=@p0", ids);
+            return DocumentTests.Server(server, "SELECT i.StavZsk FROM SKzInv i JOIN SKz s ON s.ID=i.RefSKz WHERE i.RefAg=1 AND s.IDS=@p0", ids);
         }
 
         [Fact]
@@ -64,17 +64,17 @@ namespace WelviVio.Tests
         {
             Configuration conf;
             phCommSync pc = Screens.SignIn(server, out conf);
-            using (FrmSlipHeader header = new FrmSlipHeader(conf, pc, 14))
+            conf.numberInterval = 0;
+            Assert.Equal("IN260001", DocumentTests.Finish(new FrmSlipHeader(conf, pc, 14), null, f => !(f is FrmSlipHeader) ? null : (Action)(() =>
             {
-                header.Show();
-                ComboBox store = Screens.Get<ComboBox>(header, "cbInvSklad");
+                ComboBox store = Screens.Get<ComboBox>(f, "cbInvSklad");
                 store.Text = "PRO";
-                Screens.Call(header, "cbStore_KeyPress", store, new KeyPressEventArgs('\r'));
-                Screens.Answering(CheckTests.Checker(new List<string>(), null, "SRB-M6", "95"), () => Screens.Call(header, "btnNext_Click"));
-            }
+                Screens.Call(f, "cbStore_KeyPress", store, new KeyPressEventArgs('\r'));
+                Screens.Call(f, "btnNext_Click");
+            }), "SRB-M6", "95"));
 
-            // Numbered from its series, its line on the store's own card of the item.
-            Assert.Equal("IN260001 201 95.0", Screens.Server(server, "SELECT d.Cislo || ' ' || p.RefSKz || ' ' || p.Mnozstvi FROM Doklad d JOIN DokladPol p ON p.RefAg=d.ID WHERE d.Typ=14 AND d.Stav=1"));
+            // Its line is on the store's own card of the item.
+            Assert.Equal("201 95.0", Screens.Server(server, "SELECT p.RefSKz || ' ' || p.Mnozstvi FROM Doklad d JOIN DokladPol p ON p.RefAg=d.ID WHERE d.Cislo='IN260001'"));
         }
     }
 }
