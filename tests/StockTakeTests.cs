@@ -53,10 +53,15 @@ namespace WelviVio.Tests
                 Assert.Contains("FrmDialog: Tato operace je nevratná a k jejímu provedení je oprávněn pouze uživatel 'admin'.",
                     Screens.Answering(CheckTests.Confirm, () => Screens.Call(header, "btnReset_Click")));
                 Assert.Equal(500.0, Counted("SRB-M6"));
-                conf.selectedUser = "admin";
-                Screens.Answering(CheckTests.Confirm, () => Screens.Call(header, "btnReset_Click"));
-                Assert.Equal(0.0, Counted("SRB-M6"));
             }
+            pc = Screens.SignIn(server, out conf, "admin", "1234");
+            using (FrmInvHeader header = new FrmInvHeader(conf, pc))
+            {
+                header.Show();
+                Screens.Call(header, "btnTools_Click");
+                Screens.Answering(CheckTests.Confirm, () => Screens.Call(header, "btnReset_Click"));
+            }
+            Assert.Equal(0.0, Counted("SRB-M6"));
         }
 
         [Fact]
