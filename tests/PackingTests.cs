@@ -58,8 +58,6 @@ namespace WelviVio.Tests
             FrmHromadne fill = Crates(conf, pc, 0, "OB001", "#OB003");
             Screens.Answering(f =>
             {
-                if (f is FrmDialog)
-                    return CheckTests.Confirm(f);
                 Screens.Enter(f, "tbEAN", "SRB-M6");
                 Screens.Enter(f, "tbNumber", "20");
                 Screens.Answering(CheckTests.Confirm, () => Screens.Call(f, "btnNext_Click"));
