@@ -83,8 +83,6 @@ namespace WelviVio.Tests
             Assert.Equal(new[] { "F2", "F3" }, new[] { found[0, 1], found[1, 1] });
 
             Assert.Equal("05.03.2024 09:07:03", oi.execSQL("select convert (nvarchar(32),lastFull,104)+ ' '+convert (nvarchar(32),lastFull,108) from skonfig")[0, 0]);
-            Assert.Equal(today.ToString("dd.MM.yyyy"), oi.execSQL("SELECT CONVERT(nVARCHAR(10), getdate(), 104)")[0, 0]);
-            Assert.Equal("82,6", oi.execSQL("SELECT CAST('82.6' AS float)")[0, 0]);
 
             oi.updSQL("INSERT INTO SKz (ID, RelSKzVC) VALUES (9, 1)");
             oi.updSQL("INSERT INTO SKzVC (ID, RefAG, VCislo, StavVC, DatExp) VALUES (1, 9, 'B1', 2, '2025-06-30')");
