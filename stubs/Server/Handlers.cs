@@ -223,10 +223,11 @@ namespace WelviVio.Server
             }
             c.mena = doc == null || S(doc["Mena"]) == "" ? Setting("mena") : S(doc["Mena"]);
             if (doc != null && S(doc["Mena"]) != "" && D(doc["Kurs"]) > 0) c.price = Math.Round(c.price / D(doc["Kurs"]), 4);
-            // A document made from an order or invoice takes the price of the item's line there.
+            // A document made from an order or invoice takes the price of the item's line there,
+            // a check or preparation that of the checked slip's line.
             var o = orderTypes.Contains(typ) ? Q("SELECT Cena, SDPH, Sleva, RelDPH FROM ObjPol WHERE RefAg=@p0 AND RefSKz=@p1 ORDER BY Plneno>=Mnozstvi, ID",
-                doc["RefObj"], id).FirstOrDefault() : null;
-            if (o != null) { c.price = D(o["Cena"]); c.sdph = B(o["SDPH"]); c.disc = D(o["Sleva"]); c.vat = I(o["RelDPH"], 0); c.ids = Druh(typ); c.ind = false; }
+                doc["RefObj"], id).FirstOrDefault() : typ == 9 || typ == 17 || typ == 19 ? SlipLines(doc).FirstOrDefault(l => I(l["RefSKz"]) == id) : null;
+            if (o != null) { c.price = D(o["Cena"]); c.sdph = B(o["SDPH"]); c.disc = D(o["Sleva"]); c.vat = I(o["RelDPH"], 0); c.ids = orderTypes.Contains(typ) ? Druh(typ) : S(doc["Tabulka"]); c.ind = false; }
             return c;
         }
 
