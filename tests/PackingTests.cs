@@ -56,6 +56,8 @@ namespace WelviVio.Tests
             Configuration conf;
             phCommSync pc = Screens.SignIn(server, out conf);
             FrmHromadne fill = Crates(conf, pc, 0, "OB001", "#OB003");
+            // Two crates of one kind: no warning of different crates.
+            Assert.False(Screens.Get<Label>(fill, "lbVaries").Visible);
             Screens.Answering(f =>
             {
                 Screens.Enter(f, "tbEAN", "SRB-M6");

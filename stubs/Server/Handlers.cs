@@ -807,7 +807,7 @@ namespace WelviVio.Server
             {
                 case "CASE":
                     return Reply("CASES", "CASE", Q("SELECT * FROM Obaly WHERE IDS=@p0", cislo).Select(x =>
-                        Row("IDOBALU", x["ID"], "IDSOBALU", x["IDS"], "CANOPEN", B(x["CanOpen"]), "NAZEVOBALU", x["Nazev"], "KAPACITA", x["Kapacita"])));
+                        Row("IDOBALU", x["Druh"], "IDSOBALU", x["IDS"], "CANOPEN", B(x["CanOpen"]), "NAZEVOBALU", x["Nazev"], "KAPACITA", x["Kapacita"])));
                 case "CLEAR":
                     // An emptied crate can be filled again (CANOPEN), a filled one only emptied.
                     foreach (string c in A(r, "CASES").Split(';').Where(x => x != ""))

@@ -80,7 +80,7 @@ INSERT INTO ObjPol VALUES (1,1,101,200,0,2.9,0,2,0),(2,1,103,5,0,199,0,2,0),(3,2
   (5,3,101,130,0,2.9,0,2,0),(6,3,102,7,0,89,0,2,0),(7,4,102,18,0,89,0,2,0),(8,4,103,2,0,199,0,2,0),(9,5,101,200,0,2.5,0,2,0);
 INSERT INTO Doklad (ID,Typ,Cislo,Datum,RefAD,Sklad,Stav) VALUES (1,2,'VY250099','2025-12-30 10:00:00',1,1,1);
 INSERT INTO DokladPol (RefAg,RefSKz,Mnozstvi,Cena,SDPH,RelDPH) VALUES (1,101,10,2.9,0,2),(1,102,2,89,0,2);
-INSERT INTO Obaly VALUES (1,'OB001','Přepravka malá',20,1),(2,'OB002','Paleta',200,0),(3,'OB003','Přepravka malá',20,1);
+INSERT INTO Obaly VALUES (1,'OB001','Přepravka malá',20,1,1),(2,'OB002','Paleta',200,0,2),(3,'OB003','Přepravka malá',20,1,1);
 INSERT INTO ObalyObsah VALUES (2,101,200,'',NULL);
 INSERT INTO Baliky VALUES (1,'BL001',1,0,'','','',0),(2,'BL002',2,0,'','','',0);
 INSERT INTO Prepravci VALUES ('PPL'),('DPD'),('Česká pošta');

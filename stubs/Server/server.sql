@@ -25,8 +25,8 @@ CREATE TABLE Doklad (ID INTEGER PRIMARY KEY, Typ int, Podtyp int DEFAULT 0, Cisl
 CREATE TABLE DokladPol (ID INTEGER PRIMARY KEY, RefAg int, RefSKz int, RadID int DEFAULT -1, Mnozstvi float,
   Cena float, SDPH bit, Sleva float DEFAULT 0, RelDPH int, VCislo nvarchar(40) DEFAULT '', Expirace datetime,
   SText nvarchar(255) DEFAULT '', Pozn nvarchar(64) DEFAULT '', BalniID nvarchar(64) DEFAULT '');
--- Crates filled by the bulk screens (BALIK CASE/FILL/TRANSFER) and their content.
-CREATE TABLE Obaly (ID int PRIMARY KEY, IDS nvarchar(20), Nazev nvarchar(64), Kapacita float, CanOpen bit);
+-- Crates filled by the bulk screens (BALIK CASE/FILL/TRANSFER), their kind (Druh), and their content.
+CREATE TABLE Obaly (ID int PRIMARY KEY, IDS nvarchar(20), Nazev nvarchar(64), Kapacita float, CanOpen bit, Druh int);
 CREATE TABLE ObalyObsah (RefObal int, RefSKz int, Mnozstvi float, VCislo nvarchar(40), Expirace datetime);
 -- Parcels paired with carriers (BALIK VALIDATE/PAIR).
 CREATE TABLE Baliky (ID int PRIMARY KEY, Cislo nvarchar(20), RefAD int, Brutto float, External nvarchar(40),
