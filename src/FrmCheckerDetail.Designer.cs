@@ -97,6 +97,7 @@ namespace WelviVio
             // 
             // cbCentre
             // 
+            this.cbCentre.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.cbCentre.Enabled = false;
             this.cbCentre.Location = new System.Drawing.Point(102, 29);
             this.cbCentre.Name = "cbCentre";
@@ -116,6 +117,7 @@ namespace WelviVio
             // 
             // cbActivity
             // 
+            this.cbActivity.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.cbActivity.Enabled = false;
             this.cbActivity.Location = new System.Drawing.Point(102, 58);
             this.cbActivity.Name = "cbActivity";

@@ -105,6 +105,7 @@ namespace WelviVio
             // 
             // cbPairBy
             // 
+            this.cbPairBy.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.cbPairBy.Font = new System.Drawing.Font("Tahoma", 9F, System.Drawing.FontStyle.Bold);
             this.cbPairBy.Location = new System.Drawing.Point(61, 32);
             this.cbPairBy.Name = "cbPairBy";

@@ -234,6 +234,7 @@ namespace WelviVio {
             // 
             // cbInvLst
             // 
+            this.cbInvLst.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.cbInvLst.Font = new System.Drawing.Font("Tahoma", 9F, System.Drawing.FontStyle.Bold);
             this.cbInvLst.Location = new System.Drawing.Point(5, 46);
             this.cbInvLst.Name = "cbInvLst";

@@ -570,6 +570,7 @@ namespace WelviVio
             // 
             // cboForeign
             // 
+            this.cboForeign.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.cboForeign.Enabled = false;
             this.cboForeign.Location = new System.Drawing.Point(149, 29);
             this.cboForeign.Name = "cboForeign";
@@ -614,6 +615,7 @@ namespace WelviVio
             // 
             // cboCrada
             // 
+            this.cboCrada.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.cboCrada.Enabled = false;
             this.cboCrada.Location = new System.Drawing.Point(149, 78);
             this.cboCrada.Name = "cboCrada";
@@ -683,6 +685,7 @@ namespace WelviVio
             // 
             // cbBanka
             // 
+            this.cbBanka.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.cbBanka.Location = new System.Drawing.Point(122, 223);
             this.cbBanka.Name = "cbBanka";
             this.cbBanka.Size = new System.Drawing.Size(113, 23);

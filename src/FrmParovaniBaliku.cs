@@ -210,6 +210,7 @@ namespace WelviVio
             // 
             // cbPrepravce
             // 
+            this.cbPrepravce.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.cbPrepravce.Location = new System.Drawing.Point(75, 112);
             this.cbPrepravce.Name = "cbPrepravce";
             this.cbPrepravce.Size = new System.Drawing.Size(162, 23);

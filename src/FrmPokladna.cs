@@ -234,6 +234,7 @@ namespace WelviVio
             // 
             // cbRada
             // 
+            this.cbRada.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.cbRada.Font = new System.Drawing.Font("Tahoma", 11F, System.Drawing.FontStyle.Bold);
             this.cbRada.Location = new System.Drawing.Point(64, 112);
             this.cbRada.Name = "cbRada";

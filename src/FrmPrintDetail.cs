@@ -201,6 +201,7 @@ namespace WelviVio {
             // 
             // cbPrinters
             // 
+            this.cbPrinters.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.cbPrinters.Location = new System.Drawing.Point(2, 68);
             this.cbPrinters.Name = "cbPrinters";
             this.cbPrinters.Size = new System.Drawing.Size(229, 23);
@@ -216,6 +217,7 @@ namespace WelviVio {
             // 
             // cbReports
             // 
+            this.cbReports.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.cbReports.Location = new System.Drawing.Point(2, 20);
             this.cbReports.Name = "cbReports";
             this.cbReports.Size = new System.Drawing.Size(229, 23);

@@ -276,6 +276,7 @@ namespace WelviVio
             this.cbTisk.Items.Add("SmartPrinter Fiskální (BT)");
             this.cbTisk.Items.Add("A4 tiskárna (HP PCL)");
             this.cbTisk.Items.Add("A4 tiskárna (Epson LX)");
+            this.cbTisk.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.cbTisk.Location = new System.Drawing.Point(83, 73);
             this.cbTisk.Name = "cbTisk";
             this.cbTisk.Size = new System.Drawing.Size(150, 23);
@@ -399,6 +400,7 @@ namespace WelviVio
             this.cbScaleType.Items.Add("WIFIT – ETH MODULES");
             this.cbScaleType.Items.Add("CAS seriová");
             this.cbScaleType.Items.Add("T-scale seriová");
+            this.cbScaleType.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.cbScaleType.Location = new System.Drawing.Point(71, 38);
             this.cbScaleType.Name = "cbScaleType";
             this.cbScaleType.Size = new System.Drawing.Size(155, 23);

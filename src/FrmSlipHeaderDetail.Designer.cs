@@ -111,6 +111,7 @@ namespace WelviVio
             // 
             // cbCentre
             // 
+            this.cbCentre.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.cbCentre.Enabled = false;
             this.cbCentre.Location = new System.Drawing.Point(102, 29);
             this.cbCentre.Name = "cbCentre";
@@ -156,6 +157,7 @@ namespace WelviVio
             // 
             // cbActivity
             // 
+            this.cbActivity.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.cbActivity.Enabled = false;
             this.cbActivity.Location = new System.Drawing.Point(102, 58);
             this.cbActivity.Name = "cbActivity";
@@ -238,6 +240,7 @@ namespace WelviVio
             // 
             // cboForeign
             // 
+            this.cboForeign.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.cboForeign.Enabled = false;
             this.cboForeign.Location = new System.Drawing.Point(149, 2);
             this.cboForeign.Name = "cboForeign";

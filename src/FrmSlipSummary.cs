@@ -274,6 +274,7 @@ namespace WelviVio
             // 
             // cbTypDokladu
             // 
+            this.cbTypDokladu.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.cbTypDokladu.Font = new System.Drawing.Font("Tahoma", 9F, System.Drawing.FontStyle.Bold);
             this.cbTypDokladu.Items.Add("Prodejka");
             this.cbTypDokladu.Items.Add("Faktura");
@@ -326,6 +327,7 @@ namespace WelviVio
             // 
             // cbPayMethod
             // 
+            this.cbPayMethod.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.cbPayMethod.Font = new System.Drawing.Font("Tahoma", 9F, System.Drawing.FontStyle.Bold);
             this.cbPayMethod.Location = new System.Drawing.Point(92, 3);
             this.cbPayMethod.Name = "cbPayMethod";
