@@ -90,8 +90,11 @@ namespace WelviVio.Tests
                 Screens.Enter(f, "tbInternal", "BL999");
                 Assert.False(Screens.Get<Panel>(f, "pnlBalik").Visible);
 
+                // A line of partner 1's document in partner 2's parcel paints the recipient red.
+                Screens.Server(server, "UPDATE DokladPol SET BalniID='BL002' WHERE RefAg=1 AND RefSKz=102");
                 Screens.Enter(f, "tbInternal", "BL002");
                 Assert.Equal("Beta Obchod a.s., Eva Malá", Screens.Get<Label>(f, "lbFirma").Text);
+                Assert.Equal(System.Drawing.Color.Red, Screens.Get<Label>(f, "lbFirma").ForeColor);
                 Screens.Get<TextBox>(f, "tbVaha").Text = "3,2";
                 Screens.Get<ComboBox>(f, "cbPrepravce").SelectedIndex = 1;
                 Screens.Enter(f, "tbExternal", "DPD123456");

@@ -845,9 +845,11 @@ namespace WelviVio.Server
                     return State("OK");
                 case "PREPRAVCI": return Reply("PREPRAVCI", "PREPRAVCE", Q("SELECT Nazev FROM Prepravci").Select(x => Row("NAZEV", x["Nazev"])));
                 case "VALIDATE":
+                    // VARIES: the parcel holds lines of a document for another partner than its own.
                     return Reply("BALIKY", "BALIK", Q("SELECT b.*, a.Firma, a.Jmeno, a.Ulice, a.PSC, a.Obec FROM Baliky b LEFT JOIN AD a ON a.ID=b.RefAD WHERE b.Cislo=@p0", cislo).Select(x =>
                         Row("ID", x["ID"], "FIRMA", x["Firma"], "JMENO", x["Jmeno"], "ULICE", x["Ulice"], "PSC", x["PSC"], "OBEC", x["Obec"], "BRUTTO", x["Brutto"],
-                            "EXTERNAL", x["External"], "PREPRAVCE", x["Prepravce"], "POZNAMKA", x["Pozn"], "VARIES", false)));
+                            "EXTERNAL", x["External"], "PREPRAVCE", x["Prepravce"], "POZNAMKA", x["Pozn"], "VARIES",
+                            V("SELECT 1 FROM DokladPol p JOIN Doklad d ON d.ID=p.RefAg WHERE p.BalniID=@p0 AND d.RefAD<>@p1", x["Cislo"], x["RefAD"]) != null)));
                 case "PAIR":
                     return State(X("UPDATE Baliky SET Brutto=@p0, External=@p1, Pozn=@p2, Prepravce=@p3, Sparovano=1 WHERE ID=@p4", AD(r, "BRUTTO"), A(r, "EXTERNAL"),
                         A(r, "POZNAMKA"), A(r, "PREPRAVCE"), AI(r, "ID")) > 0 ? "OK" : "ERR");
