@@ -4,6 +4,8 @@
 // The scale (ASKWEIGHT, any IDVAHY) reads "netto brutto tara" from <data folder>/scale.txt.
 // The update (FILE, FILE4) serves WelviVio.exe, updTool.exe and zp_sdk.dll of the data folder, DLL4
 // the named file there; the program asks for it when -version differs from its own.
+// An item's images (DETAILS) are the files <IDS>.* of <data folder>/img/, where the data set's own
+// (img/ beside the exe) are copied when missing.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -47,7 +49,9 @@ namespace WelviVio.Server
                 else if (args[i] == "-version") version = args[++i];
                 else port = int.Parse(args[i]);
             }
-            Directory.CreateDirectory(dataDir);
+            string img = Directory.CreateDirectory(Path.Combine(dataDir, "img")).FullName;
+            foreach (string f in Directory.GetFiles(Path.Combine(exeDir, "img")))
+                if (!File.Exists(Path.Combine(img, Path.GetFileName(f)))) File.Copy(f, Path.Combine(img, Path.GetFileName(f)));
             certFile = certFile ?? Path.Combine(exeDir, "cert.cer");
             keyFile = keyFile ?? Path.Combine(exeDir, "cert.key");
             Build(exeDir);
@@ -328,9 +332,17 @@ namespace WelviVio.Server
                     case "SERIAL": return Serials(ss, r);
                     case "VALIDATESERIAL": return ValidateSerial(ss, r);
                     case "DETAILS":
+                        // The images (MODE 0) in name order: CURRENT moves by DIR (1 on, 0 back, round), and the
+                        // image's bytes follow unless NOIMG (the client holds it).
                         var it = Q("SELECT Nazev, IDS, Popis FROM SKz WHERE ID=@p0", AI(r, "SKZID"));
-                        return Reply("DETAILS", "DETAIL", it.Select(x => Row("TEXT", x["IDS"] + " " + x["Nazev"], "POPIS", S(x["Popis"]),
-                            "CURRENT", 0, "COUNT", 0, "IMGLNG", 0, "IMG", "")));
+                        return Reply("DETAILS", "DETAIL", it.Select(x =>
+                        {
+                            string[] img = Directory.GetFiles(Path.Combine(dataDir, "img"), S(x["IDS"]) + ".*").OrderBy(f => f).ToArray();
+                            int cur = img.Length == 0 ? 0 : (AI(r, "CURRENT") + (AI(r, "DIR") == 1 ? 1 : -1) + img.Length) % img.Length;
+                            byte[] b = img.Length == 0 || AI(r, "MODE") != 0 || AB(r, "NOIMG") ? new byte[0] : File.ReadAllBytes(img[cur]);
+                            return Row("TEXT", x["IDS"] + " " + x["Nazev"], "POPIS", S(x["Popis"]), "CURRENT", cur, "COUNT", img.Length,
+                                "IMGLNG", b.Length, "IMG", Encoding.GetEncoding(437).GetString(b));
+                        }));
                     case "PRINT": return Print(r);
                     case "BALIK": return Balik(ss, r);
                     case "CHVALUE": return State(ChangeEan(AI(r, "ID"), A(r, "EAN")) ? "OK" : "ERR");
