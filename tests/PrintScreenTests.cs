@@ -32,10 +32,14 @@ namespace WelviVio.Tests
         {
             Configuration conf;
             phCommSync pc = Screens.SignIn(server, out conf);
+            // A cash receipt lists its amount unrounded.
+            Screens.Server(server, "INSERT INTO Doklad (ID, Typ, Cislo, Sklad, Stav) VALUES (0, 18, 'PD250001', 1, 1); " +
+                "INSERT INTO DokladPol (RefAg, RefSKz, Mnozstvi, Cena, SDPH, RelDPH) VALUES (0, -1, 1, 120.5, 1, 0)");
             using (FrmListOffline list = new FrmListOffline(conf, pc))
             {
                 list.Show();
                 Assert.Equal("VY250099", Screens.Get<LinkLabel[]>(list, "llsNumber")[0].Text);
+                Assert.Equal("120,50", Screens.Get<Label[]>(list, "lbsPriceVAT")[1].Text);
                 string report = null;
                 Detail(list, f =>
                 {

@@ -790,12 +790,13 @@ namespace WelviVio.Server
             return Reply("PRINTS", "PRINT", Q("SELECT d.*, a.Firma, a.Jmeno FROM Doklad d LEFT JOIN AD a ON a.ID=d.RefAD WHERE d.Stav=1 AND (d.ID=@p0 OR @p0=-1) " +
                 "ORDER BY d.ID DESC LIMIT 50", id).Select(x =>
                 {
-                    // The totals as the terminal lists its own documents (formatted, rounded with VAT).
+                    // The totals as the terminal lists its own documents (formatted, rounded with VAT; a cash
+                    // receipt's amount as paid).
                     double net, gross;
                     Totals(x, out net, out gross);
                     return Row("CISLO", x["Cislo"], "FIRMA", x["Firma"] == null ? "bez vazby" : (S(x["Jmeno"]) + " " + S(x["Firma"])).Trim(), "DATUM", Day(x["Datum"]),
-                        "PRICE", net.ToString("#,0.00", Cz), "PRICEVAT", Rounded(gross).ToString("#,0.00", Cz), "FOREIGN", x["Mena"], "PRINTED", B(x["Vytisteno"]), "ID", x["ID"],
-                        "DOKLADTYPE", x["Typ"], "DOKLADSUBTYPE", x["Podtyp"], "NOEET", false,
+                        "PRICE", net.ToString("#,0.00", Cz), "PRICEVAT", (I(x["Typ"]) == 18 ? gross : Rounded(gross)).ToString("#,0.00", Cz),
+                        "FOREIGN", x["Mena"], "PRINTED", B(x["Vytisteno"]), "ID", x["ID"], "DOKLADTYPE", x["Typ"], "DOKLADSUBTYPE", x["Podtyp"], "NOEET", false,
                         "DEFREPORTID", V("SELECT ID FROM Sestavy WHERE Typ=@p0 OR Typ=-1 ORDER BY Typ DESC", x["Typ"]) ?? -1);
                 }));
         }
