@@ -81,21 +81,23 @@ namespace WelviVio.Tests
         }
 
         [Fact]
-        public void MultiDocumentCheck_MarksEachDocumentChecked()
+        public void MultiDocumentCheck_MarksEachDocumentByItsOwnLines()
         {
             // Two issued documents besides VY250099 (which the check test checks).
             Screens.Server(server, "INSERT INTO Doklad (ID, Typ, Cislo, Datum, RefAD, Sklad, Stav) VALUES (50, 2, 'VY250100', '2025-12-31', 2, 1, 1), " +
                 "(51, 2, 'VY250101', '2025-12-31', 1, 1, 1); INSERT INTO DokladPol (RefAg, RefSKz, Mnozstvi, Cena, SDPH, RelDPH) VALUES (50, 105, 3, 39.9, 0, 1), (51, 101, 20, 2.9, 0, 2)");
             Configuration conf;
             phCommSync pc = Screens.SignIn(server, out conf);
+            // One document's line short: that one is incomplete, the other checked.
+            conf.ChybejiciOK = true;
             DocumentTests.Finish(new FrmKontrola(conf, pc), null, f => !(f is FrmKontrola) ? null : (Action)(() =>
             {
                 Screens.Enter(f, "tbSearch", "VY250100");
                 Screens.Enter(f, "tbSearch", "VY250101");
                 Screens.Call(f, "btnNext_Click");
-            }), "CHL-K", "3", "8594000100010", "20");
+            }), "CHL-K", "3", "8594000100010", "19");
 
-            Assert.Equal(2L, Screens.Server(server, "SELECT count(*) FROM Doklad WHERE Cislo IN ('VY250100', 'VY250101') AND Kontrola=2"));
+            Assert.Equal("2 1", Screens.Server(server, "SELECT (SELECT Kontrola FROM Doklad WHERE Cislo='VY250100') || ' ' || (SELECT Kontrola FROM Doklad WHERE Cislo='VY250101')"));
         }
     }
 }

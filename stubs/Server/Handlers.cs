@@ -524,9 +524,10 @@ namespace WelviVio.Server
             if (t == 9 || t == 19)
             {
                 // The checked slips are marked checked (2) or incomplete (1): something missing,
-                // over or not on the slip.
-                int state = Complete(doc) ? 2 : 1;
-                foreach (int id in t == 9 ? new[] { I(doc["RefObj"]) } : SlipIds(doc)) X("UPDATE Doklad SET Kontrola=@p0 WHERE ID=@p1", state, id);
+                // over or not on the slip; each slip of a multi-document check by its own lines.
+                var slip = SlipLines(doc);
+                foreach (int id in t == 9 ? new[] { I(doc["RefObj"]) } : SlipIds(doc))
+                    X("UPDATE Doklad SET Kontrola=@p0 WHERE ID=@p1", (t == 9 ? Complete(doc) : slip.Where(l => I(l["RefAg"]) == id).All(l => D(l["Hotovo"]) == D(l["Plan"]))) ? 2 : 1, id);
                 X("UPDATE Doklad SET Stav=1 WHERE ID=@p0", ss.doc);
             }
             else if (t == 15 || t == 17)
