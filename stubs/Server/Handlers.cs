@@ -26,6 +26,9 @@ namespace WelviVio.Server
 
         static string Druh(int t) { return t == 8 ? "OBV" : t == 11 ? "FA" : "OBP"; }
 
+        /// <summary>The title of an invoice by its kind (FA.RelTpFak 4 advance, 6 pro forma).</summary>
+        static string Faktura(object tp) { return I(tp) == 4 ? "Zálohovka" : I(tp) == 6 ? "Proforma" : "Faktura"; }
+
         static string Day(object o) { long t = Ticks(o, -1); return t < 0 ? "" : new DateTime(t).ToString("d.M.yyyy", Inv); }
 
         /// <summary>The number series of a document type (phCommSync.getIdRady on the client; the
@@ -678,7 +681,7 @@ namespace WelviVio.Server
             string druh = Druh(t);
             // An invoice is looked up in FA; its lines are those of the order table's entry of its number.
             var o = t == 11 ? Q("SELECT o.ID, f.Cislo, f.Datum, f.RefAD, -1 AS RefDod, -1 AS RefZAK, f.SText, m.Kod AS Mena, m.Kurs, ifnull(o.Vyrizeno, 0) AS Vyrizeno, " +
-                    "o.Storno, o.Cil, f.KcCelkemBez, f.KcCelkem FROM FA f LEFT JOIN sCmeny m ON m.ID=f.RefCM LEFT JOIN Obj o ON o.Druh=@p1 AND o.Cislo=f.Cislo WHERE f.Cislo=@p0",
+                    "o.Storno, o.Cil, f.KcCelkemBez, f.KcCelkem, f.RelTpFak FROM FA f LEFT JOIN sCmeny m ON m.ID=f.RefCM LEFT JOIN Obj o ON o.Druh=@p1 AND o.Cislo=f.Cislo WHERE f.Cislo=@p0",
                     A(r, "LOOKUP"), druh)
                 : AI(r, "OBJID") > 0 ? Q("SELECT * FROM Obj WHERE ID=@p0 AND Druh=@p1", AI(r, "OBJID"), druh)
                 : AI(r, "SKZID") > 0 ? Q("SELECT * FROM Obj WHERE Druh=@p1 AND Vyrizeno=0 AND ID IN (SELECT RefAg FROM ObjPol WHERE RefSKz=@p0) ORDER BY Datum", AI(r, "SKZID"), druh)
@@ -688,7 +691,7 @@ namespace WelviVio.Server
                 double net = 0, gross = 0;
                 if (t == 11) { net = D(x["KcCelkemBez"]); gross = D(x["KcCelkem"]); }
                 else foreach (var l in Q("SELECT Cena, Mnozstvi, Sleva, SDPH, RelDPH FROM ObjPol WHERE RefAg=@p0", x["ID"])) { double n, g; Amount(l, out n, out g); net += n; gross += g; }
-                var p = Header(Partner(I(x["RefAD"]), I(x["RefDod"]), t), x["ID"], x["Cislo"], druh == "OBV" ? "Objednávka vydaná" : druh == "FA" ? "Faktura" : "Objednávka přijatá",
+                var p = Header(Partner(I(x["RefAD"]), I(x["RefDod"]), t), x["ID"], x["Cislo"], druh == "OBV" ? "Objednávka vydaná" : druh == "FA" ? Faktura(x["RelTpFak"]) : "Objednávka přijatá",
                     druh, x["Datum"], net, gross, x["Mena"], x["Kurs"], x["SText"]);
                 p["ZAKID"] = S(x["RefZAK"]);
                 p["ZAKCISLO"] = S(V("SELECT Cislo FROM sZAK WHERE ID=@p0", x["RefZAK"]));
@@ -721,7 +724,7 @@ namespace WelviVio.Server
                 (AI(r, "ID") > 0 ? "f.ID=@p1" : "f.Cislo LIKE @p0"), A(r, "LOOKUP"), AI(r, "ID"));
             return Reply("SLIPS", "SLIP", f.Take(1).Select(x =>
             {
-                var p = Header(Partner(I(x["RefAD"]), -1, 18), x["ID"], x["Cislo"], I(x["RelTpFak"]) == 4 ? "Zálohovka" : I(x["RelTpFak"]) == 6 ? "Proforma" : "Faktura",
+                var p = Header(Partner(I(x["RefAD"]), -1, 18), x["ID"], x["Cislo"], Faktura(x["RelTpFak"]),
                     "FA", x["Datum"], D(x["KcCelkemBez"]), D(x["KcCelkem"]), x["Kod"], 1, x["SText"]);
                 p["PRICEF"] = S(x["CmCelkem"]);
                 p["RELTPFAK"] = S(x["RelTpFak"]);
