@@ -535,8 +535,8 @@ namespace WelviVio.Server
             }
             else if (t == 15 || t == 17)
             {
-                // The packages of a packing list become packages with content (Balni), which
-                // BALIK ASK/INSERT puts whole into an issue.
+                // The packages of a packing list become packages with content (Balni), which the
+                // terminal puts whole into an issue offline (the static database).
                 foreach (var l in Lines(ss.doc).Where(x => S(x["BalniID"]) != "" && I(x["RefSKz"]) > 0))
                 {
                     object bal = V("SELECT ID FROM Balni WHERE Cislo=@p0", l["BalniID"]);
@@ -860,39 +860,8 @@ namespace WelviVio.Server
                         A(r, "POZNAMKA"), A(r, "PREPRAVCE"), AI(r, "ID")) > 0 ? "OK" : "ERR");
                 case "VYPRAZDNI":
                     return State(X("UPDATE Baliky SET Brutto=0, External='', Prepravce='', Pozn=@p0, Sparovano=0 WHERE ID=@p1", A(r, "POZNAMKA"), AI(r, "ID")) > 0 ? "OK" : "ERR");
-                case "ASK":
-                    // A package already in the document is not found again.
-                    if (V("SELECT 1 FROM DokladPol WHERE RefAg=@p0 AND BalniID=@p1", ss.doc, cislo) != null) return Reply("BALIKY", "BALIK", new Dictionary<string, string>[0]);
-                    return Reply("BALIKY", "BALIK", Q("SELECT b.ID, count(p.ID) AS Pocet FROM Balni b JOIN BalniPol p ON p.RefAg=b.ID WHERE b.Cislo=@p0 GROUP BY b.ID", cislo)
-                        .Select(x => Row("POCET", x["Pocet"], "MOZNO", InStock(ss, cislo))));
-                case "INSERT":
-                    // The package's content goes into the document as lines of the document's store.
-                    var doc = Doc(ss.doc);
-                    foreach (var p in Q("SELECT s.ID, p.Mnozstvi, p.VCislo, b.Cislo FROM Balni b JOIN BalniPol p ON p.RefAg=b.ID JOIN SKz s ON s.IDS=p.IDS " +
-                        "WHERE b.Cislo=@p0 AND s.RefSklad=@p1", A(r, "CISLOINSERT"), doc == null ? ss.stock : I(doc["Sklad"])))
-                    {
-                        Cena c = Price(I(p["ID"]), doc);
-                        X("INSERT INTO DokladPol (RefAg, RefSKz, Mnozstvi, Cena, SDPH, Sleva, RelDPH, VCislo, BalniID) VALUES (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7, @p8)",
-                            ss.doc, p["ID"], p["Mnozstvi"], c.price, c.sdph, c.disc, c.vat, S(p["VCislo"]), p["Cislo"]);
-                    }
-                    return State("OK");
             }
             return State("ERR");
-        }
-
-        /// <summary>MOZNO of BALIK ASK (DATprijemvydej.validateBalik): an issue needs the package's
-        /// content available in its store, a serial or batch number its own stock, unless issuing
-        /// below zero is allowed.</summary>
-        static bool InStock(Session ss, string cislo)
-        {
-            var doc = Doc(ss.doc);
-            if (doc == null || !outTypes.Contains(I(doc["Typ"])) || B(Setting("VydejDoZaporu"))) return true;
-            var obsah = Q("SELECT s.ID, s.RelSKzVC, p.Mnozstvi, p.VCislo, t.Stav, t.StavRez FROM Balni b JOIN BalniPol p ON p.RefAg=b.ID JOIN SKz s ON s.IDS=p.IDS " +
-                "LEFT JOIN SKzStav t ON t.SKzID=s.ID WHERE b.Cislo=@p0 AND s.RefSklad=@p1", cislo, doc["Sklad"]);
-            Func<Dictionary<string, object>, bool> vc = x => I(x["RelSKzVC"], 0) > 0 && S(x["VCislo"]) != "";
-            return obsah.Where(vc).All(x => D(V("SELECT StavVC FROM SKzVC WHERE RefAG=@p0 AND VCislo=@p1", x["ID"], x["VCislo"])) -
-                    InDoc(ss.doc, I(x["ID"]), S(x["VCislo"])) >= D(x["Mnozstvi"])) &&
-                obsah.Where(x => !vc(x)).GroupBy(x => I(x["ID"])).All(g => D(g.First()["Stav"]) - D(g.First()["StavRez"]) - InDoc(ss.doc, g.Key, null) >= g.Sum(x => D(x["Mnozstvi"])));
         }
 
         /// <summary>A new EAN of the item (its cards in every store); refused when empty or
