@@ -370,9 +370,8 @@ namespace WelviVio.Server
 
         static string Setting(string name) { return (string)V("SELECT Hodnota FROM Settings WHERE Nazev=@p0", name); }
 
-        /// <summary>The older text protocol: TRYLOGIN, LOGIN, SQL (the partner query of
-        /// DataStore.downloadAD; rows end with char 28, columns with char 27) and
-        /// CHVALUE:0:0:id:ean (FrmSetEAN takes a reply beginning ">>" as done).</summary>
+        /// <summary>The older text protocol: TRYLOGIN, LOGIN and SQL (the partner query of
+        /// DataStore.downloadAD; rows end with char 28, columns with char 27).</summary>
         static string Text(Session ss, string cmd)
         {
             Console.WriteLine(cmd);
@@ -383,11 +382,6 @@ namespace WelviVio.Server
                 bool ok = up.Length == 2 && V("SELECT ID FROM Users WHERE Jmeno=@p0 AND Heslo=@p1", up[0], up[1]) != null;
                 if (ok && p[0] == "LOGIN") ss.user = up[0];
                 return ok ? ">>OK" : (p[0] == "LOGIN" ? ">>ERR" : ">>BAD");
-            }
-            if (p[0] == "CHVALUE" && p.Length > 2)
-            {
-                string[] v = p[2].Split(new[] { ':' }, 3);
-                return v.Length == 3 && ChangeEan(I(v[1]), v[2]) ? ">>OK" : "ERR";
             }
             if (p[0] == "SQL" && p.Length > 2)
             {
