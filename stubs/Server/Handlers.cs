@@ -297,7 +297,7 @@ namespace WelviVio.Server
                 "INFOPRICEVAT", c.sdph ? c.price : c.price * (1 + rate), "INFORATEVAT", "s DPH " + rate * 100 + "%", "MENA", c.mena,
                 "PERCENTVAT", rate * 100, "STAVZ", stav, "STAVZDOSTUPNE", avail, "REZER", rez, "CONTAINED", inDoc, "MAXSLEVA", c.maxSleva,
                 "ISINDIVIDUAL", c.ind, "VNAKUP", doc != null && S(doc["Mena"]) != "" && D(doc["Kurs"]) > 0 ? D(k["NakupC"]) / D(doc["Kurs"]) : D(k["NakupC"]),
-                "PACKAGESIZE", size ?? "1", "PACKAGEMJ", mj ?? S(k["MJ"]), "QTYVCCONTAINED", 0,
+                "PACKAGESIZE", size ?? "1", "PACKAGEMJ", mj ?? S(k["MJ"]),
                 "LOCATIONS", string.Join("^", Q("SELECT m.IDS FROM UmistStav u JOIN Umisteni m ON m.ID=u.RefUmist WHERE u.RefSKz=@p0", id).Select(x => S(x["IDS"]))),
                 "STAVLOC", D(V("SELECT sum(u.Stav) FROM UmistStav u JOIN Umisteni m ON m.ID=u.RefUmist WHERE u.RefSKz=@p0 AND (m.IDS=@p1 OR m.EAN=@p1)", id, location)));
             int vc = I(k["RelSKzVC"], 0);
