@@ -634,8 +634,11 @@ namespace WelviVio.Server
                   "VALUES (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7, @p8, @p9, @p10, @p11)", id, I(f[0]), D(f[1]), D(f[2]), D(f[3]), B(f[4]), I(f[5], 0), f[6],
                   DateTime.TryParseExact(f[7], "yyyy-MM-dd", Inv, DateTimeStyles.None, out exp) ? (object)exp : null, f[8], f[9], f.Length > 10 ? f[10] : "");
             }
-            if (AI(r, "TYPDOKLADU") == 18) X("UPDATE FA SET KcLikv=KcLikv-@p0 WHERE ID=@p1", AD(r, "PRICEVAT"), AI(r, "DOKLADID"));
-            if (AI(r, "TYPDOKLADU") == 18) Paid(id, AI(r, "DOKLADID"), AD(r, "PRICEVAT"));
+            if (AI(r, "TYPDOKLADU") == 18)
+            {
+                X("UPDATE FA SET KcLikv=KcLikv-@p0 WHERE ID=@p1", AD(r, "PRICEVAT"), AI(r, "DOKLADID"));
+                Paid(id, AI(r, "DOKLADID"), AD(r, "PRICEVAT"));
+            }
             // The terminal took its number from the series: the series moves on past it.
             string rada = A(r, "IDSRADA"), cis = A(r, "CISLO");
             var sr = Q("SELECT * FROM sCrady WHERE IDS=@p0", rada).FirstOrDefault();
