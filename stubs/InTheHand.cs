@@ -8,12 +8,12 @@ namespace InTheHand.Net
 {
     public class BluetoothAddress
     {
-        readonly ulong value;
-        BluetoothAddress(ulong value) { this.value = value; }
+        BluetoothAddress() { }
 
         public static BluetoothAddress Parse(string address)
         {
-            return new BluetoothAddress(Convert.ToUInt64(address.Replace(":", "").Replace("-", ""), 16));
+            Convert.ToUInt64(address.Replace(":", "").Replace("-", ""), 16);
+            return new BluetoothAddress();
         }
     }
 
