@@ -362,7 +362,7 @@ namespace WelviVio
         }
 
         /// <summary>
-        /// execSQL and updSQL with the values handed to the command as parameters @p0, @p1, ...
+        /// execSQL with the values handed to the command as parameters @p0, @p1, ...
         /// </summary>
         public string[,] execSQL(string command, params object[] values)
         {
@@ -370,14 +370,6 @@ namespace WelviVio
             string[,] output = execSQL(command);
             oleComm.Parameters.Clear();
             return output;
-        }
-
-        public int updSQL(string command, params object[] values)
-        {
-            setParameters(values);
-            int i = updSQL(command);
-            oleComm.Parameters.Clear();
-            return i;
         }
 
         private void setParameters(object[] values)

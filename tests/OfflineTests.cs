@@ -65,7 +65,7 @@ namespace WelviVio.Tests
 
                 // a sale as saveDP stores it, paid in cash
                 // Paid by transfer: the sale needs no EET registration before it is sent.
-                pc.oiDoklady.updSQL("INSERT INTO D VALUES ('5','0','0','P0041','P',@p0,'2099-01-01','1','-1','-1','','1','-1','-1','','','-1','1','','1','0','0','100','121','',@p1,'','0','','-1','NULL','NULL','NULL')", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fff"));
+                pc.oiDoklady.execSQL("INSERT INTO D VALUES ('5','0','0','P0041','P',@p0,'2099-01-01','1','-1','-1','','1','-1','-1','','','-1','1','','1','0','0','100','121','',@p1,'','0','','-1',NULL,NULL,NULL)", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fff"));
 
                 XmlNodeList byPayment = Ask(pc, "ITEM", "TASK", "OFFSUMMARY", "PERIOD", "0", "GROUP", "0", "PRINT", "0");
                 // a cash receipt has no payment form (-1) and is left out here
@@ -124,8 +124,8 @@ namespace WelviVio.Tests
 
                 string skz = pc.oiStatic.execSQL("SELECT TOP(1) ID FROM SKz")[0, 0];
                 // Paid by transfer: the sale needs no EET registration before it is sent.
-                pc.oiDoklady.updSQL("INSERT INTO D VALUES ('5','0','0','P0041','P',@p0,'2099-01-01','-1','-1','-1','','2','-1','-1','','','-1','1','','1','0','0','100','121','',@p1,'','1','','-1','NULL','NULL','NULL')", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fff"));
-                pc.oiDoklady.updSQL("INSERT INTO Dpol VALUES ('5',@p0,'2','60.5','0','True','2','','9999-12-31','','','')", skz);
+                pc.oiDoklady.execSQL("INSERT INTO D VALUES ('5','0','0','P0041','P',@p0,'2099-01-01','-1','-1','-1','','2','-1','-1','','','-1','1','','1','0','0','100','121','',@p1,'','1','','-1',NULL,NULL,NULL)", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fff"));
+                pc.oiDoklady.execSQL("INSERT INTO Dpol VALUES ('5',@p0,'2','60.5','0','True','2','','9999-12-31','','','')", skz);
                 Click(f, "btnCommSendSlips_Click");
                 Assert.Equal("True", pc.oiDoklady.execSQL("SELECT Sent FROM D WHERE ID=5")[0, 0]);
                 Assert.True(pc.offline);

@@ -72,9 +72,9 @@ namespace WelviVio.Tests
                 "INSERT INTO skonfig VALUES (1, '2024-03-05 09:07:03');"), false);
             DateTime today = DateTime.Today;
             // due 20 days ago (ISO text), 5 days ago (the device's text), in 3 days
-            oi.updSQL("INSERT INTO FA (ID, Cislo, Datum, RefAD, RelTpFak, KcLikv, DatSplat) VALUES (1, 'F1', '2024-01-05', 1, 1, 100, @p0)", today.AddDays(-20).ToString("yyyy-MM-dd"));
-            oi.updSQL("INSERT INTO FA (ID, Cislo, Datum, RefAD, RelTpFak, KcLikv, DatSplat) VALUES (2, 'F2', '2024-01-03', 1, 1, 30, @p0)", today.AddDays(-5).ToString("d.M.yyyy"));
-            oi.updSQL("INSERT INTO FA (ID, Cislo, Datum, RefAD, RelTpFak, KcLikv, DatSplat) VALUES (3, 'F3', '2024-01-04', 1, 1, 7, @p0)", today.AddDays(3).ToString("yyyy-MM-dd"));
+            oi.execSQL("INSERT INTO FA (ID, Cislo, Datum, RefAD, RelTpFak, KcLikv, DatSplat) VALUES (1, 'F1', '2024-01-05', 1, 1, 100, @p0)", today.AddDays(-20).ToString("yyyy-MM-dd"));
+            oi.execSQL("INSERT INTO FA (ID, Cislo, Datum, RefAD, RelTpFak, KcLikv, DatSplat) VALUES (2, 'F2', '2024-01-03', 1, 1, 30, @p0)", today.AddDays(-5).ToString("d.M.yyyy"));
+            oi.execSQL("INSERT INTO FA (ID, Cislo, Datum, RefAD, RelTpFak, KcLikv, DatSplat) VALUES (3, 'F3', '2024-01-04', 1, 1, 7, @p0)", today.AddDays(3).ToString("yyyy-MM-dd"));
             Assert.Equal("130", oi.execSQL(sqlCommandSet.getADsplatInfoSplat("1"))[0, 0]);
             Assert.Equal("100", oi.execSQL(sqlCommandSet.getADsplatInfoToler("1", 14))[0, 0]);
             Assert.Equal(3, oi.updSQL("UPDATE FA SET KcLikv=KcLikv+1"));
