@@ -26,6 +26,9 @@ namespace WelviVio.Server
 
         static string Druh(int t) { return t == 8 ? "OBV" : t == 11 ? "FA" : "OBP"; }
 
+        /// <summary>The title of an invoice by its kind (FA.RelTpFak 4 advance, 6 pro forma).</summary>
+        static string Faktura(object tp) { return I(tp) == 4 ? "Zálohovka" : I(tp) == 6 ? "Proforma" : "Faktura"; }
+
         static string Day(object o) { long t = Ticks(o, -1); return t < 0 ? "" : new DateTime(t).ToString("d.M.yyyy", Inv); }
 
         /// <summary>The number series of a document type (phCommSync.getIdRady on the client; the
@@ -294,7 +297,7 @@ namespace WelviVio.Server
                 "INFOPRICEVAT", c.sdph ? c.price : c.price * (1 + rate), "INFORATEVAT", "s DPH " + rate * 100 + "%", "MENA", c.mena,
                 "PERCENTVAT", rate * 100, "STAVZ", stav, "STAVZDOSTUPNE", avail, "REZER", rez, "CONTAINED", inDoc, "MAXSLEVA", c.maxSleva,
                 "ISINDIVIDUAL", c.ind, "VNAKUP", doc != null && S(doc["Mena"]) != "" && D(doc["Kurs"]) > 0 ? D(k["NakupC"]) / D(doc["Kurs"]) : D(k["NakupC"]),
-                "PACKAGESIZE", size ?? "1", "PACKAGEMJ", mj ?? S(k["MJ"]), "QTYVCCONTAINED", 0,
+                "PACKAGESIZE", size ?? "1", "PACKAGEMJ", mj ?? S(k["MJ"]),
                 "LOCATIONS", string.Join("^", Q("SELECT m.IDS FROM UmistStav u JOIN Umisteni m ON m.ID=u.RefUmist WHERE u.RefSKz=@p0", id).Select(x => S(x["IDS"]))),
                 "STAVLOC", D(V("SELECT sum(u.Stav) FROM UmistStav u JOIN Umisteni m ON m.ID=u.RefUmist WHERE u.RefSKz=@p0 AND (m.IDS=@p1 OR m.EAN=@p1)", id, location)));
             int vc = I(k["RelSKzVC"], 0);
@@ -524,15 +527,16 @@ namespace WelviVio.Server
             if (t == 9 || t == 19)
             {
                 // The checked slips are marked checked (2) or incomplete (1): something missing,
-                // over or not on the slip.
-                int state = Complete(doc) ? 2 : 1;
-                foreach (int id in t == 9 ? new[] { I(doc["RefObj"]) } : SlipIds(doc)) X("UPDATE Doklad SET Kontrola=@p0 WHERE ID=@p1", state, id);
+                // over or not on the slip; each slip of a multi-document check by its own lines.
+                var slip = SlipLines(doc);
+                foreach (int id in t == 9 ? new[] { I(doc["RefObj"]) } : SlipIds(doc))
+                    X("UPDATE Doklad SET Kontrola=@p0 WHERE ID=@p1", (t == 9 ? Complete(doc) : slip.Where(l => I(l["RefAg"]) == id).All(l => D(l["Hotovo"]) == D(l["Plan"]))) ? 2 : 1, id);
                 X("UPDATE Doklad SET Stav=1 WHERE ID=@p0", ss.doc);
             }
             else if (t == 15 || t == 17)
             {
-                // The packages of a packing list become packages with content (Balni), which
-                // BALIK ASK/INSERT puts whole into an issue.
+                // The packages of a packing list become packages with content (Balni), which the
+                // terminal puts whole into an issue offline (the static database).
                 foreach (var l in Lines(ss.doc).Where(x => S(x["BalniID"]) != "" && I(x["RefSKz"]) > 0))
                 {
                     object bal = V("SELECT ID FROM Balni WHERE Cislo=@p0", l["BalniID"]);
@@ -630,8 +634,11 @@ namespace WelviVio.Server
                   "VALUES (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7, @p8, @p9, @p10, @p11)", id, I(f[0]), D(f[1]), D(f[2]), D(f[3]), B(f[4]), I(f[5], 0), f[6],
                   DateTime.TryParseExact(f[7], "yyyy-MM-dd", Inv, DateTimeStyles.None, out exp) ? (object)exp : null, f[8], f[9], f.Length > 10 ? f[10] : "");
             }
-            if (AI(r, "TYPDOKLADU") == 18) X("UPDATE FA SET KcLikv=KcLikv-@p0 WHERE ID=@p1", AD(r, "PRICEVAT"), AI(r, "DOKLADID"));
-            if (AI(r, "TYPDOKLADU") == 18) Paid(id, AI(r, "DOKLADID"), AD(r, "PRICEVAT"));
+            if (AI(r, "TYPDOKLADU") == 18)
+            {
+                X("UPDATE FA SET KcLikv=KcLikv-@p0 WHERE ID=@p1", AD(r, "PRICEVAT"), AI(r, "DOKLADID"));
+                Paid(id, AI(r, "DOKLADID"), AD(r, "PRICEVAT"));
+            }
             // The terminal took its number from the series: the series moves on past it.
             string rada = A(r, "IDSRADA"), cis = A(r, "CISLO");
             var sr = Q("SELECT * FROM sCrady WHERE IDS=@p0", rada).FirstOrDefault();
@@ -677,7 +684,7 @@ namespace WelviVio.Server
             string druh = Druh(t);
             // An invoice is looked up in FA; its lines are those of the order table's entry of its number.
             var o = t == 11 ? Q("SELECT o.ID, f.Cislo, f.Datum, f.RefAD, -1 AS RefDod, -1 AS RefZAK, f.SText, m.Kod AS Mena, m.Kurs, ifnull(o.Vyrizeno, 0) AS Vyrizeno, " +
-                    "o.Storno, o.Cil, f.KcCelkemBez, f.KcCelkem FROM FA f LEFT JOIN sCmeny m ON m.ID=f.RefCM LEFT JOIN Obj o ON o.Druh=@p1 AND o.Cislo=f.Cislo WHERE f.Cislo=@p0",
+                    "o.Storno, o.Cil, f.KcCelkemBez, f.KcCelkem, f.RelTpFak FROM FA f LEFT JOIN sCmeny m ON m.ID=f.RefCM LEFT JOIN Obj o ON o.Druh=@p1 AND o.Cislo=f.Cislo WHERE f.Cislo=@p0",
                     A(r, "LOOKUP"), druh)
                 : AI(r, "OBJID") > 0 ? Q("SELECT * FROM Obj WHERE ID=@p0 AND Druh=@p1", AI(r, "OBJID"), druh)
                 : AI(r, "SKZID") > 0 ? Q("SELECT * FROM Obj WHERE Druh=@p1 AND Vyrizeno=0 AND ID IN (SELECT RefAg FROM ObjPol WHERE RefSKz=@p0) ORDER BY Datum", AI(r, "SKZID"), druh)
@@ -687,7 +694,7 @@ namespace WelviVio.Server
                 double net = 0, gross = 0;
                 if (t == 11) { net = D(x["KcCelkemBez"]); gross = D(x["KcCelkem"]); }
                 else foreach (var l in Q("SELECT Cena, Mnozstvi, Sleva, SDPH, RelDPH FROM ObjPol WHERE RefAg=@p0", x["ID"])) { double n, g; Amount(l, out n, out g); net += n; gross += g; }
-                var p = Header(Partner(I(x["RefAD"]), I(x["RefDod"]), t), x["ID"], x["Cislo"], druh == "OBV" ? "Objednávka vydaná" : druh == "FA" ? "Faktura" : "Objednávka přijatá",
+                var p = Header(Partner(I(x["RefAD"]), I(x["RefDod"]), t), x["ID"], x["Cislo"], druh == "OBV" ? "Objednávka vydaná" : druh == "FA" ? Faktura(x["RelTpFak"]) : "Objednávka přijatá",
                     druh, x["Datum"], net, gross, x["Mena"], x["Kurs"], x["SText"]);
                 p["ZAKID"] = S(x["RefZAK"]);
                 p["ZAKCISLO"] = S(V("SELECT Cislo FROM sZAK WHERE ID=@p0", x["RefZAK"]));
@@ -720,7 +727,7 @@ namespace WelviVio.Server
                 (AI(r, "ID") > 0 ? "f.ID=@p1" : "f.Cislo LIKE @p0"), A(r, "LOOKUP"), AI(r, "ID"));
             return Reply("SLIPS", "SLIP", f.Take(1).Select(x =>
             {
-                var p = Header(Partner(I(x["RefAD"]), -1, 18), x["ID"], x["Cislo"], I(x["RelTpFak"]) == 4 ? "Zálohovka" : I(x["RelTpFak"]) == 6 ? "Proforma" : "Faktura",
+                var p = Header(Partner(I(x["RefAD"]), -1, 18), x["ID"], x["Cislo"], Faktura(x["RelTpFak"]),
                     "FA", x["Datum"], D(x["KcCelkemBez"]), D(x["KcCelkem"]), x["Kod"], 1, x["SText"]);
                 p["PRICEF"] = S(x["CmCelkem"]);
                 p["RELTPFAK"] = S(x["RelTpFak"]);
@@ -790,12 +797,13 @@ namespace WelviVio.Server
             return Reply("PRINTS", "PRINT", Q("SELECT d.*, a.Firma, a.Jmeno FROM Doklad d LEFT JOIN AD a ON a.ID=d.RefAD WHERE d.Stav=1 AND (d.ID=@p0 OR @p0=-1) " +
                 "ORDER BY d.ID DESC LIMIT 50", id).Select(x =>
                 {
-                    // The totals as the terminal lists its own documents (formatted, rounded with VAT).
+                    // The totals as the terminal lists its own documents (formatted, rounded with VAT; a cash
+                    // receipt's amount as paid).
                     double net, gross;
                     Totals(x, out net, out gross);
                     return Row("CISLO", x["Cislo"], "FIRMA", x["Firma"] == null ? "bez vazby" : (S(x["Jmeno"]) + " " + S(x["Firma"])).Trim(), "DATUM", Day(x["Datum"]),
-                        "PRICE", net.ToString("#,0.00", Cz), "PRICEVAT", Rounded(gross).ToString("#,0.00", Cz), "FOREIGN", x["Mena"], "PRINTED", B(x["Vytisteno"]), "ID", x["ID"],
-                        "DOKLADTYPE", x["Typ"], "DOKLADSUBTYPE", x["Podtyp"], "NOEET", false,
+                        "PRICE", net.ToString("#,0.00", Cz), "PRICEVAT", (I(x["Typ"]) == 18 ? gross : Rounded(gross)).ToString("#,0.00", Cz),
+                        "FOREIGN", x["Mena"], "PRINTED", B(x["Vytisteno"]), "ID", x["ID"], "DOKLADTYPE", x["Typ"], "DOKLADSUBTYPE", x["Podtyp"], "NOEET", false,
                         "DEFREPORTID", V("SELECT ID FROM Sestavy WHERE Typ=@p0 OR Typ=-1 ORDER BY Typ DESC", x["Typ"]) ?? -1);
                 }));
         }
@@ -845,47 +853,18 @@ namespace WelviVio.Server
                     return State("OK");
                 case "PREPRAVCI": return Reply("PREPRAVCI", "PREPRAVCE", Q("SELECT Nazev FROM Prepravci").Select(x => Row("NAZEV", x["Nazev"])));
                 case "VALIDATE":
+                    // VARIES: the parcel holds lines of a document for another partner than its own.
                     return Reply("BALIKY", "BALIK", Q("SELECT b.*, a.Firma, a.Jmeno, a.Ulice, a.PSC, a.Obec FROM Baliky b LEFT JOIN AD a ON a.ID=b.RefAD WHERE b.Cislo=@p0", cislo).Select(x =>
                         Row("ID", x["ID"], "FIRMA", x["Firma"], "JMENO", x["Jmeno"], "ULICE", x["Ulice"], "PSC", x["PSC"], "OBEC", x["Obec"], "BRUTTO", x["Brutto"],
-                            "EXTERNAL", x["External"], "PREPRAVCE", x["Prepravce"], "POZNAMKA", x["Pozn"], "VARIES", false)));
+                            "EXTERNAL", x["External"], "PREPRAVCE", x["Prepravce"], "POZNAMKA", x["Pozn"], "VARIES",
+                            V("SELECT 1 FROM DokladPol p JOIN Doklad d ON d.ID=p.RefAg WHERE p.BalniID=@p0 AND d.RefAD<>@p1", x["Cislo"], x["RefAD"]) != null)));
                 case "PAIR":
                     return State(X("UPDATE Baliky SET Brutto=@p0, External=@p1, Pozn=@p2, Prepravce=@p3, Sparovano=1 WHERE ID=@p4", AD(r, "BRUTTO"), A(r, "EXTERNAL"),
                         A(r, "POZNAMKA"), A(r, "PREPRAVCE"), AI(r, "ID")) > 0 ? "OK" : "ERR");
                 case "VYPRAZDNI":
                     return State(X("UPDATE Baliky SET Brutto=0, External='', Prepravce='', Pozn=@p0, Sparovano=0 WHERE ID=@p1", A(r, "POZNAMKA"), AI(r, "ID")) > 0 ? "OK" : "ERR");
-                case "ASK":
-                    // A package already in the document is not found again.
-                    if (V("SELECT 1 FROM DokladPol WHERE RefAg=@p0 AND BalniID=@p1", ss.doc, cislo) != null) return Reply("BALIKY", "BALIK", new Dictionary<string, string>[0]);
-                    return Reply("BALIKY", "BALIK", Q("SELECT b.ID, count(p.ID) AS Pocet FROM Balni b JOIN BalniPol p ON p.RefAg=b.ID WHERE b.Cislo=@p0 GROUP BY b.ID", cislo)
-                        .Select(x => Row("POCET", x["Pocet"], "MOZNO", InStock(ss, cislo))));
-                case "INSERT":
-                    // The package's content goes into the document as lines of the document's store.
-                    var doc = Doc(ss.doc);
-                    foreach (var p in Q("SELECT s.ID, p.Mnozstvi, p.VCislo, b.Cislo FROM Balni b JOIN BalniPol p ON p.RefAg=b.ID JOIN SKz s ON s.IDS=p.IDS " +
-                        "WHERE b.Cislo=@p0 AND s.RefSklad=@p1", A(r, "CISLOINSERT"), doc == null ? ss.stock : I(doc["Sklad"])))
-                    {
-                        Cena c = Price(I(p["ID"]), doc);
-                        X("INSERT INTO DokladPol (RefAg, RefSKz, Mnozstvi, Cena, SDPH, Sleva, RelDPH, VCislo, BalniID) VALUES (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7, @p8)",
-                            ss.doc, p["ID"], p["Mnozstvi"], c.price, c.sdph, c.disc, c.vat, S(p["VCislo"]), p["Cislo"]);
-                    }
-                    return State("OK");
             }
             return State("ERR");
-        }
-
-        /// <summary>MOZNO of BALIK ASK (DATprijemvydej.validateBalik): an issue needs the package's
-        /// content available in its store, a serial or batch number its own stock, unless issuing
-        /// below zero is allowed.</summary>
-        static bool InStock(Session ss, string cislo)
-        {
-            var doc = Doc(ss.doc);
-            if (doc == null || !outTypes.Contains(I(doc["Typ"])) || B(Setting("VydejDoZaporu"))) return true;
-            var obsah = Q("SELECT s.ID, s.RelSKzVC, p.Mnozstvi, p.VCislo, t.Stav, t.StavRez FROM Balni b JOIN BalniPol p ON p.RefAg=b.ID JOIN SKz s ON s.IDS=p.IDS " +
-                "LEFT JOIN SKzStav t ON t.SKzID=s.ID WHERE b.Cislo=@p0 AND s.RefSklad=@p1", cislo, doc["Sklad"]);
-            Func<Dictionary<string, object>, bool> vc = x => I(x["RelSKzVC"], 0) > 0 && S(x["VCislo"]) != "";
-            return obsah.Where(vc).All(x => D(V("SELECT StavVC FROM SKzVC WHERE RefAG=@p0 AND VCislo=@p1", x["ID"], x["VCislo"])) -
-                    InDoc(ss.doc, I(x["ID"]), S(x["VCislo"])) >= D(x["Mnozstvi"])) &&
-                obsah.Where(x => !vc(x)).GroupBy(x => I(x["ID"])).All(g => D(g.First()["Stav"]) - D(g.First()["StavRez"]) - InDoc(ss.doc, g.Key, null) >= g.Sum(x => D(x["Mnozstvi"])));
         }
 
         /// <summary>A new EAN of the item (its cards in every store); refused when empty or

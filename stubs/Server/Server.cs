@@ -4,6 +4,8 @@
 // The scale (ASKWEIGHT, any IDVAHY) reads "netto brutto tara" from <data folder>/scale.txt.
 // The update (FILE, FILE4) serves WelviVio.exe, updTool.exe and zp_sdk.dll of the data folder, DLL4
 // the named file there; the program asks for it when -version differs from its own.
+// An item's images (DETAILS) are the files <IDS>.* of <data folder>/img/, where the data set's own
+// (img/ beside the exe) are copied when missing.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -47,7 +49,9 @@ namespace WelviVio.Server
                 else if (args[i] == "-version") version = args[++i];
                 else port = int.Parse(args[i]);
             }
-            Directory.CreateDirectory(dataDir);
+            string img = Directory.CreateDirectory(Path.Combine(dataDir, "img")).FullName;
+            foreach (string f in Directory.GetFiles(Path.Combine(exeDir, "img")))
+                if (!File.Exists(Path.Combine(img, Path.GetFileName(f)))) File.Copy(f, Path.Combine(img, Path.GetFileName(f)));
             certFile = certFile ?? Path.Combine(exeDir, "cert.cer");
             keyFile = keyFile ?? Path.Combine(exeDir, "cert.key");
             Build(exeDir);
@@ -328,9 +332,17 @@ namespace WelviVio.Server
                     case "SERIAL": return Serials(ss, r);
                     case "VALIDATESERIAL": return ValidateSerial(ss, r);
                     case "DETAILS":
+                        // The images (MODE 0) in name order: CURRENT moves by DIR (1 on, 0 back, round), and the
+                        // image's bytes follow unless NOIMG (the client holds it).
                         var it = Q("SELECT Nazev, IDS, Popis FROM SKz WHERE ID=@p0", AI(r, "SKZID"));
-                        return Reply("DETAILS", "DETAIL", it.Select(x => Row("TEXT", x["IDS"] + " " + x["Nazev"], "POPIS", S(x["Popis"]),
-                            "CURRENT", 0, "COUNT", 0, "IMGLNG", 0, "IMG", "")));
+                        return Reply("DETAILS", "DETAIL", it.Select(x =>
+                        {
+                            string[] img = Directory.GetFiles(Path.Combine(dataDir, "img"), S(x["IDS"]) + ".*").OrderBy(f => f).ToArray();
+                            int cur = img.Length == 0 ? 0 : (AI(r, "CURRENT") + (AI(r, "DIR") == 1 ? 1 : -1) + img.Length) % img.Length;
+                            byte[] b = img.Length == 0 || AI(r, "MODE") != 0 || AB(r, "NOIMG") ? new byte[0] : File.ReadAllBytes(img[cur]);
+                            return Row("TEXT", x["IDS"] + " " + x["Nazev"], "POPIS", S(x["Popis"]), "CURRENT", cur, "COUNT", img.Length,
+                                "IMGLNG", b.Length, "IMG", Encoding.GetEncoding(437).GetString(b));
+                        }));
                     case "PRINT": return Print(r);
                     case "BALIK": return Balik(ss, r);
                     case "CHVALUE": return State(ChangeEan(AI(r, "ID"), A(r, "EAN")) ? "OK" : "ERR");
@@ -358,9 +370,8 @@ namespace WelviVio.Server
 
         static string Setting(string name) { return (string)V("SELECT Hodnota FROM Settings WHERE Nazev=@p0", name); }
 
-        /// <summary>The older text protocol: TRYLOGIN, LOGIN, SQL (the partner query of
-        /// DataStore.downloadAD; rows end with char 28, columns with char 27) and
-        /// CHVALUE:0:0:id:ean (FrmSetEAN takes a reply beginning ">>" as done).</summary>
+        /// <summary>The older text protocol: TRYLOGIN, LOGIN and SQL (the partner query of
+        /// DataStore.downloadAD; rows end with char 28, columns with char 27).</summary>
         static string Text(Session ss, string cmd)
         {
             Console.WriteLine(cmd);
@@ -371,11 +382,6 @@ namespace WelviVio.Server
                 bool ok = up.Length == 2 && V("SELECT ID FROM Users WHERE Jmeno=@p0 AND Heslo=@p1", up[0], up[1]) != null;
                 if (ok && p[0] == "LOGIN") ss.user = up[0];
                 return ok ? ">>OK" : (p[0] == "LOGIN" ? ">>ERR" : ">>BAD");
-            }
-            if (p[0] == "CHVALUE" && p.Length > 2)
-            {
-                string[] v = p[2].Split(new[] { ':' }, 3);
-                return v.Length == 3 && ChangeEan(I(v[1]), v[2]) ? ">>OK" : "ERR";
             }
             if (p[0] == "SQL" && p.Length > 2)
             {
