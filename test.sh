@@ -7,6 +7,7 @@ dotnet build tests/WelviVio.Tests.csproj -nologo -v q
 export MONO_IOMAP=all LANG=cs_CZ.UTF-8 FONTCONFIG_FILE="$PWD/mono-fonts.conf"
 runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
 log=$(mktemp)
+trap 'rm -f "$log"' EXIT
 set +e
 xvfb-run -a -s "-screen 0 240x320x24" mono "$runner" tests/bin/WelviVio.Tests.dll -parallel none -noshadow "$@" | tee "$log"
 status=${PIPESTATUS[0]}

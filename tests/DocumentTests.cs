@@ -61,7 +61,7 @@ namespace WelviVio.Tests
         internal static object Server(ServerProcess server, string sql, params object[] values)
         {
             List<object> v = new List<object>(values);
-            v.Add(Path.Combine(Path.GetTempPath(), "server-test-" + server.port, "static.db"));
+            v.Add(Path.Combine(server.data, "static.db"));
             return Screens.Server(server, "ATTACH @p" + values.Length + " AS st; " + sql, v.ToArray());
         }
 

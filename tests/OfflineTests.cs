@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
 using System.Xml;
 using Mono.Data.Sqlite;
 using Xunit;
@@ -96,11 +95,6 @@ namespace WelviVio.Tests
             this.server = server;
         }
 
-        static void Click(FrmOffline f, string handler)
-        {
-            typeof(FrmOffline).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(f, new object[] { null, null });
-        }
-
         [Fact]
         public void FullSync_FillsTheStaticDatabase_AndSentDocumentsAreUploadedAndCleanedUp()
         {
@@ -117,27 +111,21 @@ namespace WelviVio.Tests
                 pc.offline = true;
                 FrmOffline f = new FrmOffline(conf, pc);
 
-                Click(f, "btnCommUpdateAll_Click");
+                Screens.Call(f, "btnCommUpdateAll_Click");
                 Assert.NotEqual("0", pc.oiStatic.execSQL("SELECT count(*) FROM SKz")[0, 0]);
                 Assert.Equal(pc.oiStatic.execSQL("SELECT count(*) FROM sCrady")[0, 0], pc.oiDoklady.execSQL("SELECT count(*) FROM sCrady")[0, 0]);
                 Assert.True(pc.offline);
 
                 string skz = pc.oiStatic.execSQL("SELECT TOP(1) ID FROM SKz")[0, 0];
                 // Paid by transfer: the sale needs no EET registration before it is sent.
-                pc.oiDoklady.updSQL("INSERT INTO D VALUES ('5','0','0','P0041','P',@p0,'2099-01-01','-1','-1','-1','','2','-1','-1','','','-1','1','','1','0','0','100','121','',@p1,'','1','','-1','NULL','NULL','NULL')", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fff"));
-                pc.oiDoklady.updSQL("INSERT INTO Dpol VALUES ('5',@p0,'2','60.5','0','True','2','','9999-12-31','','','')", skz);
-                Click(f, "btnCommSendSlips_Click");
+                pc.oiDoklady.execSQL("INSERT INTO D VALUES ('5','0','0','P0041','P',@p0,'2099-01-01','-1','-1','-1','','2','-1','-1','','','-1','1','','1','0','0','100','121','',@p1,'','1','','-1',NULL,NULL,NULL)", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fff"));
+                pc.oiDoklady.execSQL("INSERT INTO Dpol VALUES ('5',@p0,'2','60.5','0','True','2','','9999-12-31','','','')", skz);
+                Screens.Call(f, "btnCommSendSlips_Click");
                 Assert.Equal("True", pc.oiDoklady.execSQL("SELECT Sent FROM D WHERE ID=5")[0, 0]);
                 Assert.True(pc.offline);
-                using (SqliteConnection c = new SqliteConnection("Data Source=" + Path.Combine(Path.GetTempPath(), "server-test-" + server.port, "server.db") + ";Version=3;"))
-                {
-                    c.Open();
-                    SqliteCommand cmd = c.CreateCommand();
-                    cmd.CommandText = "SELECT count(*) FROM Doklad, DokladPol WHERE DokladPol.RefAg=Doklad.ID AND Doklad.Cislo='P0041' AND DokladPol.Cena=60.5";
-                    Assert.Equal(1L, cmd.ExecuteScalar());
-                }
+                Assert.Equal(1L, Screens.Server(server, "SELECT count(*) FROM Doklad, DokladPol WHERE DokladPol.RefAg=Doklad.ID AND Doklad.Cislo='P0041' AND DokladPol.Cena=60.5"));
 
-                Click(f, "btnCommUpdateAll_Click");
+                Screens.Call(f, "btnCommUpdateAll_Click");
                 Assert.Equal("0", pc.oiDoklady.execSQL("SELECT count(*) FROM D")[0, 0]);
                 Assert.Equal("0", pc.oiDoklady.execSQL("SELECT count(*) FROM Dpol")[0, 0]);
                 f.Dispose();

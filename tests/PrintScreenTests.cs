@@ -49,7 +49,7 @@ namespace WelviVio.Tests
             Assert.Equal(true, Screens.Server(server, "SELECT Vytisteno FROM Doklad WHERE Cislo='VY250099'"));
         }
 
-        private static string Database(string dir, string name, string schema, string data, params object[] values)
+        internal static string Database(string dir, string name, string schema, string data, params object[] values)
         {
             string file = Path.Combine(dir, name);
             using (SqliteConnection c = new SqliteConnection("Data Source=" + file + ";Version=3;"))

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
-using Mono.Data.Sqlite;
 using Xunit;
 
 namespace WelviVio.Tests
@@ -24,11 +23,11 @@ namespace WelviVio.Tests
             conf.offHTMLpath = dir;
             pc = new phCommSync(conf, 1);
             pc.offline = true;
-            pc.oiStatic = new ODBCinterface(database("static.sdf", "static.sql",
+            pc.oiStatic = new ODBCinterface(PrintScreenTests.Database(dir, "static.sdf", "static.sql",
                 "INSERT INTO SKz (ID, IDS, Nazev, MJ) VALUES (1, 'R1', 'Rohlík', 'ks'); INSERT INTO SKz (ID, IDS, Nazev, MJ) VALUES (2, 'M2', 'Mléko', 'l');" +
                 "INSERT INTO AD (ID, Firma, Obec, ICO) VALUES (5, 'Pekárna Novák', 'Brno', '12345678');" +
                 "INSERT INTO sFormUh VALUES (1, 'Hotově', 1, '', 1); INSERT INTO sCompany (Firma, IC) VALUES ('Prodejce s.r.o.', '87654321')"), false);
-            pc.oiDoklady = new ODBCinterface(database("doklady.sdf", "doklady.sql",
+            pc.oiDoklady = new ODBCinterface(PrintScreenTests.Database(dir, "doklady.sdf", "doklady.sql",
                 "INSERT INTO D VALUES ('7','0','0','P0042','P','2026-12-13 10:15:00','2099-01-01','5','-1','-1','','1','-1','-1','Díky','','-1','1','','1','0','0','227','273','','2026-12-13 10:15:00.000','','0','math2one','-1',NULL,NULL,NULL);" +
                 "INSERT INTO Dpol VALUES ('7','1','2','121','0','1','2','','9999-01-01','Rohlík','','');" +
                 "INSERT INTO Dpol VALUES ('7','2','3','10','10','0','1','','9999-01-01','Mléko','','')"), true);
@@ -37,22 +36,6 @@ namespace WelviVio.Tests
         public void Dispose()
         {
             Directory.Delete(dir, true);
-        }
-
-        private string database(string name, string schema, string data)
-        {
-            string file = Path.Combine(dir, name);
-            string root = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "src", "schema");
-            using (SqliteConnection c = new SqliteConnection("Data Source=" + file + ";Version=3;"))
-            {
-                c.Open();
-                using (SqliteCommand cmd = c.CreateCommand())
-                {
-                    cmd.CommandText = File.ReadAllText(Path.Combine(root, schema)) + ";" + data;
-                    cmd.ExecuteNonQuery();
-                }
-            }
-            return file;
         }
 
         [Fact]

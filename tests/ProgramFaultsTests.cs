@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.IO;
-using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -9,7 +8,6 @@ namespace WelviVio.Tests
 {
     public class ProgramFaultsTests : IClassFixture<ServerProcess>
     {
-        const BindingFlags Priv = BindingFlags.Instance | BindingFlags.NonPublic;
         private readonly ServerProcess server;
 
         public ProgramFaultsTests(ServerProcess server)
@@ -56,7 +54,7 @@ namespace WelviVio.Tests
                 {
                     Configuration conf = new Configuration { serverIP = "127.0.0.1", serverPort = 1, enableOffline = false, password = "", staticFile = Path.Combine(dir, "static.sdf") };
                     conf.parent = main;
-                    typeof(FrmMain).GetField("conf", Priv).SetValue(main, conf);
+                    typeof(FrmMain).GetField("conf", Screens.Priv).SetValue(main, conf);
                     // The dialogs of the start: "Server neodpovídá", the password, the settings
                     // (the stand-in's port saved), the sign-in (left).
                     Screens.Answering(f =>
@@ -67,7 +65,7 @@ namespace WelviVio.Tests
                         Screens.Get<TextBox>(s, "tbPort").Text = server.port.ToString();
                         Screens.Call(s, "btnSave_Click_1");
                         return true;
-                    }, () => typeof(FrmMain).GetMethod("start", Priv).Invoke(main, null));
+                    }, () => typeof(FrmMain).GetMethod("start", Screens.Priv).Invoke(main, null));
                     Assert.Equal("127.0.0.1:" + server.port, conf.server);
                     Assert.False(Screens.Get<phCommSync>(main, "pc").offline);
                     Assert.NotEmpty(conf.payMethods);

@@ -99,7 +99,7 @@ namespace WelviVio.Tests
         /// <summary>A value from the stand-in server's own database.</summary>
         internal static object Server(ServerProcess server, string sql, params object[] values)
         {
-            using (SqliteConnection c = new SqliteConnection("Data Source=" + Path.Combine(Path.GetTempPath(), "server-test-" + server.port, "server.db") + ";Version=3;"))
+            using (SqliteConnection c = new SqliteConnection("Data Source=" + Path.Combine(server.data, "server.db") + ";Version=3;"))
             {
                 c.Open();
                 using (SqliteCommand cmd = c.CreateCommand())

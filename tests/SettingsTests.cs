@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Windows.Forms;
 using Xunit;
 
@@ -90,48 +88,32 @@ namespace WelviVio.Tests
                 Screens.Answering(f => { f.DialogResult = DialogResult.Yes; return f is FrmDialog; }, () => conf.performUpdate(new phCommSync(conf, 1), false, false));
                 return;
             }
-            string data = Path.Combine(Path.GetTempPath(), "upd" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(data);
             string bin = Path.GetDirectoryName(typeof(FrmMain).Assembly.Location);
             byte[] program = File.ReadAllBytes(typeof(FrmMain).Assembly.Location);
             byte[] tool = Enumerable.Range(0, 256).Select(b => (byte)b).ToArray();
-            File.WriteAllBytes(Path.Combine(data, "WelviVio.exe"), program);
-            File.WriteAllBytes(Path.Combine(data, "updTool.exe"), tool);
-            string dir = AppDomain.CurrentDomain.BaseDirectory;
-            while (!File.Exists(Path.Combine(dir, "stubs/Server/bin/Server.exe"))) dir = Path.GetDirectoryName(dir.TrimEnd('/'));
-            TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            int port = ((IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
-            Process server = Process.Start(new ProcessStartInfo("mono", "\"" + Path.Combine(dir, "stubs/Server/bin/Server.exe") + "\" " + port + " -data \"" + data + "\" -version 5.4.6")
-                { UseShellExecute = false, RedirectStandardOutput = true });
-            try
-            {
-                server.BeginOutputReadLine();
-                for (int i = 0; i < 100; i++)
-                    try { new TcpClient("127.0.0.1", port).Close(); break; }
-                    catch (SocketException) { System.Threading.Thread.Sleep(200); }
-                ProcessStartInfo psi = new ProcessStartInfo("mono", "\"" + Environment.GetCommandLineArgs()[0] + "\" \"" + typeof(UpdateTests).Assembly.Location +
-                    "\" -noshadow -method WelviVio.Tests.UpdateTests.AcceptedUpdateWritesTheServedProgramAndTool") { UseShellExecute = false, RedirectStandardOutput = true };
-                psi.EnvironmentVariables[Child] = port.ToString();
-                using (Process child = Process.Start(psi))
+            using (ServerProcess server = new ServerProcess("-version 5.4.6"))
+                try
                 {
-                    child.StandardOutput.ReadToEnd();
-                    Assert.True(child.WaitForExit(120000));
+                    File.WriteAllBytes(Path.Combine(server.data, "WelviVio.exe"), program);
+                    File.WriteAllBytes(Path.Combine(server.data, "updTool.exe"), tool);
+                    ProcessStartInfo psi = new ProcessStartInfo("mono", "\"" + Environment.GetCommandLineArgs()[0] + "\" \"" + typeof(UpdateTests).Assembly.Location +
+                        "\" -noshadow -method WelviVio.Tests.UpdateTests.AcceptedUpdateWritesTheServedProgramAndTool") { UseShellExecute = false, RedirectStandardOutput = true };
+                    psi.EnvironmentVariables[Child] = server.port.ToString();
+                    using (Process child = Process.Start(psi))
+                    {
+                        child.StandardOutput.ReadToEnd();
+                        Assert.True(child.WaitForExit(120000));
+                    }
+                    Assert.Equal(program, File.ReadAllBytes(Path.Combine(bin, "WelviVio.exe.new")));
+                    Assert.Equal(tool, File.ReadAllBytes(Path.Combine(bin, "updTool.exe")));
+                    // The stand-in has no XT library, so none is written.
+                    Assert.False(File.Exists(Path.Combine(bin, "zp_sdk.dll")));
                 }
-                Assert.Equal(program, File.ReadAllBytes(Path.Combine(bin, "WelviVio.exe.new")));
-                Assert.Equal(tool, File.ReadAllBytes(Path.Combine(bin, "updTool.exe")));
-                // The stand-in has no XT library, so none is written.
-                Assert.False(File.Exists(Path.Combine(bin, "zp_sdk.dll")));
-            }
-            finally
-            {
-                server.Kill();
-                server.Dispose();
-                File.Delete(Path.Combine(bin, "WelviVio.exe.new"));
-                File.Delete(Path.Combine(bin, "updTool.exe"));
-                Directory.Delete(data, true);
-            }
+                finally
+                {
+                    File.Delete(Path.Combine(bin, "WelviVio.exe.new"));
+                    File.Delete(Path.Combine(bin, "updTool.exe"));
+                }
         }
     }
 }
