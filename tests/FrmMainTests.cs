@@ -7,7 +7,7 @@ namespace WelviVio.Tests
     public class FrmMainTests
     {
         [Fact]
-        public void SavedSettingsAreReadBackAtTheNextStart()
+        public void SavedSettingsAreReadFromTheWorkingFolderFirst_ThenBesideTheProgram_ElseDefaults()
         {
             string dir = Path.Combine(Path.GetTempPath(), "welvivio-conf-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
@@ -16,18 +16,11 @@ namespace WelviVio.Tests
             try
             {
                 Environment.CurrentDirectory = dir;
-                Configuration conf = new Configuration { serverIP = "127.0.0.1", serverPort = 3799, enableOffline = true, lastOffline = true };
-                conf.saveConf();
-
-                Configuration read = FrmMain.loadSavedConf();
-                Assert.Equal("127.0.0.1", read.serverIP);
-                Assert.Equal(3799, read.serverPort);
-                Assert.True(read.enableOffline && read.lastOffline);
-
-                // Without the working folder's copy, the one beside the exe is read.
-                File.Delete(Path.Combine(dir, "phm_conf.xml"));
+                new Configuration { serverPort = 3799 }.saveConf();
+                File.WriteAllText(exeConf, File.ReadAllText(exeConf).Replace("<serverPort>3799<", "<serverPort>3798<"));
                 Assert.Equal(3799, FrmMain.loadSavedConf().serverPort);
-
+                File.Delete(Path.Combine(dir, "phm_conf.xml"));
+                Assert.Equal(3798, FrmMain.loadSavedConf().serverPort);
                 File.Delete(exeConf);
                 Assert.Equal(3700, FrmMain.loadSavedConf().serverPort);
             }

@@ -32,6 +32,8 @@ namespace WelviVio.Tests
             throw new ArgumentException(entry);
         }
 
+        /// <summary>Signs in on FrmLogin; false on another screen, or where the password is refused
+        /// (its confirmation stays disabled).</summary>
         static bool SignIn(Form f, string user, string password)
         {
             if (!(f is FrmLogin))
@@ -39,7 +41,9 @@ namespace WelviVio.Tests
             Screens.Get<TextBox>(f, "tbName").Text = user;
             Screens.Get<TextBox>(f, "tbPass").Text = password;
             Screens.Call(f, "btnValidate_Click");
-            Screens.Call(f, "btnSave_Click");
+            if (!Screens.Get<Button>(f, "btnSave").Enabled)
+                return false;
+            Screens.Answering(m => false, () => Screens.Call(f, "btnSave_Click"));
             return true;
         }
 
@@ -56,7 +60,11 @@ namespace WelviVio.Tests
                 new Configuration { serverIP = "127.0.0.1", serverPort = server.port, staticFile = Path.Combine(dir, "static.sdf"), dokladyFile = Path.Combine(dir, "doklady.sdf") }.saveConf();
                 using (FrmMain main = new FrmMain())
                 {
-                    Assert.Equal(new[] { "FrmLogin" }, Start(main, f => SignIn(f, "novak", "heslo")));
+                    // The first try's wrong password is refused, the right one signs in.
+                    int tries = 0;
+                    bool refused = false;
+                    Assert.Equal(new[] { "FrmLogin" }, Start(main, f => (tries++ > 0 || (refused = !SignIn(f, "novak", "wrong"))) && SignIn(f, "novak", "heslo")));
+                    Assert.True(refused);
                     Configuration conf = Screens.Get<Configuration>(main, "conf");
                     Assert.Equal(3, conf.payMethods.Count);
                     Assert.Contains("HL", conf.selectedSklad);
@@ -108,9 +116,6 @@ namespace WelviVio.Tests
             {
                 Environment.CurrentDirectory = cwd;
                 File.Delete(exeConf);
-                // The complete synchronisation puts the EET certificate and key beside the program.
-                File.Delete(Path.Combine(Path.GetDirectoryName(typeof(FrmMain).Assembly.Location), "cert.cer"));
-                File.Delete(Path.Combine(Path.GetDirectoryName(typeof(FrmMain).Assembly.Location), "cert.key"));
                 Directory.Delete(dir, true);
             }
         }
