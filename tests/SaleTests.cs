@@ -15,7 +15,7 @@ namespace WelviVio.Tests
         }
 
         [Fact]
-        public void GoodsCheckShowsPriceAndStock_OnlineAndOfflineForASerialNumberedItem()
+        public void GoodsCheckShowsPriceAndStock_OnlineAndOffline_ItsSearchPicksABatch()
         {
             Configuration conf;
             phCommSync pc = Screens.SignIn(server, out conf);
@@ -39,7 +39,7 @@ namespace WelviVio.Tests
                 pc.offline = true;
                 using (FrmOffline sync = new FrmOffline(conf, pc))
                     Screens.Call(sync, "btnCommUpdateAll_Click");
-                // Issue 14 item 2: a serial-numbered item (104, three serial numbers in stock).
+                // Offline the local database answers: a serial-numbered item (104, three in stock).
                 using (FrmPriceChecker f = new FrmPriceChecker(conf, pc, -1, "", 0, "", false, -1, -1))
                 {
                     f.Show();
@@ -48,17 +48,29 @@ namespace WelviVio.Tests
                     Assert.Equal("V.č.", Screens.Get<LinkLabel>(f, "llSNcapt").Text);
                     Assert.Equal(conf.formatNumber(3490, true, 2), Screens.Get<LinkLabel>(f, "lbPrice").Text);
                     Assert.Equal("3", Screens.Get<LinkLabel>(f, "llStock").Text);
-                    // Issue 14 item 3: the locations come from the server only, nothing opens offline.
+                    // The locations come from the server only: offline, a tap on the stock opens nothing.
                     Assert.Empty(Screens.Answering(s => false, () => Screens.Call(f, "llStock_Click")));
+
+                    // An item with batches (103): the search lists those in stock; a tap picks one.
+                    Screens.Enter(f, "tbEAN", "BAR-B1");
+                    string rows = "", picked = null;
+                    Assert.Equal(new[] { "FrmListSerials" }, Screens.Answering(s =>
+                    {
+                        for (int i = 0; i < 2; i++)
+                            rows += Screens.Get<LinkLabel[]>(s, "llsSerial")[i].Text + " " + Screens.Get<Label[]>(s, "lbsNumber")[i].Text + " " + Screens.Get<Label[]>(s, "lbsExpiry")[i].Text + "; ";
+                        rows += Screens.Get<LinkLabel[]>(s, "llsSerial")[2].Tag;
+                        Screens.Call(s, "llSerial_Click", Screens.Get<LinkLabel[]>(s, "llsSerial")[1], EventArgs.Empty);
+                        picked = Screens.Get<string>(s, "serial");
+                        return picked != "";
+                    }, () => Screens.Call(f, "llSNcapt_Click")));
+                    Assert.Equal("B2601 20 exp. 30.6.2027; B2602 10 exp. 31.12.2027; ", rows);
+                    Assert.Equal("B2602", picked);
                 }
             }
             finally
             {
                 pc.oiStatic?.Dispose();
                 pc.oiDoklady?.Dispose();
-                // The complete synchronisation puts the EET certificate and key beside the program.
-                File.Delete(Path.Combine(Path.GetDirectoryName(typeof(FrmMain).Assembly.Location), "cert.cer"));
-                File.Delete(Path.Combine(Path.GetDirectoryName(typeof(FrmMain).Assembly.Location), "cert.key"));
                 Directory.Delete(dir, true);
             }
         }
