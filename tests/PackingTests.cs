@@ -107,7 +107,7 @@ namespace WelviVio.Tests
             using (FrmRoznos f = new FrmRoznos(conf, pc, false))
             {
                 f.Show();
-                // A refused location shows a message box.
+                // A refused location is reported on the status line only; no message box opens.
                 List<string> seen = Screens.Answering(m => false, () =>
                 {
                     Screens.Enter(f, "tbEAN", "SRB-M6");
