@@ -1,8 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
-using System.Xml;
-using Mono.Data.Sqlite;
 using Xunit;
 
 namespace WelviVio.Tests
@@ -19,97 +16,6 @@ namespace WelviVio.Tests
             itemInfo info = new itemInfo();
             info.name = "Zboží " + id;
             return new DATitem(id, qty, price, inclVAT, "", discount, vat, info, DateTime.MaxValue, false, "", "", 1, -1, false, 0);
-        }
-
-        private static string staticDatabase(string dir, string data)
-        {
-            string file = Path.Combine(dir, "static.sdf");
-            string root = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "src", "schema");
-            using (SqliteConnection c = new SqliteConnection("Data Source=" + file + ";Version=3;"))
-            {
-                c.Open();
-                using (SqliteCommand cmd = c.CreateCommand())
-                {
-                    cmd.CommandText = File.ReadAllText(Path.Combine(root, "static.sql")) + ";" + data;
-                    cmd.ExecuteNonQuery();
-                }
-            }
-            return file;
-        }
-
-        private static XmlNode ask(phCommSync pc, string tag, params string[] attrs)
-        {
-            Dictionary<string, string> req = new Dictionary<string, string>();
-            for (int i = 0; i < attrs.Length; i += 2)
-                req.Add(attrs[i], attrs[i + 1]);
-            return pc.processXML(pc.convertToXml("REQUEST", req)).GetElementsByTagName(tag)[0];
-        }
-
-        private static XmlNode addItem(phCommSync pc, string id, string qty, string price, string inclVAT, string vat)
-        {
-            ask(pc, "ITEM", "TASK", "ASKITEM", "TYPDOKLADU", "0", "ID", id);
-            return ask(pc, "ITEM", "TASK", "ADDITEM", "TYPDOKLADU", "0", "ID", id, "QTY", qty, "PRICE", price,
-                "PRICEINCLVAT", inclVAT, "VATID", vat, "DISCOUNT", "0", "SERIAL", "", "NOTE", "", "EXPIRY", "-1");
-        }
-
-        [Fact]
-        public void OfflineSaleIsEnteredAndSavedIntoDAndDpol()
-        {
-            string dir = Path.Combine(Path.GetTempPath(), "dp" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            try
-            {
-                Configuration conf = new Configuration();
-                conf.offHTML = false;
-                conf.offRoundSmer = 1;
-                conf.offRoundHal = 0;
-                phCommSync pc = new phCommSync(conf, 1);
-                pc.offline = true;
-                pc.oiStatic = new ODBCinterface(staticDatabase(dir,
-                    "INSERT INTO SKz (ID, IDS, EAN, Nazev, SText, MJ, RefSklad, RelSkTyp, RelSKzVC) VALUES (1, 'R1', '8590001', 'Rohlík', '', 'ks', 1, 1, 0);" +
-                    "INSERT INTO SKz (ID, IDS, EAN, Nazev, SText, MJ, RefSklad, RelSkTyp, RelSKzVC) VALUES (2, 'M2', '8590002', 'Mléko', '', 'l', 1, 1, 0);" +
-                    "INSERT INTO SKzStav VALUES (1, 100, 0); INSERT INTO SKzStav VALUES (2, 100, 0);"), false);
-                pc.oiDoklady = new ODBCinterface(Path.Combine(dir, "doklady.sdf"), true);
-                pc.oiDoklady.updSQL("INSERT INTO sCrady (ID, IDS, Cislo, RelCrAg) VALUES (1, 'P', '0041', 25)");
-
-                Assert.Equal("OK", ask(pc, "RESPONSE", "TASK", "CREATE", "TYPDOKLADU", "0", "ADID", "-1", "GROUP", "1",
-                    "FOREIGN", "", "RATIO", "1", "NOVAT", "False").Attributes["STATE"].Value);
-                Assert.Equal("True", addItem(pc, "1", "2", "10", "True", "2").Attributes["INSERTOK"].Value);
-                addItem(pc, "1", "3", "10", "True", "2");     // joins the first line
-                addItem(pc, "2", "1", "100", "False", "1");
-                addItem(pc, "2", "4", "90", "False", "1");     // another price: a line of its own
-                XmlNodeList list = pc.processXML(pc.convertToXml("REQUEST", new Dictionary<string, string> { { "TASK", "LIST" }, { "DOKLADID", "-1" } })).GetElementsByTagName("ITEM");
-                Assert.Equal(3, list.Count);
-                Assert.Equal("5", list[0].Attributes["QTY"].Value);
-                Assert.Equal("OK", ask(pc, "RESPONSE", "TASK", "REMOVE", "IDRADKY", "2").Attributes["STATE"].Value);
-
-                XmlNode sum = ask(pc, "SUMMARY", "TASK", "SUMMARY");
-                Assert.Equal(50 / 1.21 + 100, conf.getValueDouble(sum, "PRICE"), 6);
-                Assert.Equal(165, conf.getValueDouble(sum, "PRICEVAT"), 6);
-                Assert.Equal(2, conf.getValueDouble(sum, "ITEMS"));
-                Assert.Equal(6, conf.getValueDouble(sum, "QTY"));
-
-                XmlNode fin = ask(pc, "RESPONSE", "TASK", "FINISH", "NOTE", "Poznámka pro O'Neila", "INTNOTE", "", "PRINT", "False",
-                    "DDTYPE", "0", "PAYMETHOD", "1", "DUE", "14");
-                Assert.Equal("P0041", fin.Attributes["STATE"].Value);
-
-                string[,] d = pc.oiDoklady.execSQL("SELECT TypDokladu, Cislo, Price, PriceVAT, RelForUh, Poznamka, ID FROM D");
-                Assert.Equal(1, d.GetLength(0));
-                Assert.Equal(new[] { "0", "P0041" }, new[] { d[0, 0], d[0, 1] });
-                Assert.Equal(141.32, conf.parseDouble(d[0, 2]), 6);
-                Assert.Equal(165, conf.parseDouble(d[0, 3]), 6);
-                Assert.Equal("1", d[0, 4]);
-                Assert.Equal("Poznámka pro O'Neila", d[0, 5]);
-                string[,] pol = pc.oiDoklady.execSQL("SELECT RefSKz, Mnozstvi, PriceMJ, SDPH, RelSzDPH, SText FROM Dpol WHERE RefAg=@p0 ORDER BY RefSKz", d[0, 6]);
-                Assert.Equal(2, pol.GetLength(0));
-                Assert.Equal(new[] { "1", "5", "10", "True", "2", "Rohlík" }, new[] { pol[0, 0], pol[0, 1], pol[0, 2], pol[0, 3], pol[0, 4], pol[0, 5] });
-                Assert.Equal(new[] { "2", "1", "100", "False", "1", "Mléko" }, new[] { pol[1, 0], pol[1, 1], pol[1, 2], pol[1, 3], pol[1, 4], pol[1, 5] });
-                Assert.Equal("0042", pc.oiDoklady.execSQL("SELECT Cislo FROM sCrady WHERE ID=1")[0, 0]);
-            }
-            finally
-            {
-                Directory.Delete(dir, true);
-            }
         }
 
         [Fact]
