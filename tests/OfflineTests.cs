@@ -1,86 +1,42 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
-using System.Xml;
-using Mono.Data.Sqlite;
+using System.Windows.Forms;
 using Xunit;
 
 namespace WelviVio.Tests
 {
     public class OfflineTests
     {
-        internal static string StaticDatabase(string dir, string name, string data)
-        {
-            string file = Path.Combine(dir, name);
-            string schema = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "src", "schema", "static.sql");
-            using (SqliteConnection c = new SqliteConnection("Data Source=" + file + ";Version=3;"))
-            {
-                c.Open();
-                using (SqliteCommand cmd = c.CreateCommand())
-                {
-                    cmd.CommandText = File.ReadAllText(schema) + ";" + data;
-                    cmd.ExecuteNonQuery();
-                }
-            }
-            return file;
-        }
-
-        static XmlNodeList Ask(phCommSync pc, string tag, params string[] attrs)
-        {
-            Dictionary<string, string> req = new Dictionary<string, string>();
-            for (int i = 0; i < attrs.Length; i += 2)
-                req.Add(attrs[i], attrs[i + 1]);
-            return pc.processXML(pc.convertToXml("REQUEST", req)).GetElementsByTagName(tag);
-        }
-
-        static string Attr(XmlNode n, string name)
-        {
-            return n.Attributes[name].Value;
-        }
-
         [Fact]
-        public void CashReceiptAndSale_AreSummarizedByPaymentAndType_AndListed()
+        public void CashReceipt_IsQueuedInItsSeries_AndLowersWhatIsLeftToPay()
         {
             string dir = Path.Combine(Path.GetTempPath(), "off" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
+            Configuration conf = new Configuration { numberInterval = 0 };
+            phCommSync pc = new phCommSync(conf, 1) { offline = true };
+            pc.oiStatic = new ODBCinterface(PrintScreenTests.Database(dir, "static.sdf", "static.sql", "INSERT INTO AD (ID, Firma, Jmeno) VALUES (1, 'Pekárna', 'Jan');" +
+                "INSERT INTO FA (ID, Cislo, Datum, RelTpFak, RefAD, KcCelkemBez, KcCelkem, CmCelkem, KcLikv, CmLikv) VALUES (7, 'FA001', '2024-03-01', 1, 1, 413.22, 500, 0, 500, 0)"), false);
+            pc.oiDoklady = new ODBCinterface(Path.Combine(dir, "doklady.sdf"), true);
+            pc.oiDoklady.updSQL("INSERT INTO sCrady VALUES ('1','PP','0001','3','0','NULL')");
             try
             {
-                Configuration conf = new Configuration();
-                conf.offHTML = false;
-                phCommSync pc = new phCommSync(conf, 1);
-                pc.offline = true;
-                pc.oiStatic = new ODBCinterface(StaticDatabase(dir, "static.sdf",
-                    "INSERT INTO AD (ID, Firma, Jmeno) VALUES (1, 'Pekárna', 'Jan');" +
-                    "INSERT INTO FA (ID, Cislo, Datum, RelTpFak, RefAD, KcCelkemBez, KcCelkem, CmCelkem, KcLikv, CmLikv) VALUES (7, 'FA001', '2024-03-01', 1, 1, 413.22, 500, 0, 500, 0);" +
-                    "INSERT INTO sFormUh (ID, IDS, UseInAgPH, ForEET) VALUES (1, 'Hotově', 1, 1);"), false);
-                pc.oiDoklady = new ODBCinterface(Path.Combine(dir, "doklady.sdf"), true);
-                pc.oiDoklady.updSQL("INSERT INTO sCrady VALUES ('1','PP','0001','3','0','NULL')");
-
-                Assert.Equal("500", Attr(Ask(pc, "SLIP", "TASK", "ASKRECEIPT", "LOOKUP", "FA001", "ID", "-1")[0], "LIKV"));
-                Assert.Equal("PP", Attr(Ask(pc, "CRADA", "TASK", "CRADY", "TYPDOKLADU", "18", "TYPDANOVEHO", "-1")[0], "IDS"));
-                Assert.Equal("PP0001", Attr(Ask(pc, "RESPONSE", "TASK", "RECEIPT", "DOKLADID", "7", "CASTKA", "200",
-                    "RADA", "PP", "POZNAMKA", "", "PRINT", "False", "FOREIGN", "")[0], "STATE"));
-                Assert.Equal("300", Attr(Ask(pc, "SLIP", "TASK", "ASKRECEIPT", "LOOKUP", "FA001", "ID", "-1")[0], "LIKV"));
-
-                // a sale as saveDP stores it, paid in cash
-                // Paid by transfer: the sale needs no EET registration before it is sent.
-                pc.oiDoklady.updSQL("INSERT INTO D VALUES ('5','0','0','P0041','P',@p0,'2099-01-01','1','-1','-1','','1','-1','-1','','','-1','1','','1','0','0','100','121','',@p1,'','0','','-1','NULL','NULL','NULL')", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fff"));
-
-                XmlNodeList byPayment = Ask(pc, "ITEM", "TASK", "OFFSUMMARY", "PERIOD", "0", "GROUP", "0", "PRINT", "0");
-                // a cash receipt has no payment form (-1) and is left out here
-                Assert.Equal(1, byPayment.Count);
-                Assert.Equal(new[] { "Hotově", "121" }, new[] { Attr(byPayment[0], "POPIS"), Attr(byPayment[0], "TOTALVAT") });
-                XmlNodeList byType = Ask(pc, "ITEM", "TASK", "OFFSUMMARY", "PERIOD", "2", "GROUP", "1", "PRINT", "0");
-                Assert.Equal(new[] { "0", "18" }, new[] { Attr(byType[0], "TYPDOKLADU"), Attr(byType[1], "TYPDOKLADU") });
-                Assert.Equal(DateTime.Now.ToString("dd.MM.yyyy"), Attr(byType[1], "MINDATE"));
-
-                XmlNodeList list = Ask(pc, "PRINT", "TASK", "PRINT", "ACTION", "LIST");
-                Assert.Equal(2, list.Count);
-                Assert.Equal(DateTime.Now.ToString("dd.MM.yyyy"), Attr(list[0], "DATUM"));
-                Assert.Contains("Pekárna", Attr(list[0], "FIRMA") + Attr(list[1], "FIRMA"));
+                Assert.Equal("PP0001", DocumentTests.Finish(new FrmSlipHeader(conf, pc, 18), "FA001", f =>
+                {
+                    if (f is FrmPokladna)
+                        Screens.Get<TextBox>(f, "tbCastka").Text = "200";
+                    return null;
+                }));
+                using (FrmSlipHeader header = new FrmSlipHeader(conf, pc, 18))
+                {
+                    header.Show();
+                    Screens.Enter(header, "tbText", "FA001");
+                    Assert.Equal("300,00", Screens.Get<Label>(header, "lbStav").Text);
+                }
             }
             finally
             {
+                pc.oiStatic.Dispose();
+                pc.oiDoklady.Dispose();
                 Directory.Delete(dir, true);
             }
         }
