@@ -15,6 +15,17 @@ namespace WelviVio.Tests
             this.server = server;
         }
 
+        /// <summary>Offline on the local databases (in dir) of a complete synchronisation.</summary>
+        private static void Offline(Configuration conf, phCommSync pc, string dir)
+        {
+            Directory.CreateDirectory(dir);
+            conf.staticFile = Path.Combine(dir, "static.sdf");
+            conf.dokladyFile = Path.Combine(dir, "doklady.sdf");
+            pc.offline = true;
+            using (FrmOffline sync = new FrmOffline(conf, pc))
+                Screens.Call(sync, "btnCommUpdateAll_Click");
+        }
+
         [Fact]
         public void GoodsCheckShowsPriceAndStock_OnlineAndOffline_ItsSearchPicksABatch()
         {
@@ -32,14 +43,9 @@ namespace WelviVio.Tests
             }
 
             string dir = Path.Combine(Path.GetTempPath(), "check" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
             try
             {
-                conf.staticFile = Path.Combine(dir, "static.sdf");
-                conf.dokladyFile = Path.Combine(dir, "doklady.sdf");
-                pc.offline = true;
-                using (FrmOffline sync = new FrmOffline(conf, pc))
-                    Screens.Call(sync, "btnCommUpdateAll_Click");
+                Offline(conf, pc, dir);
                 // Offline the local database answers: a serial-numbered item (104, three in stock).
                 using (FrmPriceChecker f = new FrmPriceChecker(conf, pc, -1, "", 0, "", false, -1, -1))
                 {
@@ -82,15 +88,10 @@ namespace WelviVio.Tests
             Configuration conf;
             phCommSync pc = Screens.SignIn(server, out conf);
             string dir = Path.Combine(Path.GetTempPath(), "offsale" + Guid.NewGuid().ToString("N")), url;
-            Directory.CreateDirectory(dir);
             HttpListener eet = EetTests.Service(out url);
             try
             {
-                conf.staticFile = Path.Combine(dir, "static.sdf");
-                conf.dokladyFile = Path.Combine(dir, "doklady.sdf");
-                pc.offline = true;
-                using (FrmOffline sync = new FrmOffline(conf, pc))
-                    Screens.Call(sync, "btnCommUpdateAll_Click");
+                Offline(conf, pc, dir);
                 // The stock as the goods check shows it from the local database.
                 Func<string> stock = () =>
                 {
