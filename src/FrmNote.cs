@@ -577,6 +577,7 @@ namespace WelviVio
             this.cboForeign.Size = new System.Drawing.Size(86, 23);
             this.cboForeign.TabIndex = 57;
             this.cboForeign.TextChanged += new System.EventHandler(this.cboForeign_TextChanged);
+            this.cboForeign.SelectedIndexChanged += new System.EventHandler(this.cboForeign_TextChanged);
             // 
             // label2
             // 

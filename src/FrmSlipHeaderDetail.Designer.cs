@@ -247,6 +247,7 @@ namespace WelviVio
             this.cboForeign.Size = new System.Drawing.Size(86, 23);
             this.cboForeign.TabIndex = 97;
             this.cboForeign.TextChanged += new System.EventHandler(this.cboForeign_TextChanged_1);
+            this.cboForeign.SelectedIndexChanged += new System.EventHandler(this.cboForeign_TextChanged_1);
             // 
             // cbForeign
             // 

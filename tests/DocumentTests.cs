@@ -129,6 +129,28 @@ namespace WelviVio.Tests
         }
 
         [Fact]
+        public void Issue_InACurrencyPickedInTheHeaderDetail_IsStoredAtItsRate()
+        {
+            string number = Finish(new FrmSlipHeader(conf, pc, 2), null, f =>
+            {
+                if (f is FrmSlipHeader)
+                    return () =>
+                    {
+                        Screens.Enter(f, "tbText", "12345679");
+                        Screens.Call(f, "btnDetails_Click");
+                        Screens.Call(f, "btnNext_Click");
+                    };
+                if (!(f is FrmSlipHeaderDetail))
+                    return null;
+                Screens.Get<CheckBox>(f, "cbForeign").CheckState = CheckState.Checked;
+                Screens.Get<ComboBox>(f, "cboForeign").SelectedItem = "USD";
+                return () => Screens.Call(f, "btnFinish_Click_1");
+            }, "SRB-M6", "1");
+
+            Assert.Equal("USD 23.0", Server("SELECT Mena || ' ' || Kurs FROM Doklad WHERE Cislo=@p0", number));
+        }
+
+        [Fact]
         public void Production_RaisesStockOfTheProduct()
         {
             string number = Finish(new FrmSlipHeader(conf, pc, 4), null, null, "CHL-K", "10");
