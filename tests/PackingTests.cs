@@ -80,7 +80,7 @@ namespace WelviVio.Tests
         }
 
         [Fact]
-        public void ParcelIsPairedWithItsCarrier_UnknownOneIsRefused()
+        public void ParcelIsPairedWithItsCarrier_ShowsItWhenLoadedAgain_UnknownOneIsRefused()
         {
             Configuration conf;
             phCommSync pc = Screens.SignIn(server, out conf);
@@ -98,6 +98,13 @@ namespace WelviVio.Tests
                 Screens.Get<TextBox>(f, "tbVaha").Text = "3,2";
                 Screens.Get<ComboBox>(f, "cbPrepravce").SelectedIndex = 1;
                 Screens.Enter(f, "tbExternal", "DPD123456");
+
+                // Loaded again after another parcel went with another carrier, it shows its own.
+                Screens.Enter(f, "tbInternal", "BL001");
+                Screens.Get<ComboBox>(f, "cbPrepravce").SelectedIndex = 2;
+                Screens.Enter(f, "tbExternal", "CP1");
+                Screens.Enter(f, "tbInternal", "BL002");
+                Assert.Equal("DPD", Screens.Get<ComboBox>(f, "cbPrepravce").Text);
             }
             Assert.Equal("3.2 DPD123456 DPD 1", Screens.Server(server, "SELECT Brutto || ' ' || External || ' ' || Prepravce || ' ' || Sparovano FROM Baliky WHERE Cislo='BL002'"));
         }
