@@ -85,7 +85,7 @@ namespace WelviVio
 				{
 				// Parsing uses the current culture, so the decimal separator must match the device
 				// settings; the same parse runs again on OK.
-				Double.Parse(tbVaha.Text);
+				if (double.IsNaN(Double.Parse(tbVaha.Text))) throw new FormatException();
 				tbVaha.BackColor = Color.LightGreen;
 				btnOK.Enabled = true;
 				}

@@ -467,7 +467,7 @@ namespace WelviVio
                 // Negative or unparsable text turns the box red, and zero is accepted. The color
                 // is only a hint; nothing blocks saving.
                 double kurz = double.Parse(this.tbKurz.Text);
-                if (kurz < 0)
+                if (kurz < 0 || double.IsNaN(kurz))
                 {
                     throw new Exception();
                 }

@@ -541,6 +541,7 @@ namespace WelviVio
                 // field red and disables tbExternal, and since Enter in tbExternal saves, this
                 // blocks saving until the weight is fixed.
                 double d = double.Parse(tbVaha.Text);
+                if (double.IsNaN(d)) throw new FormatException();
                 if (tbVaha.Focused)
                 {
                     tbVaha.BackColor = Color.LightGreen;

@@ -444,8 +444,8 @@ namespace WelviVio
                     double d = Double.Parse(tbCastka.Text.Replace('.', ','));
                     // Tag holds the amount still due. With 1457 due, 0 or 1500 turns red and
                     // blocks saving, while 1000 turns yellow as a partial payment and still allows
-                    // saving.
-                    if (d > (double)tbCastka.Tag || d <= 0)
+                    // saving. An empty text, which Mono's cs-CZ reads as NaN, turns red too.
+                    if (d > (double)tbCastka.Tag || d <= 0 || double.IsNaN(d))
                     {
                         tbCastka.BackColor = Color.LightCoral;
                         throw new Exception();

@@ -795,7 +795,7 @@ namespace WelviVio
             try
             {
                 double v = double.Parse(tb.Text.Replace('.', ','));
-                if (v < 0)
+                if (v < 0 || double.IsNaN(v))
                     throw new Exception();
                 double koef = 1 + percentVAT / 100;
                 priceSync = true;
@@ -879,7 +879,7 @@ namespace WelviVio
             try
             {
                 double d = double.Parse(tbDiscount.Text.Replace('.', ','));
-                if (d < 0 || d > 100 || (conf.maxSlevaEn && d > maxSleva))
+                if (double.IsNaN(d) || d < 0 || d > 100 || (conf.maxSlevaEn && d > maxSleva))
                     throw new Exception();
                 tbDiscount.BackColor = Color.LightGreen;
             }

@@ -388,7 +388,7 @@ namespace WelviVio
                 double newv = double.Parse(tbMJ.Text.Replace('.', ','));
                 // A quantity larger in magnitude than what remains turns the field red, unless it
                 // came from a valid EAN-128 read; the red colour is what the Enter handler checks.
-                if (Math.Abs(newv) > Math.Abs(remaining()) && (info == null || !info.valid))
+                if (double.IsNaN(newv) || Math.Abs(newv) > Math.Abs(remaining()) && (info == null || !info.valid))
                     throw new Exception();
                 tbMJ.BackColor = Color.LightGreen;
             }

@@ -334,7 +334,7 @@ namespace WelviVio
                 // A negative or unparsable rate only turns the box red; nothing stops it from
                 // being copied to the label on Enter.
                 double t = double.Parse(tbKurz.Text);
-                if (t < 0) throw new Exception();
+                if (t < 0 || double.IsNaN(t)) throw new Exception();
                 tbKurz.BackColor = Color.LightGreen;
             }
             catch

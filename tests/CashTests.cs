@@ -13,7 +13,7 @@ namespace WelviVio.Tests
         }
 
         [Fact]
-        public void PartPayment_IsStoredAndLowersWhatIsLeftToPay_MoreThanLeftIsRefused()
+        public void PartPayment_IsStoredAndLowersWhatIsLeftToPay_MoreThanLeftOrNothingIsRefused()
         {
             Configuration conf;
             phCommSync pc = Screens.SignIn(server, out conf);
@@ -26,6 +26,8 @@ namespace WelviVio.Tests
                 {
                     Screens.Get<TextBox>(f, "tbCastka").Text = "500";
                     refused = !Screens.Get<Button>(f, "btnFinish").Enabled;
+                    Screens.Get<TextBox>(f, "tbCastka").Text = "";
+                    refused &= !Screens.Get<Button>(f, "btnFinish").Enabled;
                     Screens.Get<TextBox>(f, "tbCastka").Text = "200";
                 }
                 return null;
