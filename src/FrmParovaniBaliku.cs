@@ -503,7 +503,7 @@ namespace WelviVio
             // validateWeight parses it back with the same culture.
             tbVaha.Text = conf.getValueDouble(xn, "BRUTTO").ToString();
             tbExternal.Text = conf.getValue(xn, "EXTERNAL");
-            if (!conf.useBHITdoprava) cbPrepravce.SelectedItem = conf.getValue(xn, "PREPRAVCE");
+            if (!conf.useBHITdoprava && cbPrepravce.Items.Contains(conf.getValue(xn, "PREPRAVCE"))) cbPrepravce.SelectedItem = conf.getValue(xn, "PREPRAVCE");
             tbPozn.Text = conf.getValue(xn, "POZNAMKA");
             // VARIES paints the recipient red as a warning; it is reset to black on every load, so
             // the colour never carries over from the previous parcel.

@@ -95,6 +95,8 @@ namespace WelviVio.Tests
                 Screens.Enter(f, "tbInternal", "BL002");
                 Assert.Equal("Beta Obchod a.s., Eva Malá", Screens.Get<Label>(f, "lbFirma").Text);
                 Assert.Equal(System.Drawing.Color.Red, Screens.Get<Label>(f, "lbFirma").ForeColor);
+                // A parcel not paired yet keeps the first carrier preselected.
+                Assert.Equal("PPL", Screens.Get<ComboBox>(f, "cbPrepravce").Text);
                 Screens.Get<TextBox>(f, "tbVaha").Text = "3,2";
                 Screens.Get<ComboBox>(f, "cbPrepravce").SelectedIndex = 1;
                 Screens.Enter(f, "tbExternal", "DPD123456");
