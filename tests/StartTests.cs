@@ -48,6 +48,33 @@ namespace WelviVio.Tests
         }
 
         [Fact]
+        public void About_ShowsTheVersionAndTheServerInUse()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "about" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            string cwd = Environment.CurrentDirectory;
+            try
+            {
+                Environment.CurrentDirectory = dir;
+                new Configuration { serverIP = "127.0.0.1", serverPort = server.port }.saveConf();
+                using (FrmMain main = new FrmMain())
+                {
+                    // The sign-in is left, so the stand-in's session for this address stays signed out.
+                    Start(main, f => false);
+                    string about = Assert.Single(Screens.Answering(f => false, () => Screens.Call(main, "llAbout_Click")));
+                    Assert.Contains("Verze: " + Screens.Get<Configuration>(main, "conf").version + Environment.NewLine, about);
+                    Assert.Contains("Server: 127.0.0.1:" + server.port + Environment.NewLine, about);
+                }
+            }
+            finally
+            {
+                Environment.CurrentDirectory = cwd;
+                File.Delete(typeof(FrmMain).Assembly.Location.Replace(".exe", ".conf"));
+                Directory.Delete(dir, true);
+            }
+        }
+
+        [Fact]
         public void StartsOnlineWithTheServersSettings_SignsOut_AndStartsOfflineWhenTheServerIsDown()
         {
             string dir = Path.Combine(Path.GetTempPath(), "start" + Guid.NewGuid().ToString("N"));
