@@ -1,11 +1,14 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Windows.Forms;
 using Xunit;
 
 namespace WelviVio.Tests
 {
-    /// <summary>Packing: a new package in a document, filling and emptying crates (FrmBals'
-    /// FrmHromadne) and pairing a parcel (FrmParovaniBaliku); put-away (FrmRoznos).</summary>
+    /// <summary>Packing: a new package in a document, a whole package into an offline issue,
+    /// filling and emptying crates (FrmBals' FrmHromadne) and pairing a parcel
+    /// (FrmParovaniBaliku); put-away (FrmRoznos).</summary>
     public class PackingTests : IClassFixture<ServerProcess>
     {
         private readonly ServerProcess server;
@@ -36,6 +39,46 @@ namespace WelviVio.Tests
             }, "SRB-M6", "10");
             Assert.Equal(10.0, Screens.Server(server, "SELECT p.Mnozstvi FROM Doklad d JOIN DokladPol p ON p.RefAg=d.ID WHERE d.Cislo=@p0 AND p.BalniID='BL003'", number));
             Assert.Equal(2.5, Screens.Server(server, "SELECT Brutto FROM Baliky WHERE Cislo='BL003' AND RefAD=1"));
+        }
+
+        [Fact]
+        public void WholePackageGoesIntoAnOfflineIssue_UnknownOneIsRefused()
+        {
+            Configuration conf;
+            phCommSync pc = Screens.SignIn(server, out conf);
+            conf.numberInterval = 0;
+            string dir = Path.Combine(Path.GetTempPath(), "offpkg" + Guid.NewGuid().ToString("N")), refused = null;
+            List<string> seen = null;
+            try
+            {
+                SaleTests.Offline(conf, pc, dir);
+                string number = DocumentTests.Finish(new FrmSlipHeader(conf, pc, 2), "12345679", f =>
+                {
+                    if (f is FrmPriceChecker)
+                        seen = Screens.Answering(m => false, () =>
+                        {
+                            Screens.Enter(f, "tbEAN", "#BAL999");
+                            refused = Screens.Get<Label>(f, "lbDescription").Text;
+                            Screens.Enter(f, "tbEAN", "#BAL001");
+                        });
+                    return null;
+                });
+                // The unknown package is refused on the status line, with no dialog.
+                Assert.Equal("Balík nenalezen nebo je již vložen!", refused);
+                Assert.Empty(seen);
+                // The lines are BAL001's alone (data.sql: 50 of item 101 and 10 of 102, its lines 1 and 2).
+                string[,] d = pc.oiDoklady.execSQL("SELECT p.RefSKz, p.Mnozstvi, p.BalniID, p.Pozn FROM D d JOIN Dpol p ON p.RefAg=d.ID WHERE d.Cislo=@p0 ORDER BY p.RefSKz", number);
+                List<string> lines = new List<string>();
+                for (int i = 0; i < d.GetLength(0); i++)
+                    lines.Add(d[i, 0] + " " + d[i, 1] + " " + d[i, 2] + " " + d[i, 3]);
+                Assert.Equal(new[] { "101 50 1 BAL001", "102 10 2 BAL001" }, lines);
+            }
+            finally
+            {
+                pc.oiStatic?.Dispose();
+                pc.oiDoklady?.Dispose();
+                Directory.Delete(dir, true);
+            }
         }
 
         private FrmHromadne Crates(Configuration conf, phCommSync pc, int direction, params string[] crates)

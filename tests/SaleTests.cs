@@ -16,7 +16,7 @@ namespace WelviVio.Tests
         }
 
         /// <summary>Offline on the local databases (in dir) of a complete synchronisation.</summary>
-        private static void Offline(Configuration conf, phCommSync pc, string dir)
+        internal static void Offline(Configuration conf, phCommSync pc, string dir)
         {
             Directory.CreateDirectory(dir);
             conf.staticFile = Path.Combine(dir, "static.sdf");
