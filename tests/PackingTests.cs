@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Windows.Forms;
 using Xunit;
 
@@ -47,11 +46,10 @@ namespace WelviVio.Tests
             Configuration conf;
             phCommSync pc = Screens.SignIn(server, out conf);
             conf.numberInterval = 0;
-            string dir = Path.Combine(Path.GetTempPath(), "offpkg" + Guid.NewGuid().ToString("N")), refused = null;
+            string refused = null;
             List<string> seen = null;
-            try
+            SaleTests.Offline(conf, pc, dir =>
             {
-                SaleTests.Offline(conf, pc, dir);
                 string number = DocumentTests.Finish(new FrmSlipHeader(conf, pc, 2), "12345679", f =>
                 {
                     if (f is FrmPriceChecker)
@@ -72,13 +70,7 @@ namespace WelviVio.Tests
                 for (int i = 0; i < d.GetLength(0); i++)
                     lines.Add(d[i, 0] + " " + d[i, 1] + " " + d[i, 2] + " " + d[i, 3]);
                 Assert.Equal(new[] { "101 50 1 BAL001", "102 10 2 BAL001" }, lines);
-            }
-            finally
-            {
-                pc.oiStatic?.Dispose();
-                pc.oiDoklady?.Dispose();
-                Directory.Delete(dir, true);
-            }
+            });
         }
 
         private FrmHromadne Crates(Configuration conf, phCommSync pc, int direction, params string[] crates)

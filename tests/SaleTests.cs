@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Net;
 using System.Windows.Forms;
 using Xunit;
 
@@ -15,15 +14,27 @@ namespace WelviVio.Tests
             this.server = server;
         }
 
-        /// <summary>Offline on the local databases (in dir) of a complete synchronisation.</summary>
-        internal static void Offline(Configuration conf, phCommSync pc, string dir)
+        /// <summary>Runs body offline on the local databases of a complete synchronisation in a new
+        /// folder (given to body), then closes them and removes the folder.</summary>
+        internal static void Offline(Configuration conf, phCommSync pc, Action<string> body)
         {
+            string dir = Path.Combine(Path.GetTempPath(), "offline" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
-            conf.staticFile = Path.Combine(dir, "static.sdf");
-            conf.dokladyFile = Path.Combine(dir, "doklady.sdf");
-            pc.offline = true;
-            using (FrmOffline sync = new FrmOffline(conf, pc))
-                Screens.Call(sync, "btnCommUpdateAll_Click");
+            try
+            {
+                conf.staticFile = Path.Combine(dir, "static.sdf");
+                conf.dokladyFile = Path.Combine(dir, "doklady.sdf");
+                pc.offline = true;
+                using (FrmOffline sync = new FrmOffline(conf, pc))
+                    Screens.Call(sync, "btnCommUpdateAll_Click");
+                body(dir);
+            }
+            finally
+            {
+                pc.oiStatic?.Dispose();
+                pc.oiDoklady?.Dispose();
+                Directory.Delete(dir, true);
+            }
         }
 
         [Fact]
@@ -42,10 +53,8 @@ namespace WelviVio.Tests
                 Assert.Equal("480", Screens.Get<LinkLabel>(f, "llStock").Text);
             }
 
-            string dir = Path.Combine(Path.GetTempPath(), "check" + Guid.NewGuid().ToString("N"));
-            try
+            Offline(conf, pc, dir =>
             {
-                Offline(conf, pc, dir);
                 // Offline the local database answers: a serial-numbered item (104, three in stock).
                 using (FrmPriceChecker f = new FrmPriceChecker(conf, pc, -1, "", 0, "", false, -1, -1))
                 {
@@ -73,13 +82,7 @@ namespace WelviVio.Tests
                     Assert.Equal("B2601 20 exp. 30.6.2027; B2602 10 exp. 31.12.2027; ", rows);
                     Assert.Equal("B2602", picked);
                 }
-            }
-            finally
-            {
-                pc.oiStatic?.Dispose();
-                pc.oiDoklady?.Dispose();
-                Directory.Delete(dir, true);
-            }
+            });
         }
 
         [Fact]
@@ -87,68 +90,60 @@ namespace WelviVio.Tests
         {
             Configuration conf;
             phCommSync pc = Screens.SignIn(server, out conf);
-            string dir = Path.Combine(Path.GetTempPath(), "offsale" + Guid.NewGuid().ToString("N")), url;
-            HttpListener eet = EetTests.Service(out url);
-            try
-            {
-                Offline(conf, pc, dir);
-                // The stock as the goods check shows it from the local database.
-                Func<string> stock = () =>
+            string url;
+            using (EetTests.Service(out url))
+                Offline(conf, pc, dir =>
                 {
-                    using (FrmPriceChecker f = new FrmPriceChecker(conf, pc, -1, "", 0, "", false, -1, -1))
+                    // The stock as the goods check shows it from the local database.
+                    Func<string> stock = () =>
                     {
-                        f.Show();
-                        Screens.Enter(f, "tbEAN", "CHL-K");
-                        return Screens.Get<LinkLabel>(f, "llStock").Text;
-                    }
-                };
-                string before = stock();
-                // Printing offline writes HTML files.
-                conf.typMobilni = 2;
-                conf.folderHTML = dir;
-                conf.eetUrlTest = url;
-                conf.numberInterval = 0;
-                string number = DocumentTests.Finish(new FrmSlipHeader(conf, pc, 0), "12345679", f =>
-                {
-                    if (f is FrmPrintDialog)
-                        return () => f.DialogResult = DialogResult.Retry;
-                    // The registration runs from the screen's own timer, which closes it when done.
-                    if (f is FrmEET)
-                        return () =>
+                        using (FrmPriceChecker f = new FrmPriceChecker(conf, pc, -1, "", 0, "", false, -1, -1))
                         {
-                            for (int i = 0; i < 300 && f.DialogResult == DialogResult.None; i++)
-                            {
-                                Application.DoEvents();
-                                System.Threading.Thread.Sleep(100);
-                            }
-                        };
-                    if (f is FrmSlipSummary)
+                            f.Show();
+                            Screens.Enter(f, "tbEAN", "CHL-K");
+                            return Screens.Get<LinkLabel>(f, "llStock").Text;
+                        }
+                    };
+                    string before = stock();
+                    // Printing offline writes HTML files.
+                    conf.typMobilni = 2;
+                    conf.folderHTML = dir;
+                    conf.eetUrlTest = url;
+                    conf.numberInterval = 0;
+                    string number = DocumentTests.Finish(new FrmSlipHeader(conf, pc, 0), "12345679", f =>
                     {
-                        // A receipt (Prodejka) paid in cash.
-                        Screens.Get<ComboBox>(f, "cbTypDokladu").SelectedIndex = 0;
-                        ComboBox pay = Screens.Get<ComboBox>(f, "cbPayMethod");
-                        foreach (payMethod m in pay.Items)
-                            if (m.id == 1)
-                                pay.SelectedItem = m;
-                    }
-                    return null;
-                }, "CHL-K", "2");
+                        if (f is FrmPrintDialog)
+                            return () => f.DialogResult = DialogResult.Retry;
+                        // The registration runs from the screen's own timer, which closes it when done.
+                        if (f is FrmEET)
+                            return () =>
+                            {
+                                for (int i = 0; i < 300 && f.DialogResult == DialogResult.None; i++)
+                                {
+                                    Application.DoEvents();
+                                    System.Threading.Thread.Sleep(100);
+                                }
+                            };
+                        if (f is FrmSlipSummary)
+                        {
+                            // A receipt (Prodejka) paid in cash.
+                            Screens.Get<ComboBox>(f, "cbTypDokladu").SelectedIndex = 0;
+                            ComboBox pay = Screens.Get<ComboBox>(f, "cbPayMethod");
+                            foreach (payMethod m in pay.Items)
+                                if (m.id == 1)
+                                    pay.SelectedItem = m;
+                        }
+                        return null;
+                    }, "CHL-K", "2");
 
-                // One line; the partner, the cash payment and the codes of the registration.
-                string[,] d = pc.oiDoklady.execSQL("SELECT d.TypDanoveho, d.RefAD, d.RelForUh, p.RefSKz, p.Mnozstvi, d.FIK, d.BKP FROM D d JOIN Dpol p ON p.RefAg=d.ID WHERE d.Cislo=@p0", number);
-                Assert.Equal("1: 0 1 1 105 2", d.GetLength(0) + ": " + d[0, 0] + " " + d[0, 1] + " " + d[0, 2] + " " + d[0, 3] + " " + d[0, 4]);
-                Assert.Matches("-[0-9a-f]{2}$", d[0, 5]);
-                Assert.Matches("^([0-9A-F]{8}-){4}[0-9A-F]{8}$", d[0, 6]);
-                Assert.Contains(d[0, 5], File.ReadAllText(Directory.GetFiles(dir, "*" + number + ".html")[0]));
-                Assert.Equal(conf.parseDouble(before) - 2, conf.parseDouble(stock()));
-            }
-            finally
-            {
-                eet.Close();
-                pc.oiStatic?.Dispose();
-                pc.oiDoklady?.Dispose();
-                Directory.Delete(dir, true);
-            }
+                    // One line; the partner, the cash payment and the codes of the registration.
+                    string[,] d = pc.oiDoklady.execSQL("SELECT d.TypDanoveho, d.RefAD, d.RelForUh, p.RefSKz, p.Mnozstvi, d.FIK, d.BKP FROM D d JOIN Dpol p ON p.RefAg=d.ID WHERE d.Cislo=@p0", number);
+                    Assert.Equal("1: 0 1 1 105 2", d.GetLength(0) + ": " + d[0, 0] + " " + d[0, 1] + " " + d[0, 2] + " " + d[0, 3] + " " + d[0, 4]);
+                    Assert.Matches("-[0-9a-f]{2}$", d[0, 5]);
+                    Assert.Matches("^([0-9A-F]{8}-){4}[0-9A-F]{8}$", d[0, 6]);
+                    Assert.Contains(d[0, 5], File.ReadAllText(Directory.GetFiles(dir, "*" + number + ".html")[0]));
+                    Assert.Equal(conf.parseDouble(before) - 2, conf.parseDouble(stock()));
+                });
         }
 
         [Fact]

@@ -47,24 +47,17 @@ namespace WelviVio.Tests
             return true;
         }
 
-        [Fact]
-        public void About_ShowsTheVersionAndTheServerInUse()
+        /// <summary>Runs body in a new working folder (given to body), where FrmMain reads its saved
+        /// settings; then removes the folder and the settings saved beside the program.</summary>
+        static void InWorkingFolder(Action<string> body)
         {
-            string dir = Path.Combine(Path.GetTempPath(), "about" + Guid.NewGuid().ToString("N"));
+            string dir = Path.Combine(Path.GetTempPath(), "start" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
             string cwd = Environment.CurrentDirectory;
             try
             {
                 Environment.CurrentDirectory = dir;
-                new Configuration { serverIP = "127.0.0.1", serverPort = server.port }.saveConf();
-                using (FrmMain main = new FrmMain())
-                {
-                    // The sign-in is left, so the stand-in's session for this address stays signed out.
-                    Start(main, f => false);
-                    string about = Assert.Single(Screens.Answering(f => false, () => Screens.Call(main, "llAbout_Click")));
-                    Assert.Contains("Verze: " + Screens.Get<Configuration>(main, "conf").version + Environment.NewLine, about);
-                    Assert.Contains("Server: 127.0.0.1:" + server.port + Environment.NewLine, about);
-                }
+                body(dir);
             }
             finally
             {
@@ -75,15 +68,27 @@ namespace WelviVio.Tests
         }
 
         [Fact]
+        public void About_ShowsTheVersionAndTheServerInUse()
+        {
+            InWorkingFolder(dir =>
+            {
+                new Configuration { serverIP = "127.0.0.1", serverPort = server.port }.saveConf();
+                using (FrmMain main = new FrmMain())
+                {
+                    // The sign-in is left, so the stand-in's session for this address stays signed out.
+                    Start(main, f => false);
+                    string about = Assert.Single(Screens.Answering(f => false, () => Screens.Call(main, "llAbout_Click")));
+                    Assert.Contains("Verze: " + Screens.Get<Configuration>(main, "conf").version + Environment.NewLine, about);
+                    Assert.Contains("Server: 127.0.0.1:" + server.port + Environment.NewLine, about);
+                }
+            });
+        }
+
+        [Fact]
         public void StartsOnlineWithTheServersSettings_SignsOut_AndStartsOfflineWhenTheServerIsDown()
         {
-            string dir = Path.Combine(Path.GetTempPath(), "start" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            string cwd = Environment.CurrentDirectory;
-            string exeConf = typeof(FrmMain).Assembly.Location.Replace(".exe", ".conf");
-            try
+            InWorkingFolder(dir =>
             {
-                Environment.CurrentDirectory = dir;
                 new Configuration { serverIP = "127.0.0.1", serverPort = server.port, staticFile = Path.Combine(dir, "static.sdf"), dokladyFile = Path.Combine(dir, "doklady.sdf") }.saveConf();
                 using (FrmMain main = new FrmMain())
                 {
@@ -138,13 +143,7 @@ namespace WelviVio.Tests
                     Screens.Get<phCommSync>(main, "pc").oiStatic.Dispose();
                     Screens.Get<phCommSync>(main, "pc").oiDoklady.Dispose();
                 }
-            }
-            finally
-            {
-                Environment.CurrentDirectory = cwd;
-                File.Delete(exeConf);
-                Directory.Delete(dir, true);
-            }
+            });
         }
     }
 }
