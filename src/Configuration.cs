@@ -775,6 +775,11 @@ namespace WelviVio {
                     } else {
                         xd = pc.getResponseXML4(pc.convertToXml("REQUEST", param), false, null);
                     }
+                    if (xd == null || xd.GetElementsByTagName("FILE").Count < 1) {
+                        fd.Close();
+                        MessageBox.Show("Není spojení se serverem");
+                        return;
+                    }
                     XmlNodeList xnl = xd.GetElementsByTagName("FILE");
                     XmlNode xn = xnl[0];
                     string update = getValue(xn, "UPDATE");
@@ -1230,8 +1235,8 @@ namespace WelviVio {
             dph[3] = vat3;
             saveConf();
 
-            DateTime dt = DateTime.ParseExact(presnyCas, "yyyy-MM-dd-HH-mm-ss", CultureInfo.InvariantCulture);
             try {
+                DateTime dt = DateTime.ParseExact(presnyCas, "yyyy-MM-dd-HH-mm-ss", CultureInfo.InvariantCulture);
                 NastavSystemovyCas(dt);
             } catch {
 
