@@ -188,6 +188,7 @@ namespace WelviVio
                     success = false; //smazání či přesunutí skončilo chybou
                 }
             }
+            bool dbSuccess = success;
 
             if (conf.isIN(conf.typMobilni, "1,5,6"))
             {
@@ -200,7 +201,7 @@ namespace WelviVio
                 // replacing the exe name.
                 path = System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase.Replace("file://", "").Replace("/", "\\").Replace("WelviVio.exe", "XTheader.bmp");
                 // success is overwritten by each later download, so the returned value reflects
-                // the last transfer made.
+                // the last transfer made together with the database result kept in dbSuccess.
                 success = pc.getResponse4(pc.convertToXml("REQUEST", reqInfo), true, frmMain, path);
                 reqInfo = new Dictionary<string, string>();
                 reqInfo.Add("TASK", "OFFLINE");
@@ -226,7 +227,7 @@ namespace WelviVio
                 // The cached certificate is cleared after new certificate files are fetched.
                 conf.certifikat = null;
             }
-            return success;
+            return success && dbSuccess;
         }
 
         /// <summary>
