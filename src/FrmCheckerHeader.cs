@@ -89,11 +89,11 @@ namespace WelviVio
             // decides which address is shown.
             if (conf.dodaci)
             {
-                lbName2.Visible = !lbName2.Visible;
-                lbFirma2.Visible = !lbFirma2.Visible;
-                lbStreet2.Visible = !lbStreet2.Visible;
-                lbCity2.Visible = !lbCity2.Visible;
-                lbPSC2.Visible = !lbPSC2.Visible;
+                lbName2.Visible = true;
+                lbFirma2.Visible = true;
+                lbStreet2.Visible = true;
+                lbCity2.Visible = true;
+                lbPSC2.Visible = true;
             }
 
             foreign = list[18];
@@ -107,8 +107,8 @@ namespace WelviVio
             {
                 lbPrice.Text = conf.FormatPrice(list[8], true);
                 lbPriceVAT.Text = conf.FormatPrice(list[9], true);
-                lbPriceVATcapt.Visible = true;
-                lbPriceVAT.Visible = true;
+                lbPriceVATcapt.Visible = !conf.hidePrice;
+                lbPriceVAT.Visible = !conf.hidePrice;
             }
             else     // cena v cizí měně               
             {
