@@ -85,7 +85,7 @@ namespace WelviVio {
         /// <summary>
         /// Loads serials or batches for the current item into tbSN. Types 2 and 9 also store each
         /// listed expiry in expirations. Only the first expiry seen for a serial is kept, and
-        /// entries are never cleared between items.
+        /// entries are cleared when a new item is loaded.
         /// </summary>
         private void fillSN(bool all) {
             Dictionary<string, string> ht = new Dictionary<string, string>();
@@ -202,6 +202,7 @@ namespace WelviVio {
             this.tbEAN.BackColor = Color.LightGreen;
             this.lbIDS.Text = this.conf.getValue(this.xn, "IDS");
             this.llEAN.Text = this.conf.getValue(this.xn, "EAN");
+            this.expirations.Clear();
             if (this.typVC > 0) {
                 this.fillSN(true);
             }
@@ -402,7 +403,7 @@ namespace WelviVio {
             }
             if (this.typVC > 0) {
                 this.lbEVCcapt.Visible = this.tbSN.Visible = true;
-                this.btnNoSerial.Visible = !this.conf.EvidPovinne;
+                this.btnNoSerial.Visible = this.btnNoSerial.Enabled = !this.conf.EvidPovinne;
                 this.tbSN.Focus();
             }
         }
@@ -512,12 +513,12 @@ namespace WelviVio {
             if (serial.Contains("(")) {
                 serial = serial.Substring(0, serial.LastIndexOf('(') - 1);
             }
-            // Type 1, or type 2 when expiry tracking is off in the configuration, needs no expiry.
-            if (typVC == 1 || (typVC == 2 && !this.conf.Expirace)) {
+            // Type 1, or type 2 or 9 when expiry tracking is off in the configuration, needs no expiry.
+            if (typVC == 1 || ((typVC == 2 || typVC == 9) && !this.conf.Expirace)) {
                 this.addItem(serial, DateTime.MaxValue, this.tbName.Text);
                 return;
             }
-            if (typVC == 2) {
+            if (typVC == 2 || typVC == 9) {
                 this.lbExpiraceCapt.Visible = this.dtpExpirace.Visible = this.btnNoExp.Visible = true;
                 this.btnNoSerial.Enabled = false;
                 // A known expiry from the serial list is used directly, without asking the user.
@@ -559,6 +560,10 @@ namespace WelviVio {
                 serial = serial.Substring(0, serial.LastIndexOf('(') - 1);
             }
             this.addItem(serial, DateTime.MaxValue, this.tbName.Text);
+        }
+
+        private void btnNoSerial_Click(object sender, EventArgs e) {
+            this.addItem("", DateTime.MaxValue, this.tbName.Text);
         }
 
         private void btnNext_Click(object sender, EventArgs e) {
@@ -867,6 +872,7 @@ namespace WelviVio {
             this.btnNoSerial.TabIndex = 365;
             this.btnNoSerial.Text = "BEZ";
             this.btnNoSerial.Visible = false;
+            this.btnNoSerial.Click += new EventHandler(this.btnNoSerial_Click);
             this.btnNext.BackColor = Color.LightGreen;
             this.btnNext.Enabled = false;
             this.btnNext.Font = new Font("Tahoma", 10F, FontStyle.Bold);
