@@ -182,6 +182,23 @@ namespace WelviVio {
             var qobaly = new List<obal>(obaly);
             qobaly.Reverse();
 
+            // Every container is checked, including those scrolled out of view. The first
+            // compared entry starts from -1 and raises nothing.
+            foreach (obal o in qobaly) {
+                if (!((direction == 0 && o.canOpen) || (direction == 1 && !o.canOpen)))
+                    canContinue = false;
+
+                if (predchozi_mnozstvi != -1 && predchozi_mnozstvi != o.idObalu)
+                    mnozstviRoste = true;
+
+                predchozi_mnozstvi = o.idObalu;
+
+                if (predchozi_kapacita != -1 && predchozi_kapacita != o.kapacita)
+                    kapacitaRoste = true;
+
+                predchozi_kapacita = o.kapacita;
+            }
+
             // Rows show the newest scan first: qobaly is a reversed copy, so row 0 is the last
             // container added and startPosition counts back from it.
             for (int i = startPosition; i < startPosition + lines; i++) {
@@ -199,19 +216,6 @@ namespace WelviVio {
                         canContinue = false;
                         cislo[i - startPosition].ForeColor = Color.Red;
                     }
-
-                    // Only the rows in the visible window are compared, so differences between
-                    // off-screen containers set neither flag. The first compared row starts from
-                    // -1 and raises nothing.
-                    if (predchozi_mnozstvi != -1 && predchozi_mnozstvi != qobaly[i].idObalu)
-                        mnozstviRoste = true;
-
-                    predchozi_mnozstvi = qobaly[i].idObalu;
-
-                    if (predchozi_kapacita != -1 && predchozi_kapacita != qobaly[i].kapacita)
-                        kapacitaRoste = true;
-
-                    predchozi_kapacita = qobaly[i].kapacita;
 
                 }
                 else {
