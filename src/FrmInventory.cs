@@ -398,9 +398,14 @@ namespace WelviVio {
         {
             System.Media.SystemSounds.Exclamation.Play();
             tbEAN.BackColor = Color.LightCoral; // red - item not found
+            realID = "";
+            tbName.Text = "";
             lbEvid.Text = "";
             lbReal.Text = "";
+            lbBal.Text = "";
             lbDescription.Text = "";
+            tbAdd.ReadOnly = true;
+            btnClear.Enabled = false;
             tbEAN.SelectAll();
             tbEAN.Focus();
         }
@@ -418,7 +423,7 @@ namespace WelviVio {
             {
                 // LightCoral is set by tbAdd_TextChanged when the text does not parse, so an
                 // unreadable quantity is never sent.
-                if (tbAdd.BackColor != Color.LightCoral)
+                if (tbAdd.BackColor != Color.LightCoral && lbBal.Text != "")
                 {
                     updateThisItem();
                 }
