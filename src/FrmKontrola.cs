@@ -194,6 +194,9 @@ namespace WelviVio
         }
 
         private int lastFrom;
+        // Rows taken off the list are disposed at the next redraw: a tap on a row redraws the list
+        // while that row's link still handles the tap.
+        private List<Control> oldRows = new List<Control>();
         /// <summary>
         /// Shows up to 'lines' documents starting at startPosition. The trackbar is inverted, so
         /// startPosition is Maximum - Value, which keeps the newest entries at the top when the
@@ -203,6 +206,15 @@ namespace WelviVio
         {
             lastFrom = startPosition;
             pnlList.SuspendLayout();
+            foreach (Control row in oldRows)
+            {
+                List<Font> oldFonts = new List<Font>();
+                foreach (Control c in row.Controls) oldFonts.Add(c.Font);
+                row.Dispose();
+                foreach (Font f in oldFonts) f.Dispose();
+            }
+            oldRows.Clear();
+            foreach (Control c in pnlList.Controls) oldRows.Add(c);
             pnlList.Controls.Clear();
             int lineNo = 0;
             foreach (CheckerDoklad doklad in this.doklady)
@@ -363,6 +375,8 @@ namespace WelviVio
             string doklady = "";
             foreach (CheckerDoklad doklad in this.doklady)
             {
+                if (doklad.disabled)
+                    continue;
                 doklady += doklad.table + "." + doklad.dokladID + ",";
             }
             doklady = doklady.TrimEnd(',');
