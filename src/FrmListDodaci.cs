@@ -106,7 +106,7 @@ namespace WelviVio
             tags.Add("TASK", "ASKDODACI");
             tags.Add("ADID", adID.ToString());
             XmlDocument xa = pc.getResponseXML(pc.convertToXml("REQUEST", tags), true);
-            if (xa == null) return;
+            if (xa == null) { slider.Enabled = false; return; }
 
             xnl = xa.GetElementsByTagName("DODACI");
             dodaci = new Dictionary<int, XmlNode>();
