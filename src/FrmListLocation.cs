@@ -436,6 +436,13 @@ namespace WelviVio
         private void FrmListLocation_Load(object sender, EventArgs e)
         {
             this.Location = conf.corner;
+            // With no server response there are no rows to show.
+            if (xnl == null)
+            {
+                this.DialogResult = DialogResult.Cancel;
+                this.Close();
+                return;
+            }
             
 
             bool bld = false;
