@@ -330,6 +330,7 @@ namespace WelviVio
         private void trackBar1_ValueChanged(object sender, EventArgs e) {
             // The slider is vertical with its top at Maximum, so top maps to the first document.
             // With 12 documents Maximum is 7: Value 7 shows rows 0–4, and Value 0 shows rows 7–11.
+            if (xnl == null) return;
             fillTableFromIndex(slider.Maximum - slider.Value);
         }
 
