@@ -183,6 +183,7 @@ namespace WelviVio {
             this.btnSave.Size = new Size(79, 35);
             this.btnSave.TabIndex = 12;
             this.btnSave.Text = "Uložit";
+            this.btnSave.Enabled = false;
             this.btnSave.Click += new EventHandler(this.btnSave_Click);
 
             this.btnKeyb.BackColor = Color.Black;
