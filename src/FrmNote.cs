@@ -74,7 +74,7 @@ namespace WelviVio
 
             // Runs after loadCiziMeny, so these document types stay disabled even when the server
             // returned currencies.
-            cbForeign.Enabled = (conf.CiziMena && !conf.isIN(dokladType, "4,5,9,11,14,16"));
+            cbForeign.Enabled = (conf.CiziMena && !conf.isIN(dokladType, "4,5,9,11,14,16") && (cboForeign.Items.Count > 0 || conf.getValue(xn, "FOREIGN") != ""));
 
             // A custom bank account is offered only with selectUcet, document type 7 or 0, and
             // subType 1.
@@ -82,6 +82,7 @@ namespace WelviVio
             {
                 cbVlastniUcet.Enabled = true;
                 this.loadUcty(xn);
+                cbVlastniUcet.Enabled = (cbBanka.Items.Count > 0);
             }
             else
             {
@@ -168,8 +169,12 @@ namespace WelviVio
 
             lbDatum.Enabled = dtpDatum.Enabled = conf.canChangeDate;
             // DATE is stored as ticks, matching the save in btnFinish_Click_1. A missing value
-            // gives 0 ticks, i.e. 1.1.0001.
-            dtpDatum.Value = new DateTime(conf.getValueLong(xn, "DATE"));
+            // gives 0 ticks and leaves the picker's default date.
+            long dateTicks = conf.getValueLong(xn, "DATE");
+            if (dateTicks >= dtpDatum.MinDate.Ticks)
+            {
+                dtpDatum.Value = new DateTime(dateTicks);
+            }
 
         }
 
@@ -453,9 +458,13 @@ namespace WelviVio
         private void cboForeign_TextChanged(object sender, EventArgs e)
         {
             // The server rate for the chosen currency replaces any rate typed earlier. If the
-            // selected text is not a key in ratios, the lookup throws KeyNotFoundException. For
+            // selected text is not a key in ratios, the shown rate is kept. For
             // example, EUR gives the caption "1 EUR =".
-            this.tbKurz.Text = this.llKurz.Text = ratios[cboForeign.SelectedItem.ToString()].ToString();
+            double ratio;
+            if (ratios.TryGetValue(cboForeign.SelectedItem.ToString(), out ratio))
+            {
+                this.tbKurz.Text = this.llKurz.Text = ratio.ToString();
+            }
             this.lbCM.Text = "1 "+cboForeign.SelectedItem.ToString()+" =";
         }
 
