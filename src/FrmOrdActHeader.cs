@@ -147,8 +147,8 @@ namespace WelviVio
             {
                 lbPrice.Text = conf.FormatPrice(details[8], true);
                 lbPriceVAT.Text = conf.FormatPrice(details[9], true);
-                lbPriceVATcapt.Visible = true;
-                lbPriceVAT.Visible = true;
+                lbPriceVATcapt.Visible = !conf.hidePrice;
+                lbPriceVAT.Visible = !conf.hidePrice;
             }
             else
             {
@@ -184,6 +184,15 @@ namespace WelviVio
             lbCity.Text = "";
             lbPSC.Text = "";
             lbStav.Text = "";
+            lbFirma2.Text = "";
+            lbName2.Text = "";
+            lbStreet2.Text = "";
+            lbCity2.Text = "";
+            lbPSC2.Text = "";
+            lbDate.Text = "";
+            lbPrice.Text = "";
+            lbPriceVAT.Text = "";
+            btnNext.Enabled = false;
 
             lbStav.BackColor = System.Drawing.Color.LightSteelBlue;
             tbPairBy.BackColor = System.Drawing.Color.LightCoral;
