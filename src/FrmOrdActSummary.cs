@@ -130,6 +130,7 @@ namespace WelviVio
             {
                 DialogResult = DialogResult.OK;
                 this.Close();
+                return;
             }
 
             // Import documnet.
