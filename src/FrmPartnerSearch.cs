@@ -38,6 +38,7 @@ namespace WelviVio
         /// </summary>
         internal string[,] tableContent;
         private int selectedKey;
+        private int resultKey;
         internal int selectedID;
 
         /// <summary>
@@ -135,6 +136,7 @@ namespace WelviVio
                 // dropped. Each record has at most six '^'-separated fields.
                 string[] lines = request.Split(';');
                 this.tableContent = new string[lines.Length-1, 6];
+                this.resultKey = this.selectedKey;
 
                 for (int i = 0; i < lines.Length-1; i++)
                 {
@@ -228,7 +230,7 @@ namespace WelviVio
             if (((LinkLabel)sender).Tag != null)
             {
                 this.selectedID = (int)((LinkLabel)sender).Tag;
-                if (selectedKey == 2) pairID = 4; else pairID = 3;
+                if (resultKey == 2) pairID = 4; else pairID = 3;
                 this.DialogResult = DialogResult.Yes;
                 this.Close();
             }
