@@ -468,12 +468,10 @@ namespace WelviVio
                 }
                 catch
                 {
-                    // Only the red case is passed on to the outer catch, which disables the Save
-                    // button.
-                    if (tbCastka.BackColor == Color.LightCoral)
-                    {
-                        throw new Exception();
-                    }
+                    // Any failure, including an unparsable amount, turns the field red and is passed
+                    // on to the outer catch, which disables the Save button.
+                    tbCastka.BackColor = Color.LightCoral;
+                    throw new Exception();
                 }
                 btnFinish.Enabled = true;
             }
