@@ -588,6 +588,10 @@ namespace WelviVio {
                 ht.Add("NOPRICES", cbNoPrices.Checked.ToString());
             } else {
                 //online - musi se st sestava a tiskarna
+                if (cbReports.SelectedItem == null || (((reportPrinter)cbReports.SelectedItem).reportID < 10000 && cbPrinters.SelectedItem == null)) {
+                    lbHlaska.Text = "";
+                    return;
+                }
                 ht.Add("REPORTID", ((reportPrinter)cbReports.SelectedItem).reportID.ToString());
 
                 if (((reportPrinter)cbReports.SelectedItem).reportID < 10000) //je to zaloha nebo prodejka
