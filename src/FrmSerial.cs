@@ -453,7 +453,7 @@ namespace WelviVio
                         // Same stripping as in addSerial: a picked list item "ABC (x)" yields
                         // "ABC". This assumes a space before "(", or the last character of the
                         // serial is lost.
-                        if (serialZadany.Contains("("))
+                        if (serialZadany.LastIndexOf('(') > 0)
                             serialZadany = serialZadany.Substring(0, serialZadany.LastIndexOf('(') - 1);
                     }
 
@@ -462,7 +462,7 @@ namespace WelviVio
                 else if (sender != null)
                 {
                     serialZadany = tbSN.Text;
-                    if (serialZadany.Contains("("))
+                    if (serialZadany.LastIndexOf('(') > 0)
                         serialZadany = serialZadany.Substring(0, serialZadany.LastIndexOf('(') - 1);
                 }
 
@@ -483,7 +483,8 @@ namespace WelviVio
                     btnNoSerial.Enabled = false;
                     // An expiry from the barcode wins over the known list; then a remembered
                     // expiry; only otherwise is the date picker opened for manual entry.
-                    if (info != null && info.valid && serialZadany != null && serialZadany != "")
+                    if (info != null && info.valid && serialZadany != null && serialZadany != ""
+                        && (info.expiration != DateTime.MaxValue || info.bestbefore != DateTime.MaxValue))
                     {
                         e.Handled = true;
                         if (info.expiration != DateTime.MaxValue)
@@ -543,7 +544,7 @@ namespace WelviVio
             string serial1;
             // Combo items look like "serial (state) | date"; everything from the space before the
             // last "(" is cut off. "NEDEF." is kept as it stands.
-            if ( (typVC==2 || typVC==9) && tbSN.Text != "NEDEF." && tbSN.Text.Contains("("))
+            if ( (typVC==2 || typVC==9) && tbSN.Text != "NEDEF." && tbSN.Text.LastIndexOf('(') > 0)
                 serial1 = tbSN.Text.Substring(0, tbSN.Text.LastIndexOf('(') - 1);
             else
                 serial1 = tbSN.Text;
@@ -580,6 +581,7 @@ namespace WelviVio
         private void newItem()
         {
 
+            info = null;
             tbSN.Text = "";
             btnNoExp.Enabled = false;
             btnNoSerial.Enabled = false;
@@ -682,7 +684,18 @@ namespace WelviVio
 
             // NaN means the server says the serial does not belong to this item; document types
             // 1,4,8,10,14 accept it anyway.
-            double mj = validateSN(itemID, serial);
+            double mj;
+            try
+            {
+                mj = validateSN(itemID, serial);
+            }
+            catch
+            {
+                FrmDialog dial = new FrmDialog(conf, "Chyba ověřění", "Chyba při ověřování výrobního čísla", 2);
+                dial.ShowDialog();
+                dial.Dispose();
+                return -2;
+            }
             if (double.IsNaN(mj) && !conf.isIN(dokladType,"1,4,8,10,14"))
             {
                 FrmDialog dial = new FrmDialog(conf, "Chybné výrobní číslo", "Uvedené výrobní číslo není u zásoby evidováno.", 2);
@@ -769,7 +782,7 @@ namespace WelviVio
         {
             // Confirming is allowed outright only once nothing remains; otherwise the user must
             // accept an incomplete quantity.
-            if (remaining() <= 0)
+            if ((targetMJ < 0 ? -remaining() : remaining()) <= 0)
             {
                 this.DialogResult = DialogResult.OK;
                 this.Close();
@@ -854,7 +867,7 @@ namespace WelviVio
             {
 
                 string serial=tbSN.Text;
-                if (serial.Contains("("))
+                if (serial.LastIndexOf('(') > 0)
                     serial=serial.Substring(0, serial.LastIndexOf('(') - 1);
                 e.Handled=true;
 
@@ -868,7 +881,7 @@ namespace WelviVio
         {
 
             string serial = tbSN.Text;
-            if (serial.Contains("("))
+            if (serial.LastIndexOf('(') > 0)
                 serial = serial.Substring(0, serial.LastIndexOf('(') - 1);
 
             addSerial(exists(serial,DateTime.MaxValue),DateTime.MaxValue, note);
