@@ -449,10 +449,11 @@ namespace WelviVio
             XmlDocument xd = null;
             XmlNodeList xnl = null;
 
-            // With prvniPolozkou on type 7, the scanned text is first treated as an item and the
-            // order is looked up by that item. If that finds nothing, the text is looked up as an
-            // order number. byloPrvni keeps the item text only when the item lookup succeeded.
-            if (conf.prvniPolozkou && dokladType == 7)
+            // With prvniPolozkou on type 7 and no order chosen (id -1), the scanned text is first
+            // treated as an item and the order is looked up by that item. If that finds nothing,
+            // the text is looked up as an order number. byloPrvni keeps the item text only when
+            // the item lookup succeeded.
+            if (conf.prvniPolozkou && dokladType == 7 && id == -1)
             {
                 int firstID = getItemID();
                 dd = new Dictionary<string, string>();
@@ -598,6 +599,8 @@ namespace WelviVio
         private void getCustomerDetails(XmlNode xn)
         {
             loadedInfo = xn;
+            userText = false;
+            text = "";
             pnlAddress.Visible = true;
             tbText.BackColor = Color.LightGreen;
 
@@ -875,7 +878,7 @@ namespace WelviVio
                             }
                     }
                     else // prevod obj ale bez cile, nechavam ve vychozim stavu
-                        cbTarget.Enabled = true;
+                        cbPrevObjCilSklad.Enabled = true;
                 }
             }
             else
@@ -940,6 +943,8 @@ namespace WelviVio
             foreign = "";
             ratio = 1;
             noVAT = false;
+            userText = false;
+            text = "";
 
             cbRozpad.Visible = false;
             pnlZakazka.Visible = false;
@@ -952,7 +957,7 @@ namespace WelviVio
                 lbTypDokladu.Text = "Svoz. skupina: " + conf.skupina;
             }
             pnlAddress.Visible = false;
-            btnNext.Visible = !conf.isIN(dokladType, "7,8,9,16,17");
+            btnNext.Visible = !conf.isIN(dokladType, "7,8,9,11,16,17,18");
             if (all)
             {
                 tbText.Text = "";
