@@ -40,9 +40,21 @@ namespace WelviVio
         {
             Dictionary<string, string> t = new Dictionary<string, string>() { { "TASK", "FOREIGN" } };
             XmlDocument p = pc.getResponseXML(pc.convertToXml("REQUEST", t), true);
-            if (p == null) { return; }
+            if (p == null)
+            {
+                if (foreign != "")
+                {
+                    cbForeign.CheckState = CheckState.Checked;
+                    cboForeign.Items.Clear();
+                    cboForeign.Items.Add(foreign);
+                    cboForeign.SelectedItem = foreign;
+                    llKurz.Text = ratio.ToString();
+                    tbKurz.Text = ratio.ToString();
+                }
+                return;
+            }
             XmlNodeList curr = p.GetElementsByTagName("CURRENCY");
-            if (curr.Count > 0)
+            if (curr.Count > 0 && !conf.isIN(parent.dokladType, "4,5,9,11"))
             {
                 cbForeign.Enabled = true;
             }
@@ -201,7 +213,15 @@ namespace WelviVio
                 // The rate is read from the label, not the text box, so an edit only counts after
                 // Enter (or the configured alternative key) copied it across. The label's text is
                 // parsed with the device's current culture.
-                parent.ratio = double.Parse(llKurz.Text);
+                double r;
+                try { r = double.Parse(llKurz.Text); }
+                catch { r = -1; }
+                if (r < 0 || double.IsNaN(r))
+                {
+                    llKurz_Click_1(sender, e);
+                    return;
+                }
+                parent.ratio = r;
                 parent.foreign = cboForeign.SelectedItem.ToString();
             }
             else
