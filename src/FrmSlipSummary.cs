@@ -799,7 +799,7 @@ namespace WelviVio
                 if (dokladType==7)
                     tbSplatnost.Visible = (cbTypDokladu.SelectedIndex==1);
 
-            if (!conf.priplatkyFormyUhrady)
+            if (!conf.priplatkyFormyUhrady || cbPayMethod.SelectedItem == null)
                 return;
 
             double priplatek=conf.parseDouble(((payMethod)cbPayMethod.SelectedItem).poznamka);
