@@ -153,6 +153,8 @@ namespace WelviVio {
 
         // pohyb v seznamu dokladu
         private void showList(int startPosition) {
+            if (xnl == null)
+                return;
             pnlList.SuspendLayout();
             // Rows are rebuilt on every scroll. Indexes are relative to startPosition, so each
             // page begins at y = 0.
