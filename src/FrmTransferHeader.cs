@@ -46,6 +46,8 @@ namespace WelviVio
 
             foreach (string s in split)
             {
+                if (!s.Contains('^'))
+                    continue;
                 operationArr = s.Split('^');
                 cbSrcStore.Items.Add("(" + operationArr[0] + ") " + operationArr[1]);
                 // Only stores with an id above zero can be a target, while every store can be a
@@ -124,7 +126,8 @@ namespace WelviVio
                     return;
                 }
             }
-            cbStore.SelectedIndex = 0;
+            if (cbStore.Items.Count > 0)
+                cbStore.SelectedIndex = 0;
         }
 
 
