@@ -286,7 +286,10 @@ namespace WelviVio
             {
                 MessageBox.Show("Chyba komunikace");
                 this.DialogResult = DialogResult.Retry;
-                this.Close();
+                if (this.Visible)
+                    this.Close();
+                else
+                    this.Load += new System.EventHandler(this.closeWithRetry);
                 return;
             }
 
@@ -297,6 +300,13 @@ namespace WelviVio
             // ">>3|12.5" shows 3 and 12,5. Fewer than two fields throws here.
             lbItems.Text = splits[0].Replace('.', ',');
             lbPieces.Text = splits[1].Replace('.', ',');
+        }
+
+        private void closeWithRetry(object sender, EventArgs e)
+        {
+            this.Load -= new System.EventHandler(this.closeWithRetry);
+            this.DialogResult = DialogResult.Retry;
+            this.Close();
         }
 
         private void btnBack_Click(object sender, EventArgs e)
