@@ -173,8 +173,8 @@ namespace WelviVio
             if (dt.GetLength(0) == 1 && dt[0, 0].ToLower() != datatype.ToLower())
             {
                 int i = 0;
-                i += updSQLtry("ALTER TABLE " + table + " DROP COLUMN " + name);
-                i += updSQLtry("ALTER TABLE " + table + " ADD " + name + " " + datatype + lengthEnd + ((canNull) ? " null" : " not null") + "");
+                i += (updSQLtry("ALTER TABLE " + table + " DROP COLUMN " + name) != 0) ? 1 : 0;
+                i += (updSQLtry("ALTER TABLE " + table + " ADD " + name + " " + datatype + lengthEnd + ((canNull) ? " null" : " not null") + "") != 0) ? 1 : 0;
                 // The column is dropped before it is re-added, so its data is lost. The method
                 // returns true only if both statements report success.
                 return (i == 2);
@@ -182,13 +182,13 @@ namespace WelviVio
             else if (dt.GetLength(0) == 0)
             {
                 int i = 0;
-                i += updSQLtry("ALTER TABLE " + table + " ADD " + name + " " + datatype + lengthEnd + ((canNull) ? " null" : " not null") + "");
+                i += (updSQLtry("ALTER TABLE " + table + " ADD " + name + " " + datatype + lengthEnd + ((canNull) ? " null" : " not null") + "") != 0) ? 1 : 0;
                 return (i == 1);
             }
             else if (datatype == "nvarchar" && length != int.Parse(dt[0, 1]))
             {
                 int i = 0;
-                i += updSQLtry("ALTER TABLE " + table + " ALTER COLUMN " + name + " " + datatype + lengthEnd + ((canNull) ? " null" : " not null"));
+                i += (updSQLtry("ALTER TABLE " + table + " ALTER COLUMN " + name + " " + datatype + lengthEnd + ((canNull) ? " null" : " not null")) != 0) ? 1 : 0;
                 return (i == 1);
             }
             return true;
@@ -355,8 +355,7 @@ namespace WelviVio
             catch
             {
                 // updSQLtry returns 1 or more per affected row, but ALTER statements usually
-                // return -1 here, so any sum that addOrChangeColumn compares should be checked
-                // against that.
+                // return -1, so addOrChangeColumn counts any result other than this 0 as done.
                 return 0;
             }
         }
