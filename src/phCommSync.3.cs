@@ -599,24 +599,24 @@ namespace WelviVio
 
                             string[,] dodaci = oiStatic.execSQL(sqlCommandSet.getADpocetDodacichID(adresarRes[i, 0]));
                             Dictionary<string, string> subject = new Dictionary<string, string>();
-                            subject.Add("ADID", adresar[i, 0]);
+                            subject.Add("ADID", adresar[0, 0]);
                             subject.Add("DODID", dodid.ToString());
-                            subject.Add("ADCISLO", adresar[i, 1]);
-                            subject.Add("FIRMA", adresar[i, 2]);
-                            subject.Add("JMENO", adresar[i, 3]);
-                            subject.Add("ULICE", adresar[i, 4]);
-                            subject.Add("PSC", adresar[i, 5]);
-                            subject.Add("OBEC", adresar[i, 6]);
-                            subject.Add("ICO", adresar[i, 7]);
-                            subject.Add("DIC", adresar[i, 8]);
-                            subject.Add("FIRMA2", adresar[i, 9]);
-                            subject.Add("JMENO2", adresar[i, 10]);
-                            subject.Add("ULICE2", adresar[i, 11]);
-                            subject.Add("PSC2", adresar[i, 12]);
-                            subject.Add("OBEC2", adresar[i, 13]);
-                            subject.Add("ZPRAVA", adresar[i, 14]);
-                            if (adresar[i, 16] == "") adresar[i, 16] = "-1";
-                            subject.Add("KREDIT", adresar[i, 16]);
+                            subject.Add("ADCISLO", adresar[0, 1]);
+                            subject.Add("FIRMA", adresar[0, 2]);
+                            subject.Add("JMENO", adresar[0, 3]);
+                            subject.Add("ULICE", adresar[0, 4]);
+                            subject.Add("PSC", adresar[0, 5]);
+                            subject.Add("OBEC", adresar[0, 6]);
+                            subject.Add("ICO", adresar[0, 7]);
+                            subject.Add("DIC", adresar[0, 8]);
+                            subject.Add("FIRMA2", adresar[0, 9]);
+                            subject.Add("JMENO2", adresar[0, 10]);
+                            subject.Add("ULICE2", adresar[0, 11]);
+                            subject.Add("PSC2", adresar[0, 12]);
+                            subject.Add("OBEC2", adresar[0, 13]);
+                            subject.Add("ZPRAVA", adresar[0, 14]);
+                            if (adresar[0, 16] == "") adresar[0, 16] = "-1";
+                            subject.Add("KREDIT", adresar[0, 16]);
                             subject.Add("DODACI", int.Parse(dodaci[0, 0]).ToString());
                             subject.Add("MORERESULTS", adresarRes.GetLength(0).ToString());
                             subject.Add("FOUNDBY", foundby);
@@ -625,30 +625,30 @@ namespace WelviVio
                             {
                                 subject.Add("CHECKSPLAT", "True");
                                 int toler = conf.toler;
-                                if (adresar[i, 15] != "")
+                                if (adresar[0, 15] != "")
                                 {
-                                    toler = int.Parse(adresar[i, 15]);
+                                    toler = int.Parse(adresar[0, 15]);
                                 }
-                                string[,] dobropisy = oiDoklady.execSQL("SELECT SUM(pricevat) from D where TypDokladu=18 and RefAD=" + adresar[i, 0]);
+                                string[,] dobropisy = oiDoklady.execSQL("SELECT SUM(pricevat) from D where TypDokladu=18 and RefAD=" + adresar[0, 0]);
                                 double dobropista = 0;
                                 if (dobropisy.GetLength(0) > 0)
                                     dobropista = conf.parseDouble(dobropisy[0, 0]);
 
-                                string[,] zalohy = oiDoklady.execSQL("SELECT SUM(pricevat) from D where TypDokladu=0 and TypDanoveho in (1,2) and RefAD=" + adresar[i, 0]);
+                                string[,] zalohy = oiDoklady.execSQL("SELECT SUM(pricevat) from D where TypDokladu=0 and TypDanoveho in (1,2) and RefAD=" + adresar[0, 0]);
                                 double zalohyDouble = 0;
                                 if (zalohy.GetLength(0) > 0)
                                     zalohyDouble = conf.parseDouble(zalohy[0, 0]);
 
-                                string[,] posplat = oiStatic.execSQL(sqlCommandSet.getADsplatInfoSplat(adresar[i, 0]));
+                                string[,] posplat = oiStatic.execSQL(sqlCommandSet.getADsplatInfoSplat(adresar[0, 0]));
                                 double posplat1 = conf.parseDouble(posplat[0, 0]);
                                 subject.Add("POSPLAT", (posplat1 - dobropista).ToString());
                                 //toler
-                                posplat = oiStatic.execSQL(sqlCommandSet.getADsplatInfoToler(adresar[i, 0], toler));
+                                posplat = oiStatic.execSQL(sqlCommandSet.getADsplatInfoToler(adresar[0, 0], toler));
                                 posplat1 = conf.parseDouble(posplat[0, 0]);
                                 subject.Add("POTOLER", (posplat1 - dobropista).ToString());
 
                                 //total
-                                posplat = oiStatic.execSQL(sqlCommandSet.getADsplatInfoFA(adresar[i, 0]));
+                                posplat = oiStatic.execSQL(sqlCommandSet.getADsplatInfoFA(adresar[0, 0]));
                                 posplat1 = conf.parseDouble(posplat[0, 0]) + zalohyDouble;
                                 subject.Add("SALDO", (posplat1 - dobropista).ToString());
                             }
@@ -667,22 +667,22 @@ namespace WelviVio
 
                             string[,] zak = oiStatic.execSQL(sqlCommandSet.getZAKInfoID(zakRes[i, 0]));
                             Dictionary<string, string> zakazka = new Dictionary<string, string>();
-                            zakazka.Add("ZAKID", zak[i, 0]);
-                            zakazka.Add("ZAKCISLO", zak[i, 1]);
-                            zakazka.Add("FIRMA", zak[i, 2]);
-                            zakazka.Add("JMENO", zak[i, 3]);
-                            zakazka.Add("ULICE", zak[i, 4]);
-                            zakazka.Add("PSC", zak[i, 5]);
-                            zakazka.Add("OBEC", zak[i, 6]);
-                            zakazka.Add("ICO", zak[i, 7]);
-                            zakazka.Add("DIC", zak[i, 8]);
-                            zakazka.Add("FIRMA2", zak[i, 9]);
-                            zakazka.Add("JMENO2", zak[i, 10]);
-                            zakazka.Add("ULICE2", zak[i, 11]);
-                            zakazka.Add("PSC2", zak[i, 12]);
-                            zakazka.Add("OBEC2", zak[i, 13]);
-                            zakazka.Add("REFAD", zak[i, 14]);
-                            zakazka.Add("STEXT", zak[i, 15]);
+                            zakazka.Add("ZAKID", zak[0, 0]);
+                            zakazka.Add("ZAKCISLO", zak[0, 1]);
+                            zakazka.Add("FIRMA", zak[0, 2]);
+                            zakazka.Add("JMENO", zak[0, 3]);
+                            zakazka.Add("ULICE", zak[0, 4]);
+                            zakazka.Add("PSC", zak[0, 5]);
+                            zakazka.Add("OBEC", zak[0, 6]);
+                            zakazka.Add("ICO", zak[0, 7]);
+                            zakazka.Add("DIC", zak[0, 8]);
+                            zakazka.Add("FIRMA2", zak[0, 9]);
+                            zakazka.Add("JMENO2", zak[0, 10]);
+                            zakazka.Add("ULICE2", zak[0, 11]);
+                            zakazka.Add("PSC2", zak[0, 12]);
+                            zakazka.Add("OBEC2", zak[0, 13]);
+                            zakazka.Add("REFAD", zak[0, 14]);
+                            zakazka.Add("STEXT", zak[0, 15]);
                             zakazka.Add("MORERESULTS", zakRes.GetLength(0).ToString());
                             zakazka.Add("FOUNDBY", foundby);
 
@@ -1374,7 +1374,7 @@ namespace WelviVio
                     belongs = true;
                 }
                 if (typDok == 5) sklqty -= dp.getItemsSerial(skz, serial);
-                if ("148".Contains(typDok.ToString())) sklqty += dp.getItemsSerial(skz, serial);
+                if (conf.isIN(typDok, "1,4,8")) sklqty += dp.getItemsSerial(skz, serial);
                 if ("027".Contains(typDok.ToString())) sklqty -= dp.getItemsSerial(skz, serial);
 
                 Dictionary<string, string> output = new Dictionary<string, string>();
