@@ -549,7 +549,7 @@ namespace WelviVio
                     // Builds the stored number plus one, zero-padded to the stored width, so
                     // "0041" becomes "0042". The loop runs at least once because newCislo starts
                     // empty.
-                    while (oiDoklady.execSQL("SELECT Cislo FROM sCrady where ID= " + refurhId)[0, 0].Length != newCislo.Length)
+                    while (newCislo.Length == 0)
                     {
                         {
                             string[,] lastCisloT = oiDoklady.execSQL("SELECT Cislo FROM sCrady where ID = " + refurhId);
