@@ -82,7 +82,7 @@ namespace WelviVio
 
                         isIndividual = isIndividual || tmp.isIndividual;
 
-                        if (tmp.maxSleva < maxSleva)
+                        if (i == 0 || tmp.maxSleva < maxSleva)
                         {
                             maxSleva = tmp.maxSleva;
                         }
