@@ -594,7 +594,8 @@ namespace WelviVio
                 }
                 catch (Exception ec)
                 {
-
+                    sw.Close();
+                    fs.Close();
                     return false;
                 }
             }
@@ -602,10 +603,11 @@ namespace WelviVio
 
         internal String getResponse(String command)
         {
+            Timer tmrTO = null;
             try
             {
 
-                Timer tmrTO = new Timer(new TimerCallback(tmrTO_Tick), null, 10000, -1);
+                tmrTO = new Timer(new TimerCallback(tmrTO_Tick), null, 10000, -1);
 
                 soc = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
                 soc.Blocking = true;
@@ -670,6 +672,7 @@ namespace WelviVio
             }
             catch (Exception ec)
             {
+                if (tmrTO != null) tmrTO.Dispose();
                 return null;
             }
 
@@ -945,7 +948,7 @@ namespace WelviVio
 
                 // Quantities recorded under those other IDs are added when the document targets
                 // this item's stock.
-                info = oiDoklady.execSQL("SELECT sum(DPol.Mnozstvi) from D, Dpol where refskz in (" + SKZstring.TrimEnd(',') + ") and DPol.VCislo='" + escapeSql(serial) + "' and d.targetstock=" + jedinecnySkladPolozkyPX);
+                info = oiDoklady.execSQL("SELECT sum(DPol.Mnozstvi) from D, Dpol where DPol.refag=D.ID and refskz in (" + SKZstring.TrimEnd(',') + ") and DPol.VCislo='" + escapeSql(serial) + "' and d.targetstock=" + jedinecnySkladPolozkyPX);
 
                 if (info.GetLength(0) > 0)                
                     if(info[0, 0] != "")
@@ -1056,7 +1059,7 @@ namespace WelviVio
                 SKZstring += info[i, 0] + ",";
             }
 
-            info = oiDoklady.execSQL("SELECT sum(DPol.Mnozstvi) from D, Dpol where refskz in (" + SKZstring.TrimEnd(',') + ") and d.targetstock=" + jedinecnySkladPolozkyPX);
+            info = oiDoklady.execSQL("SELECT sum(DPol.Mnozstvi) from D, Dpol where DPol.refag=D.ID and refskz in (" + SKZstring.TrimEnd(',') + ") and d.targetstock=" + jedinecnySkladPolozkyPX);
 
             if (info.GetLength(0) > 0)
                 if (info[0, 0] != "")
