@@ -149,7 +149,7 @@ namespace WelviVio
             if (jenSkladem)
             csql = csql + " AND skzStav.Stav-skzStav.StavRez>0";
             if (stockID > 0)
-                csql = csql + "AND skz.refSklad=" + stockID;
+                csql = csql + " AND skz.refSklad=" + stockID;
             if (onlyVyrob)
                 csql += " AND skz.RelSkTyp=" + 5;
         }
