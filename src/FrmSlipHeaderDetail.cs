@@ -51,6 +51,8 @@ namespace WelviVio
                     llKurz.Text = ratio.ToString();
                     tbKurz.Text = ratio.ToString();
                 }
+                else
+                    cbForeign.Enabled = false;
                 return;
             }
             XmlNodeList curr = p.GetElementsByTagName("CURRENCY");
@@ -303,8 +305,8 @@ namespace WelviVio
         {
             loadCentresAndActivities();
             // The currency checkbox is enabled here before the list is loaded; loadCiziMeny then
-            // enables or disables it again based on whether the server returned any CURRENCY
-            // nodes.
+            // keeps it enabled only where the server returned CURRENCY nodes or, with no response,
+            // where the document holds a currency.
             cbForeign.Enabled = conf.CiziMena && !conf.isIN(parent.dokladType, "4,5,9,11");
             if (conf.CiziMena)
                 loadCiziMeny(parent.foreign, parent.ratio);
