@@ -510,7 +510,7 @@ namespace WelviVio {
             // Strips the status suffix the list adds, " (STAVVC)" and possibly " | date", leaving
             // only the serial. The -1 also drops the space before '('. A serial that itself
             // contains '(' would be cut at its last '('.
-            if (serial.Contains("(")) {
+            if (serial.LastIndexOf('(') > 0) {
                 serial = serial.Substring(0, serial.LastIndexOf('(') - 1);
             }
             // Type 1, or type 2 or 9 when expiry tracking is off in the configuration, needs no expiry.
@@ -547,7 +547,7 @@ namespace WelviVio {
                 return;
             }
             String serial = this.tbSN.Text;
-            if (serial.Contains("(")) {
+            if (serial.LastIndexOf('(') > 0) {
                 serial = serial.Substring(0, serial.LastIndexOf('(') - 1);
             }
             e.Handled = true;
@@ -556,7 +556,7 @@ namespace WelviVio {
 
         private void btnNoExp_Click(object sender, EventArgs e) {
             String serial = this.tbSN.Text;
-            if (serial.Contains("(")) {
+            if (serial.LastIndexOf('(') > 0) {
                 serial = serial.Substring(0, serial.LastIndexOf('(') - 1);
             }
             this.addItem(serial, DateTime.MaxValue, this.tbName.Text);
