@@ -152,6 +152,7 @@ namespace WelviVio
             lbPriceVAT.Text = "";
 
             lbCaption.Text = "Zadejte číslo dokladu";
+            btnNext.Enabled = false;
             tbPairBy.BackColor = Color.LightCoral;
             tbPairBy.SelectAll();
             tbPairBy.Focus();
