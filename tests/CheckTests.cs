@@ -83,21 +83,35 @@ namespace WelviVio.Tests
         [Fact]
         public void MultiDocumentCheck_MarksEachDocumentByItsOwnLines()
         {
-            // Two issued documents besides VY250099 (which the check test checks).
+            // Three issued documents besides VY250099 (which the check test checks).
             Screens.Server(server, "INSERT INTO Doklad (ID, Typ, Cislo, Datum, RefAD, Sklad, Stav) VALUES (50, 2, 'VY250100', '2025-12-31', 2, 1, 1), " +
-                "(51, 2, 'VY250101', '2025-12-31', 1, 1, 1); INSERT INTO DokladPol (RefAg, RefSKz, Mnozstvi, Cena, SDPH, RelDPH) VALUES (50, 105, 3, 39.9, 0, 1), (51, 101, 20, 2.9, 0, 2)");
+                "(51, 2, 'VY250101', '2025-12-31', 1, 1, 1), (52, 2, 'VY250102', '2025-12-31', 1, 1, 1); " +
+                "INSERT INTO DokladPol (RefAg, RefSKz, Mnozstvi, Cena, SDPH, RelDPH) VALUES (50, 105, 3, 39.9, 0, 1), (51, 101, 20, 2.9, 0, 2), (52, 102, 1, 89, 0, 2)");
             Configuration conf;
             phCommSync pc = Screens.SignIn(server, out conf);
-            // One document's line short: that one is incomplete, the other checked.
+            // One document's line short: that one is incomplete, the other checked; the third,
+            // taken off the list by a tap on its row, is left out of the check. The rows are laid
+            // out at the terminal's size, as FrmMain sets it.
             conf.ChybejiciOK = true;
+            conf.ratio = new System.Drawing.SizeF(1, 1);
             DocumentTests.Finish(new FrmKontrola(conf, pc), null, f => !(f is FrmKontrola) ? null : (Action)(() =>
             {
                 Screens.Enter(f, "tbSearch", "VY250100");
                 Screens.Enter(f, "tbSearch", "VY250101");
+                Screens.Enter(f, "tbSearch", "VY250102");
+                foreach (Control row in Screens.Get<Panel>(f, "pnlList").Controls)
+                    if (row.Controls[0].Text == "VY250102")
+                    {
+                        // A tap as the window gets it: the button goes down and up on the link.
+                        foreach (int message in new[] { 0x201, 0x202 })
+                            typeof(Control).GetMethod("WndProc", Screens.Priv).Invoke(row.Controls[0], new object[] { Message.Create(row.Controls[0].Handle, message, (IntPtr)1, (IntPtr)0x50005) });
+                        break;
+                    }
                 Screens.Call(f, "btnNext_Click");
             }), "CHL-K", "3", "8594000100010", "19");
 
-            Assert.Equal("2 1", Screens.Server(server, "SELECT (SELECT Kontrola FROM Doklad WHERE Cislo='VY250100') || ' ' || (SELECT Kontrola FROM Doklad WHERE Cislo='VY250101')"));
+            Assert.Equal("2 1 0", Screens.Server(server, "SELECT (SELECT Kontrola FROM Doklad WHERE Cislo='VY250100') || ' ' || (SELECT Kontrola FROM Doklad WHERE Cislo='VY250101') || ' ' || " +
+                "(SELECT Kontrola FROM Doklad WHERE Cislo='VY250102')"));
         }
     }
 }

@@ -31,6 +31,20 @@ namespace WelviVio.Tests
                     header.Show();
                     Screens.Enter(header, "tbText", "FA001");
                     Assert.Equal("300,00", Screens.Get<Label>(header, "lbStav").Text);
+
+                    // In cyclic mode the paid receipt is cleared and Next waits for the next one;
+                    // the series' counter grows by a digit (9999 gives 10000).
+                    conf.cyclic = true;
+                    pc.oiDoklady.updSQL("UPDATE sCrady SET Cislo='9999'");
+                    Screens.Answering(f =>
+                    {
+                        Screens.Get<TextBox>(f, "tbCastka").Text = "100";
+                        Screens.Answering(d => { d.DialogResult = DialogResult.Yes; return true; }, () => Screens.Call(f, "btnFinish_Click"));
+                        return true;
+                    }, () => Screens.Call(header, "btnNext_Click"));
+                    Assert.Equal("10000", pc.oiDoklady.execSQL("SELECT Cislo FROM sCrady")[0, 0]);
+                    Assert.Equal("1", pc.oiDoklady.execSQL("SELECT count(*) FROM D WHERE Cislo='PP9999'")[0, 0]);
+                    Assert.False(Screens.Get<Button>(header, "btnNext").Visible);
                 }
             }
             finally
