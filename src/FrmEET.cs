@@ -116,7 +116,7 @@ namespace WelviVio
                 return false;
             }
 
-            lbCode.Font = new Font(FontFamily.GenericSansSerif, 10, FontStyle.Bold); ;
+            lbCode.Font = new Font(FontFamily.GenericSansSerif, 10, FontStyle.Bold);
             lbCode.ForeColor = Color.Black;
             Refresh();
             // prusmyk BKP, PKP
@@ -145,7 +145,7 @@ namespace WelviVio
                 return true;
             }
 
-            lbGenReq.Font = new Font(FontFamily.GenericSansSerif, 10, FontStyle.Bold); ;
+            lbGenReq.Font = new Font(FontFamily.GenericSansSerif, 10, FontStyle.Bold);
             lbGenReq.ForeColor = Color.Black;
             Refresh();
             
@@ -169,7 +169,7 @@ namespace WelviVio
                 else return true;
             }
 
-            lbSendReq.Font = new Font(FontFamily.GenericSansSerif, 10, FontStyle.Bold); ;
+            lbSendReq.Font = new Font(FontFamily.GenericSansSerif, 10, FontStyle.Bold);
             lbSendReq.ForeColor = Color.Black;
             Refresh();
             // prusmyk odeslani
@@ -195,7 +195,7 @@ namespace WelviVio
                 else return true;
             }
             
-            lbProResp.Font = new Font(FontFamily.GenericSansSerif, 10, FontStyle.Bold); ;
+            lbProResp.Font = new Font(FontFamily.GenericSansSerif, 10, FontStyle.Bold);
             lbProResp.ForeColor = Color.Black;
             Refresh();
             try

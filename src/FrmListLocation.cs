@@ -387,7 +387,7 @@ namespace WelviVio
             }
             for (int j = i; j < lines; j++)
             {
-                llsName[j].BackColor = (Color)((j % 2 == 1) ? Color.WhiteSmoke : Color.Gainsboro);
+                llsName[j].BackColor = j % 2 == 1 ? Color.WhiteSmoke : Color.Gainsboro;
                 llsName[j].Text = "";
                 llsName[j].Tag = null;
                 lbsIds[j].Text = "";
@@ -459,21 +459,21 @@ namespace WelviVio
                     lbsNumber[i] = new Label();
                     lbsNumber[i].Font = new Font(FontFamily.GenericSansSerif, 11 * conf.fontRatio, FontStyle.Bold);
                     lbsNumber[i].Bounds = new System.Drawing.Rectangle(1, 68 + i * lineHeight, 41, 13);
-                    lbsNumber[i].BackColor = (Color)((bld) ? Color.WhiteSmoke : Color.Gainsboro);
+                    lbsNumber[i].BackColor = bld ? Color.WhiteSmoke : Color.Gainsboro;
                     lbsNumber[i].TextAlign = ContentAlignment.TopLeft;
                     lbsNumber[i].Scale(conf.ratio);
 
                     lbsIds[i] = new Label();
                     lbsIds[i].Bounds = new System.Drawing.Rectangle(42, 68 + i * lineHeight, 80, 13);
                     lbsIds[i].Font = new Font(FontFamily.GenericSansSerif, 9 * conf.fontRatio, FontStyle.Regular);
-                    lbsIds[i].BackColor = (Color)((bld) ? Color.WhiteSmoke : Color.Gainsboro);
+                    lbsIds[i].BackColor = bld ? Color.WhiteSmoke : Color.Gainsboro;
                     lbsIds[i].TextAlign = ContentAlignment.TopLeft;
                     lbsIds[i].Scale(conf.ratio);
 
                     lbsEAN[i] = new Label();
                     lbsEAN[i].Bounds = new System.Drawing.Rectangle(122, 68 + i * lineHeight, 89, 13);
                     lbsEAN[i].Font = new Font(FontFamily.GenericSansSerif, 9 * conf.fontRatio, FontStyle.Regular);
-                    lbsEAN[i].BackColor = (Color)((bld) ? Color.WhiteSmoke : Color.Gainsboro);
+                    lbsEAN[i].BackColor = bld ? Color.WhiteSmoke : Color.Gainsboro;
                     lbsEAN[i].TextAlign = ContentAlignment.TopLeft;
                     lbsEAN[i].Scale(conf.ratio);
 
@@ -486,14 +486,14 @@ namespace WelviVio
                     lbsIds[i] = new Label();
                     lbsIds[i].Bounds = new System.Drawing.Rectangle(1, 68 + i * lineHeight, 100, 13);
                     lbsIds[i].Font = new Font(FontFamily.GenericSansSerif, 9 * conf.fontRatio, FontStyle.Regular);
-                    lbsIds[i].BackColor = (Color)((bld) ? Color.WhiteSmoke : Color.Gainsboro);
+                    lbsIds[i].BackColor = bld ? Color.WhiteSmoke : Color.Gainsboro;
                     lbsIds[i].TextAlign = ContentAlignment.TopLeft;
                     lbsIds[i].Scale(conf.ratio);
 
                     lbsEAN[i] = new Label();
                     lbsEAN[i].Bounds = new System.Drawing.Rectangle(101, 68 + i * lineHeight, 110, 13);
                     lbsEAN[i].Font = new Font(FontFamily.GenericSansSerif, 9 * conf.fontRatio, FontStyle.Regular);
-                    lbsEAN[i].BackColor = (Color)((bld) ? Color.WhiteSmoke : Color.Gainsboro);
+                    lbsEAN[i].BackColor = bld ? Color.WhiteSmoke : Color.Gainsboro;
                     lbsEAN[i].TextAlign = ContentAlignment.TopLeft;
                     lbsEAN[i].Scale(conf.ratio);
 
@@ -504,7 +504,7 @@ namespace WelviVio
 
                 llsName[i] = new LinkLabel();
                 llsName[i].Bounds = new System.Drawing.Rectangle(1, 68 + i * lineHeight + 13, 210, 16);
-                llsName[i].BackColor = (Color)((bld) ? Color.WhiteSmoke : Color.Gainsboro);
+                llsName[i].BackColor = bld ? Color.WhiteSmoke : Color.Gainsboro;
                 llsName[i].Font = new Font(FontFamily.GenericSansSerif, 10 * conf.fontRatio, FontStyle.Bold);
                 llsName[i].Click += new System.EventHandler(this.FrmList_Click);
                 llsName[i].Scale(conf.ratio);
@@ -514,7 +514,7 @@ namespace WelviVio
                     lbsSerial[i] = new Label();
                     lbsSerial[i].Bounds = new System.Drawing.Rectangle(1, 68 + i * lineHeight + 29, 210, 13);
                     lbsSerial[i].Font = new Font(FontFamily.GenericSansSerif, 9 * conf.fontRatio, FontStyle.Regular);
-                    lbsSerial[i].BackColor = (Color)((bld) ? Color.WhiteSmoke : Color.Gainsboro);
+                    lbsSerial[i].BackColor = bld ? Color.WhiteSmoke : Color.Gainsboro;
                     lbsSerial[i].TextAlign = ContentAlignment.TopLeft;
                     lbsSerial[i].Scale(conf.ratio);
                     this.Controls.Add(lbsSerial[i]);

@@ -52,11 +52,11 @@ namespace WelviVio
                 // Document types 5 and 16 also show the time.
                 if (conf.isIN(dokladType, "5,16"))
                 {
-                    this.dtpDatum.CustomFormat = "d.M.yyyy HH:mm:ss"; ;
+                    this.dtpDatum.CustomFormat = "d.M.yyyy HH:mm:ss";
                 }
                 else
                 {
-                    this.dtpDatum.CustomFormat = "d.M.yyyy"; ;
+                    this.dtpDatum.CustomFormat = "d.M.yyyy";
                 }
             conf.resizeFonts(this);
         }

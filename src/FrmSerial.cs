@@ -222,13 +222,13 @@ namespace WelviVio
             // The Tag holds a boxed copy of the struct; List.Remove matches it by value equality
             // of all fields, so it removes the first entry whose quantity, serial, note and expiry
             // are all equal.
-            line jjj = (line)((LinkLabel)sender).Tag;
-            serials.Remove((line)((LinkLabel)sender).Tag);
+            line removed = (line)((LinkLabel)sender).Tag;
+            serials.Remove(removed);
             newItem();
             // Quantity and serial are written back after newItem, because newItem resets both
             // fields and would overwrite them.
-            tbMJ.Text = jjj.mj.ToString();
-            tbSN.Text = jjj.serial;
+            tbMJ.Text = removed.mj.ToString();
+            tbSN.Text = removed.serial;
             tbMJ.SelectAll();
         }
 

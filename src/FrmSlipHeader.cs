@@ -645,7 +645,7 @@ namespace WelviVio
             lbFirma.Text = conf.getValue(xn, "FIRMA");
             lbUlice.Text = conf.getValue(xn, "ULICE");
             lbObec.Text = conf.getValue(xn, "PSC") + " " + conf.getValue(xn, "OBEC");
-            btnFakturacni.Font = new Font("Tahoma", 10 * conf.fontRatio, System.Drawing.FontStyle.Bold); ;
+            btnFakturacni.Font = new Font("Tahoma", 10 * conf.fontRatio, System.Drawing.FontStyle.Bold);
             btnDodaci.Font = new Font("Tahoma", 10 * conf.fontRatio, System.Drawing.FontStyle.Regular);
             btnVybratDodaci.Font = new Font("Tahoma", 10 * conf.fontRatio, System.Drawing.FontStyle.Regular);
             pnlAddress.Visible = true;
@@ -1323,7 +1323,7 @@ namespace WelviVio
             lbFirma.Text = conf.getValue(loadedInfo, "FIRMA");
             lbUlice.Text = conf.getValue(loadedInfo, "ULICE");
             lbObec.Text = conf.getValue(loadedInfo, "PSC") + " " + conf.getValue(loadedInfo, "OBEC");
-            btnFakturacni.Font = new Font("Tahoma", 10 * conf.fontRatio, System.Drawing.FontStyle.Bold); ;
+            btnFakturacni.Font = new Font("Tahoma", 10 * conf.fontRatio, System.Drawing.FontStyle.Bold);
             btnDodaci.Font = new Font("Tahoma", 10 * conf.fontRatio, System.Drawing.FontStyle.Regular);
             btnVybratDodaci.Visible = false;
         }
@@ -1346,10 +1346,10 @@ namespace WelviVio
             }
 
             btnFakturacni.Font = new Font("Tahoma", 10 * conf.fontRatio, System.Drawing.FontStyle.Regular);
-            btnDodaci.Font = new Font("Tahoma", 10 * conf.fontRatio, System.Drawing.FontStyle.Bold); ;
+            btnDodaci.Font = new Font("Tahoma", 10 * conf.fontRatio, System.Drawing.FontStyle.Bold);
             // Choosing another delivery address is offered only when the partner has some, and
             // only for document types 0, 2, 3, 4, 5 and 13.
-            btnVybratDodaci.Visible = conf.getValueInt(loadedInfo, "DODACI") > 0 && conf.isIN(dokladType, "0,2,3,4,5,13"); ;
+            btnVybratDodaci.Visible = conf.getValueInt(loadedInfo, "DODACI") > 0 && conf.isIN(dokladType, "0,2,3,4,5,13");
 
         }
 

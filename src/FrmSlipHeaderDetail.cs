@@ -208,7 +208,7 @@ namespace WelviVio
             conf.lastCentre = parent.centreID;
             conf.lastActivity = parent.activityID;
             parent.userText = cbText.Checked;
-            parent.text = cbText.Checked ? tbText.Text.ToString() : "";
+            parent.text = cbText.Checked ? tbText.Text : "";
             
             if (cbForeign.Checked)
             {

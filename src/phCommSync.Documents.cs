@@ -385,7 +385,7 @@ namespace WelviVio
             t[0, 2] = dp.prodejType.ToString();
             t[0, 3] = curCislo;
             t[0, 4] = dp.forceCisRada;
-            t[0, 5] = dp.date.ToString("yyyy-MM-dd HH:mm:ss"); ;
+            t[0, 5] = dp.date.ToString("yyyy-MM-dd HH:mm:ss");
             t[0, 6] = dp.dateDue.ToString("yyyy-MM-dd");
             // An unset due date formats as 0001-01-01 and is stored as 2099-01-01 instead.
             if (t[0, 6] == "0001-01-01")
@@ -420,7 +420,7 @@ namespace WelviVio
                 t[0, 19] = dp.ratio.ToString();
             else
                 t[0, 19] = dp.ratio.ToString().Replace(',', '.');
-            t[0, 20] = (0).ToString();
+            t[0, 20] = "0";
             t[0, 21] = (dp.userText ? 1 : 0).ToString();
 
             //pro prodejky resim je stejne udaje podle polozek
