@@ -867,16 +867,16 @@ namespace WelviVio
 
             try
             {
-                // KeyValue 40 is the down arrow and 38 is the up arrow. Each press moves lines - 1
-                // rows, so one row of the previous page stays in view. The move is clamped to the
+                // Each press of the down or up arrow moves lines - 1 rows, so one row of the
+                // previous page stays in view. The move is clamped to the
                 // TrackBar range. For example, with 6 rows per page one press moves 5 rows.
-                if (e.KeyValue == 40)
+                if (e.KeyCode == Keys.Down)
                     if (tbList.Value > tbList.Minimum)
                         if (tbList.Value - (lines - 1) >= tbList.Minimum)
                             tbList.Value -= (lines - 1);
                         else
                             tbList.Value = tbList.Minimum;
-                if (e.KeyValue == 38)
+                if (e.KeyCode == Keys.Up)
                     if (tbList.Value < tbList.Maximum) {
                         if (tbList.Value + (lines - 1) <= tbList.Maximum)
                             tbList.Value += (lines - 1);

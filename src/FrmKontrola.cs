@@ -316,9 +316,9 @@ namespace WelviVio
 
                 try
                 {
-                    // Key 40 (Down) lowers Value by lines - 1, which moves the view down one page
+                    // Down lowers Value by lines - 1, which moves the view down one page
                     // while keeping one row of overlap; the value is clamped to Minimum.
-                    if (e.KeyValue == 40)
+                    if (e.KeyCode == Keys.Down)
                         if (tbList.Value > tbList.Minimum)
                         {
                             if ((tbList.Value - (lines - 1)) >= tbList.Minimum)
@@ -327,8 +327,8 @@ namespace WelviVio
                             }
                             else tbList.Value = tbList.Minimum;
                         }
-                    // Key 38 (Up) does the reverse, clamped to Maximum.
-                    if (e.KeyValue == 38)
+                    // Up does the reverse, clamped to Maximum.
+                    if (e.KeyCode == Keys.Up)
                         if (tbList.Value < tbList.Maximum)
                         {
                             if ((tbList.Value + (lines - 1)) <= tbList.Maximum)
