@@ -156,7 +156,7 @@ namespace WelviVio
             this.Name = "FrmDetail";
             this.Text = "plusScanner";
             this.WindowState = System.Windows.Forms.FormWindowState.Maximized;
-            this.Load += new System.EventHandler(this.FrmScanner_Load);
+            this.Load += new System.EventHandler(this.FrmDetail_Load);
             this.ResumeLayout(false);
 
         }

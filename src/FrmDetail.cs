@@ -73,7 +73,7 @@ namespace WelviVio
             frmDialog.Dispose();
         }
 
-        private void FrmScanner_Load(object sender, EventArgs e)
+        private void FrmDetail_Load(object sender, EventArgs e)
         {
             this.Location = conf.corner;
         }

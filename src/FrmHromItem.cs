@@ -475,7 +475,7 @@ namespace WelviVio {
             frm.Dispose();
         }
 
-        private void FrmLocation_Load(object sender, EventArgs e) {
+        private void FrmHromItem_Load(object sender, EventArgs e) {
             this.Location = this.conf.corner;
         }
 
@@ -941,7 +941,7 @@ namespace WelviVio {
             base.Name = "FrmHromItem";
             this.Text = "Položka";
             base.WindowState = FormWindowState.Maximized;
-            base.Load += new EventHandler(this.FrmLocation_Load);
+            base.Load += new EventHandler(this.FrmHromItem_Load);
             base.ResumeLayout(false);
         }
     }

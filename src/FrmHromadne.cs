@@ -88,7 +88,7 @@ namespace WelviVio {
             fillObaly(0);
         }
 
-        private void textBox1_KeyPress(object sender, KeyPressEventArgs e) {
+        private void tbBalik_KeyPress(object sender, KeyPressEventArgs e) {
             if (e.KeyChar == '\r') {
                 string balik = tbBalik.Text.Trim();
                 // A single leading "#" or "*" is removed before the duplicate check and lookup, so
@@ -444,7 +444,7 @@ namespace WelviVio {
             this.tbBalik.Size = new System.Drawing.Size(231, 26);
             this.tbBalik.TabIndex = 3;
             this.tbBalik.GotFocus += new System.EventHandler(this.tbBalik_GotFocus);
-            this.tbBalik.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.textBox1_KeyPress);
+            this.tbBalik.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.tbBalik_KeyPress);
             // 
             // tb
             // 

@@ -159,7 +159,7 @@ namespace WelviVio
             }
         }
 
-        private void trackBar1_ValueChanged(object sender, EventArgs e)
+        private void slider_ValueChanged(object sender, EventArgs e)
         {
             // The vertical slider runs top-high, so its value is inverted to get the first index.
             fillTableFromIndex(slider.Maximum - slider.Value);
@@ -266,7 +266,7 @@ namespace WelviVio
             this.slider.TabIndex = 2;
             this.slider.TickStyle = System.Windows.Forms.TickStyle.None;
             this.slider.Value = 50;
-            this.slider.ValueChanged += new System.EventHandler(this.trackBar1_ValueChanged);
+            this.slider.ValueChanged += new System.EventHandler(this.slider_ValueChanged);
             // 
             // btnBack
             // 

@@ -122,7 +122,7 @@ namespace WelviVio
             this.slider.TabIndex = 2;
             this.slider.TickStyle = System.Windows.Forms.TickStyle.None;
             this.slider.Value = 50;
-            this.slider.ValueChanged += new System.EventHandler(this.trackBar1_ValueChanged);
+            this.slider.ValueChanged += new System.EventHandler(this.slider_ValueChanged);
             // 
             // btnBack
             // 
@@ -299,7 +299,7 @@ namespace WelviVio
             conf.resizeFonts(this);
         }
         #endregion
-        private void FrmList_Click(object sender, EventArgs e)
+        private void llsName_Click(object sender, EventArgs e)
         {
             // Blank rows have a null Tag, so tapping them does nothing.
             if (((LinkLabel)sender).Tag == null)
@@ -405,7 +405,7 @@ namespace WelviVio
 
         }
 
-        private void trackBar1_ValueChanged(object sender, EventArgs e)
+        private void slider_ValueChanged(object sender, EventArgs e)
         {
             // On the vertical slider the top position is Maximum, so the distance from the top is
             // the first item shown. Example: 10 items, 6 lines, Maximum 4; Value 4 shows items 0–5
@@ -506,7 +506,7 @@ namespace WelviVio
                 llsName[i].Bounds = new System.Drawing.Rectangle(1, 68 + i * lineHeight + 13, 210, 16);
                 llsName[i].BackColor = bld ? Color.WhiteSmoke : Color.Gainsboro;
                 llsName[i].Font = new Font(FontFamily.GenericSansSerif, 10 * conf.fontRatio, FontStyle.Bold);
-                llsName[i].Click += new System.EventHandler(this.FrmList_Click);
+                llsName[i].Click += new System.EventHandler(this.llsName_Click);
                 llsName[i].Scale(conf.ratio);
                 this.Controls.Add(llsName[i]);
                 if (conf.umisteniEVC && !virt)

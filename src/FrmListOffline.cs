@@ -116,7 +116,7 @@ namespace WelviVio
         this.slider.TabIndex = 2;
         this.slider.TickStyle = System.Windows.Forms.TickStyle.None;
         this.slider.Value = 50;
-        this.slider.ValueChanged += new System.EventHandler(this.trackBar1_ValueChanged);
+        this.slider.ValueChanged += new System.EventHandler(this.slider_ValueChanged);
         // 
         // btnBack
         // 
@@ -213,7 +213,7 @@ namespace WelviVio
             conf.resizeFonts(this);
 		}
 
-        void FrmPrint_Click(object sender, EventArgs e) {
+        void llsDoklad_Click(object sender, EventArgs e) {
             if (((LinkLabel)sender).Tag == null) return;
             FrmDialog frm;
             // Type 14 documents (inventory lists) are refused only when online. Offline they open
@@ -290,7 +290,7 @@ namespace WelviVio
                     lbsPriceCurr[i - from].Text = "";
                     lbsPriceVAT[i - from].Text = "";
                 }
-                // The Tag is set only on flagged documents, because FrmNoEET_Click ignores labels
+                // The Tag is set only on flagged documents, because lbsNoEET_Click ignores labels
                 // whose Tag is null.
                 if (conf.getValueBool(xn, "NOEET"))
                 {
@@ -327,7 +327,7 @@ namespace WelviVio
 
         }
 
-        private void trackBar1_ValueChanged(object sender, EventArgs e) {
+        private void slider_ValueChanged(object sender, EventArgs e) {
             // The slider is vertical with its top at Maximum, so top maps to the first document.
             // With 12 documents Maximum is 7: Value 7 shows rows 0–4, and Value 0 shows rows 7–11.
             if (xnl == null) return;
@@ -359,7 +359,7 @@ namespace WelviVio
                 this.llsDoklad[i].Font = new System.Drawing.Font(System.Drawing.FontFamily.GenericSansSerif, 9f * conf.fontRatio, System.Drawing.FontStyle.Regular);
                 this.llsDoklad[i].BackColor = zebra ? System.Drawing.Color.WhiteSmoke : System.Drawing.Color.Gainsboro;
                 this.llsDoklad[i].TextAlign = ContentAlignment.TopLeft;
-                this.llsDoklad[i].Click += new System.EventHandler(this.FrmPrint_Click);
+                this.llsDoklad[i].Click += new System.EventHandler(this.llsDoklad_Click);
                 // Bounds are given in 240×320 design units and then scaled by conf.ratio. Fonts
                 // use conf.fontRatio instead.
                 llsDoklad[i].Scale(conf.ratio);
@@ -369,7 +369,7 @@ namespace WelviVio
                 this.llsNumber[i].BackColor = zebra ? System.Drawing.Color.WhiteSmoke : System.Drawing.Color.Gainsboro;
                 this.llsNumber[i].Font = new System.Drawing.Font(System.Drawing.FontFamily.GenericSansSerif, 9f * conf.fontRatio, System.Drawing.FontStyle.Regular);
                 this.llsNumber[i].TextAlign = ContentAlignment.TopLeft;
-                this.llsNumber[i].Click += new System.EventHandler(this.FrmPrint_Click);
+                this.llsNumber[i].Click += new System.EventHandler(this.llsDoklad_Click);
                 llsNumber[i].Scale(conf.ratio);
 
                 lbsDate[i] = new System.Windows.Forms.Label();
@@ -408,7 +408,7 @@ namespace WelviVio
                 lbsPriceCurr[i].Scale(conf.ratio);
 
                 lbsNoEET[i] = new System.Windows.Forms.LinkLabel();
-                this.lbsNoEET[i].Click += new System.EventHandler(this.FrmNoEET_Click);
+                this.lbsNoEET[i].Click += new System.EventHandler(this.lbsNoEET_Click);
                 this.lbsNoEET[i].Bounds = new System.Drawing.Rectangle(182, 60 + i * 45, 29, 15);
                 this.lbsNoEET[i].Font = new System.Drawing.Font(System.Drawing.FontFamily.GenericSansSerif, 9f * conf.fontRatio, System.Drawing.FontStyle.Regular);
                 this.lbsNoEET[i].BackColor = zebra ? System.Drawing.Color.WhiteSmoke : System.Drawing.Color.Gainsboro;
@@ -434,7 +434,7 @@ namespace WelviVio
             load(0);
         }
 
-        private void FrmNoEET_Click(object sender, EventArgs e) {
+        private void lbsNoEET_Click(object sender, EventArgs e) {
             if (((LinkLabel)sender).Tag == null) return;
             // After resending, the list is reloaded at the same page so the warning disappears
             // from documents that are now reported.

@@ -61,7 +61,7 @@ namespace WelviVio
             showResultTable();
         }
 
-        private void trackBar1_ValueChanged(object sender, EventArgs e)
+        private void slider_ValueChanged(object sender, EventArgs e)
         {
             // Inverted so that the slider at Maximum shows the first row. For example, with
             // Maximum 14 and Value 10, rows 4 to 9 are shown.
@@ -197,7 +197,7 @@ namespace WelviVio
                 this.llsName[i] = new LinkLabel();
                 this.llsName[i].Enabled = true;
                 this.llsName[i].Bounds = new Rectangle(3, 65 + (i * 28), 209, 14);
-                this.llsName[i].Click += new EventHandler(FrmSearch_Click_select);
+                this.llsName[i].Click += new EventHandler(llsName_Click);
                 this.llsName[i].BackColor = back ? Color.WhiteSmoke : Color.Gainsboro;
                 this.llsName[i].Tag = null;
 
@@ -212,7 +212,7 @@ namespace WelviVio
                 this.lbsEAN[i].BackColor = back ? Color.WhiteSmoke : Color.Gainsboro;
                 lbsEAN[i].TextAlign = ContentAlignment.TopLeft;
                 this.lbsEAN[i].Font = new Font(this.lbsEAN[i].Font.Name, 10, FontStyle.Regular);
-                this.lbsEAN[i].Click += new EventHandler(FrmSearch_Click);
+                this.lbsEAN[i].Click += new EventHandler(lbsEAN_Click);
                 
 
 
@@ -224,7 +224,7 @@ namespace WelviVio
             }
         }
 
-        void FrmSearch_Click_select(object sender, EventArgs e)
+        void llsName_Click(object sender, EventArgs e)
         {
             // Cleared rows have a null Tag, so taps on empty rows do nothing.
             if (((LinkLabel)sender).Tag != null)
@@ -278,7 +278,7 @@ namespace WelviVio
             }
         }
 
-        void FrmSearch_Click(object sender, EventArgs e)
+        void lbsEAN_Click(object sender, EventArgs e)
         {
             LinkLabel llSender = (LinkLabel)sender;
 
@@ -398,7 +398,7 @@ namespace WelviVio
             this.slider.TabIndex = 18;
             this.slider.TickStyle = TickStyle.None;
             this.slider.Value = 50;
-            this.slider.ValueChanged += new EventHandler(this.trackBar1_ValueChanged);
+            this.slider.ValueChanged += new EventHandler(this.slider_ValueChanged);
 
             this.btnKeyb.BackColor = Color.Black;
             this.btnKeyb.Font = new Font("Tahoma", 10F, FontStyle.Bold);

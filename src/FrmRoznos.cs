@@ -328,7 +328,7 @@ namespace WelviVio {
       fd.Dispose();
     }
 
-    private void FrmLocation_Load(object sender, EventArgs e) {
+    private void FrmRoznos_Load(object sender, EventArgs e) {
       this.Location = conf.corner;
     }
 
@@ -531,7 +531,7 @@ namespace WelviVio {
       this.Name = "FrmRoznos";
       this.Text = "Položka";
       this.WindowState = System.Windows.Forms.FormWindowState.Maximized;
-      this.Load += new System.EventHandler(this.FrmLocation_Load);
+      this.Load += new System.EventHandler(this.FrmRoznos_Load);
       this.ResumeLayout(false);
 
     }

@@ -62,7 +62,7 @@ namespace WelviVio
             this.tbMJ.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
             this.tbMJ.TextChanged += new System.EventHandler(this.tbMJ_TextChanged);
             this.tbMJ.GotFocus += new System.EventHandler(this.tb_GotFocus);
-            this.tbMJ.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.textBox1_KeyPress);
+            this.tbMJ.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.tbMJ_KeyPress);
             this.tbMJ.LostFocus += new System.EventHandler(this.tb_LostFocus);
             // 
             // btnNoSerial

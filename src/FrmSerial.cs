@@ -299,7 +299,7 @@ namespace WelviVio
             }
         }
 
-        private void textBox1_KeyPress(object sender, KeyPressEventArgs e)
+        private void tbMJ_KeyPress(object sender, KeyPressEventArgs e)
         {
             if (e.KeyChar == '\r' )
             {
@@ -925,7 +925,7 @@ namespace WelviVio
             }
             else if (serialZadany != null && serialZadany != "")
             {
-                textBox1_KeyPress(tbMJ, new KeyPressEventArgs('\r'));
+                tbMJ_KeyPress(tbMJ, new KeyPressEventArgs('\r'));
             }
             Location = conf.corner;
           

@@ -86,7 +86,7 @@ namespace WelviVio.Tests
         {
             KeyPressEventArgs enter = new KeyPressEventArgs('\r');
             ((FrmSerial)f).tbMJ.Text = qty;
-            Screens.Call(f, "textBox1_KeyPress", f, enter);
+            Screens.Call(f, "tbMJ_KeyPress", f, enter);
             Screens.Get<ComboBox>(f, "tbSN").Text = serial;
             Screens.Call(f, "tbSN_KeyPress", f, enter);
         }

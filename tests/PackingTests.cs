@@ -80,7 +80,7 @@ namespace WelviVio.Tests
             foreach (string c in crates)
             {
                 Screens.Get<TextBox>(f, "tbBalik").Text = c;
-                Screens.Call(f, "textBox1_KeyPress", null, new KeyPressEventArgs('\r'));
+                Screens.Call(f, "tbBalik_KeyPress", null, new KeyPressEventArgs('\r'));
             }
             return f;
         }

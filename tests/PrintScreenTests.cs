@@ -23,7 +23,7 @@ namespace WelviVio.Tests
         private static void Detail(FrmListOffline list, Func<Form, bool> answer)
         {
             Form detail = null;
-            Screens.Answering(f => answer(detail = f), () => Screens.Call(list, "FrmPrint_Click", Screens.Get<LinkLabel[]>(list, "llsNumber")[0], EventArgs.Empty));
+            Screens.Answering(f => answer(detail = f), () => Screens.Call(list, "llsDoklad_Click", Screens.Get<LinkLabel[]>(list, "llsNumber")[0], EventArgs.Empty));
             detail.Dispose();
         }
 
