@@ -40,23 +40,10 @@ namespace WelviVio
         {
             Dictionary<string, string> t = new Dictionary<string, string>() { { "TASK", "FOREIGN" } };
             XmlDocument p = pc.getResponseXML(pc.convertToXml("REQUEST", t), true);
-            if (p == null)
-            {
-                if (foreign != "")
-                {
-                    cbForeign.CheckState = CheckState.Checked;
-                    cboForeign.Items.Clear();
-                    cboForeign.Items.Add(foreign);
-                    cboForeign.SelectedItem = foreign;
-                    llKurz.Text = ratio.ToString();
-                    tbKurz.Text = ratio.ToString();
-                }
-                else
-                    cbForeign.Enabled = false;
-                return;
-            }
-            XmlNodeList curr = p.GetElementsByTagName("CURRENCY");
-            if (curr.Count > 0 && !conf.isIN(parent.dokladType, "4,5,9,11"))
+            // With no reply the list is empty, and only a currency stored on the document is
+            // offered, below.
+            XmlNodeList curr = (p ?? new XmlDocument()).GetElementsByTagName("CURRENCY");
+            if ((curr.Count > 0 || (p == null && foreign != "")) && !conf.isIN(parent.dokladType, "4,5,9,11"))
             {
                 cbForeign.Enabled = true;
             }
