@@ -45,7 +45,7 @@ namespace WelviVio
 			Refresh();
 			}
 
-		private void FrmDialog_Load(object sender, System.EventArgs e)
+		private void FrmBalik_Load(object sender, System.EventArgs e)
 			{
 			// Places the dialog 10 by 60 design units from the corner, scaled by the screen ratio.
 			Location = new Point((int)(10 * conf.ratio.Width) + conf.corner.X, (int)(60 * conf.ratio.Height) + conf.corner.Y);
@@ -293,7 +293,7 @@ namespace WelviVio
 			this.MinimizeBox = false;
 			this.Name = "FrmBalik";
 			this.TopMost = true;
-			this.Load += new System.EventHandler(this.FrmDialog_Load);
+			this.Load += new System.EventHandler(this.FrmBalik_Load);
 			this.ResumeLayout(false);
 
 			}

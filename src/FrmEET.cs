@@ -222,7 +222,7 @@ namespace WelviVio
             }
         }
 
-        private void FrmDialog_Load(object sender, EventArgs e)
+        private void FrmEET_Load(object sender, EventArgs e)
         {
             // Positions the dialog in scaled screen coordinates, offset from the configured
             // corner.
@@ -354,7 +354,7 @@ namespace WelviVio
             this.MinimizeBox = false;
             this.Name = "FrmEET";
             this.TopMost = true;
-            this.Load += new System.EventHandler(this.FrmDialog_Load);
+            this.Load += new System.EventHandler(this.FrmEET_Load);
             this.ResumeLayout(false);
 
         }

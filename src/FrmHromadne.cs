@@ -62,7 +62,7 @@ namespace WelviVio {
                 cislo[i].Bounds = new System.Drawing.Rectangle(5, 61 + (i * 16), 50, 16);
 
                 cislo[i].BackColor = ((i % 2) == 0 ? Color.Gainsboro : Color.White);
-                cislo[i].Click += new EventHandler(FrmSerial_Click);
+                cislo[i].Click += new EventHandler(cislo_Click);
 
                 nazev[i] = new Label();
                 nazev[i].Bounds = new System.Drawing.Rectangle(55, 61 + (i * 16), 160, 16);
@@ -78,7 +78,7 @@ namespace WelviVio {
             this.newItem();
         }
 
-        void FrmSerial_Click(object sender, EventArgs e) {
+        void cislo_Click(object sender, EventArgs e) {
             // Empty rows have a null Tag. Clicking one does nothing.
             if (((LinkLabel)sender).Tag == null) return;
             obal tag = (obal)((LinkLabel)sender).Tag;
@@ -390,7 +390,7 @@ namespace WelviVio {
             conf.showKeyb();
         }
 
-        private void FrmSerial_Load(object sender, EventArgs e) {
+        private void FrmHromadne_Load(object sender, EventArgs e) {
             this.Location = this.conf.corner;
         }
 
@@ -595,7 +595,7 @@ namespace WelviVio {
             this.Name = "FrmHromadne";
             this.Text = "FrmSerial";
             this.WindowState = System.Windows.Forms.FormWindowState.Maximized;
-            this.Load += new System.EventHandler(this.FrmSerial_Load);
+            this.Load += new System.EventHandler(this.FrmHromadne_Load);
             this.ResumeLayout(false);
 
         }

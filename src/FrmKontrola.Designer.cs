@@ -170,7 +170,7 @@ namespace WelviVio
             this.Name = "FrmKontrola";
             this.Text = "Hledání";
             this.WindowState = System.Windows.Forms.FormWindowState.Maximized;
-            this.Load += new System.EventHandler(this.FrmChoose_Load);
+            this.Load += new System.EventHandler(this.FrmKontrola_Load);
             this.ResumeLayout(false);
         }
 

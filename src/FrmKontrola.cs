@@ -345,7 +345,7 @@ namespace WelviVio
             }
         }
 
-        private void FrmChoose_Load(object sender, EventArgs e)
+        private void FrmKontrola_Load(object sender, EventArgs e)
         {
             Location = conf.corner;
         }

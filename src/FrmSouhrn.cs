@@ -197,7 +197,7 @@ namespace WelviVio {
             frm.Dispose();
         }
 
-        private void FrmPrintDetail_Load(object sender, System.EventArgs e) {
+        private void FrmSouhrn_Load(object sender, System.EventArgs e) {
             this.Location=conf.corner;
         }
 
@@ -484,7 +484,7 @@ namespace WelviVio {
             this.Name = "FrmSouhrn";
             this.Text = "Položky";
             this.WindowState = System.Windows.Forms.FormWindowState.Maximized;
-            this.Load += new System.EventHandler(this.FrmPrintDetail_Load);
+            this.Load += new System.EventHandler(this.FrmSouhrn_Load);
             ((System.ComponentModel.ISupportInitialize)(this.dsSummItems)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.dtItems)).EndInit();
             this.panel1.ResumeLayout(false);
