@@ -340,6 +340,9 @@ namespace WelviVio
                 tbCastka.Text = conf.getValueDouble(xn, "LIKVF").ToString();
                 lbMena.Text = foreign;
             }
+            // The series was validated before Tag held the amount due, and a Text equal to the
+            // box's initial one raises no TextChanged, so the amount is validated here.
+            validate(tbCastka);
             tbCastka.SelectAll();
             tbCastka.Focus();
         }

@@ -15,7 +15,8 @@ namespace WelviVio.Tests
             Configuration conf = new Configuration { numberInterval = 0 };
             phCommSync pc = new phCommSync(conf, 1) { offline = true };
             pc.oiStatic = new ODBCinterface(PrintScreenTests.Database(dir, "static.sdf", "static.sql", "INSERT INTO AD (ID, Firma, Jmeno) VALUES (1, 'Pekárna', 'Jan');" +
-                "INSERT INTO FA (ID, Cislo, Datum, RelTpFak, RefAD, KcCelkemBez, KcCelkem, CmCelkem, KcLikv, CmLikv) VALUES (7, 'FA001', '2024-03-01', 1, 1, 413.22, 500, 0, 500, 0)"), false);
+                "INSERT INTO FA (ID, Cislo, Datum, RelTpFak, RefAD, KcCelkemBez, KcCelkem, CmCelkem, KcLikv, CmLikv) VALUES (7, 'FA001', '2024-03-01', 1, 1, 413.22, 500, 0, 500, 0), " +
+                "(8, 'FA002', '2024-03-01', 1, 1, 1204.13, 1457, 0, 1457, 0)"), false);
             pc.oiDoklady = new ODBCinterface(Path.Combine(dir, "doklady.sdf"), true);
             pc.oiDoklady.updSQL("INSERT INTO sCrady VALUES ('1','PP','0001','3','0','NULL')");
             try
@@ -26,6 +27,15 @@ namespace WelviVio.Tests
                         Screens.Get<TextBox>(f, "tbCastka").Text = "200";
                     return null;
                 }));
+                // An amount due equal to the box's initial text (1457) opens with Save enabled.
+                bool enabled = false;
+                DocumentTests.Finish(new FrmSlipHeader(conf, pc, 18), "FA002", f =>
+                {
+                    if (f is FrmPokladna)
+                        enabled = Screens.Get<Button>(f, "btnFinish").Enabled;
+                    return null;
+                });
+                Assert.True(enabled);
                 using (FrmSlipHeader header = new FrmSlipHeader(conf, pc, 18))
                 {
                     header.Show();
