@@ -22,6 +22,8 @@ namespace WelviVio
         internal int centreID = -1;
         internal int activityID = -1;
         internal string text = "";
+        // What the last lookup put in text (a job's number, a document's text).
+        string lookupText = null;
         internal string foreign = "";
         internal double ratio = 1;
         internal string table = "";
@@ -599,8 +601,13 @@ namespace WelviVio
         private void getCustomerDetails(XmlNode xn)
         {
             loadedInfo = xn;
-            userText = false;
-            text = "";
+            // A text that an earlier lookup put there is not carried to the next partner; one
+            // entered in "Detaily" stays.
+            if (text == lookupText)
+            {
+                userText = false;
+                text = "";
+            }
             pnlAddress.Visible = true;
             tbText.BackColor = Color.LightGreen;
 
@@ -702,7 +709,7 @@ namespace WelviVio
                 {
                     // ke stejnemu partnerovi muzu mit vice zakazek, uzivatel musi zadat cislo dokladu vlastnim lisem
                     userText = true;
-                    text = tbText.Text;
+                    text = lookupText = tbText.Text;
                 }
                 else
                 {
@@ -756,7 +763,7 @@ namespace WelviVio
 
                 userText = conf.textToText;
                 if (userText)
-                    text = conf.getValue(xn, "STEXT");
+                    text = lookupText = conf.getValue(xn, "STEXT");
 
                 if (dokladType == 9) // kontrola doplnu tady pro uzivatelske rozhrani
                 {

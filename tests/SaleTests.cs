@@ -198,6 +198,12 @@ namespace WelviVio.Tests
                     click(f, "btnFinish_Click");
                     done = Screens.Get<Label>(f, "lbHlaska").Text;
                 }
+                else if (f is FrmSlipHeaderDetail)
+                {
+                    Screens.Get<CheckBox>(f, "cbText").CheckState = CheckState.Checked;
+                    Screens.Get<TextBox>(f, "tbText").Text = "Predem";
+                    Screens.Call(f, "btnFinish_Click_1");
+                }
                 else if (f is FrmNote)
                 {
                     Screens.Get<CheckBox>(f, "cbSlevaDoklad").Checked = true;
@@ -211,12 +217,14 @@ namespace WelviVio.Tests
             using (FrmSlipHeader header = new FrmSlipHeader(conf, pc, 0))
             {
                 header.Show();
+                // A text entered in "Detaily" before the partner is chosen stays with the document.
+                click(header, "btnDetails_Click");
                 Screens.Enter(header, "tbText", "12345679");
                 click(header, "btnNext_Click");
             }
             Assert.EndsWith("byl v pořádku importován", done);
             string number = done.Split(' ')[2];
-            Assert.Equal("1/3/10.0/0", Screens.Server(server, "SELECT RefAD || '/' || FormUh || '/' || SlevaDoklad || '/' || Podtyp FROM Doklad WHERE Typ=0 AND Cislo=@p0", number));
+            Assert.Equal("1/3/10.0/0/Predem", Screens.Server(server, "SELECT RefAD || '/' || FormUh || '/' || SlevaDoklad || '/' || Podtyp || '/' || Text FROM Doklad WHERE Typ=0 AND Cislo=@p0", number));
             Assert.Equal("105x2.0", Screens.Server(server, "SELECT group_concat(RefSKz || 'x' || Mnozstvi) FROM DokladPol WHERE RefAg=(SELECT ID FROM Doklad WHERE Cislo=@p0)", number));
         }
     }
