@@ -38,7 +38,7 @@ namespace WelviVio {
 
             // Server replies start with ">>". Any other reply counts as a communication error and
             // leaves the buttons as they were.
-            if(!s.StartsWith(">>")) {
+            if(s == null || !s.StartsWith(">>")) {
                 MessageBox.Show("Chyba komunikace");
                 return;
             }
@@ -70,7 +70,7 @@ namespace WelviVio {
         private void btnSave_Click(object sender, EventArgs e) {
             string s = pc.getResponse("LOGIN:0:" + tbName.Text + ":" + tbPass.Text);
 
-            if(!s.StartsWith(">>")) {
+            if(s == null || !s.StartsWith(">>")) {
                 MessageBox.Show("Chyba komunikace");
                 return;
             }
