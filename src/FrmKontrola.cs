@@ -45,11 +45,11 @@ namespace WelviVio
 
             XmlNodeList nl = response.GetElementsByTagName("SLIP");
             // No SLIP element means the lookup found nothing; Next stays usable if earlier
-            // documents are listed.
+            // documents are listed and not all taken off.
             if (nl.Count == 0)
             {
                 tbSearch.BackColor = Color.LightCoral;
-                btnNext.Visible = doklady.Count > 0;
+                btnNext.Visible = doklady.Exists(delegate (CheckerDoklad d) { return !d.disabled; });
                 conf.notifyChyba(this, Color.LightCoral);
                 tbSearch.SelectAll();
                 tbSearch.Focus();
@@ -148,7 +148,8 @@ namespace WelviVio
 
         internal Panel getPanel(CheckerDoklad doklad, int id)
         {
-            Color bgColor = ((id % 2) == 0) ? Color.White : Color.Gainsboro;
+            // A row taken off the check (tapped) shows red.
+            Color bgColor = doklad.disabled ? Color.LightCoral : ((id % 2) == 0) ? Color.White : Color.Gainsboro;
 
             var pnl = new System.Windows.Forms.Panel();
             // Rows are 28 units tall, placed by their index within the visible window, not by
@@ -237,7 +238,7 @@ namespace WelviVio
 
             pnlList.ResumeLayout();
 
-            btnNext.Visible = doklady.Count > 0;
+            btnNext.Visible = doklady.Exists(delegate (CheckerDoklad d) { return !d.disabled; });
             tbSearch.SelectAll();
             tbSearch.Focus();
         }
