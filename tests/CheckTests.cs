@@ -90,26 +90,34 @@ namespace WelviVio.Tests
             Configuration conf;
             phCommSync pc = Screens.SignIn(server, out conf);
             // One document's line short: that one is incomplete, the other checked; the third,
-            // taken off the list by a tap on its row, is left out of the check. The rows are laid
-            // out at the terminal's size, as FrmMain sets it.
+            // taken off the list by a tap on its row, is left out of the check. With every row
+            // off, Next is hidden; a second tap puts a row back. The rows are laid out at the
+            // terminal's size, as FrmMain sets it.
             conf.ChybejiciOK = true;
             conf.ratio = new System.Drawing.SizeF(1, 1);
+            bool allOffHidesNext = false;
             DocumentTests.Finish(new FrmKontrola(conf, pc), null, f => !(f is FrmKontrola) ? null : (Action)(() =>
             {
-                Screens.Enter(f, "tbSearch", "VY250100");
-                Screens.Enter(f, "tbSearch", "VY250101");
-                Screens.Enter(f, "tbSearch", "VY250102");
-                foreach (Control row in Screens.Get<Panel>(f, "pnlList").Controls)
-                    if (row.Controls[0].Text == "VY250102")
-                    {
-                        // A tap as the window gets it: the button goes down and up on the link.
-                        foreach (int message in new[] { 0x201, 0x202 })
-                            typeof(Control).GetMethod("WndProc", Screens.Priv).Invoke(row.Controls[0], new object[] { Message.Create(row.Controls[0].Handle, message, (IntPtr)1, (IntPtr)0x50005) });
-                        break;
-                    }
+                string[] numbers = { "VY250100", "VY250101", "VY250102" };
+                foreach (string number in numbers)
+                    Screens.Enter(f, "tbSearch", number);
+                for (int i = 0; i < 5; i++)
+                {
+                    foreach (Control row in Screens.Get<Panel>(f, "pnlList").Controls)
+                        if (row.Controls[0].Text == numbers[i % 3])
+                        {
+                            // A tap as the window gets it: the button goes down and up on the link.
+                            foreach (int message in new[] { 0x201, 0x202 })
+                                typeof(Control).GetMethod("WndProc", Screens.Priv).Invoke(row.Controls[0], new object[] { Message.Create(row.Controls[0].Handle, message, (IntPtr)1, (IntPtr)0x50005) });
+                            break;
+                        }
+                    if (i == 2)
+                        allOffHidesNext = !Screens.Get<Button>(f, "btnNext").Visible;
+                }
                 Screens.Call(f, "btnNext_Click");
             }), "CHL-K", "3", "8594000100010", "19");
 
+            Assert.True(allOffHidesNext);
             Assert.Equal("2 1 0", Screens.Server(server, "SELECT (SELECT Kontrola FROM Doklad WHERE Cislo='VY250100') || ' ' || (SELECT Kontrola FROM Doklad WHERE Cislo='VY250101') || ' ' || " +
                 "(SELECT Kontrola FROM Doklad WHERE Cislo='VY250102')"));
         }
