@@ -98,22 +98,25 @@ namespace WelviVio.Tests
             bool allOffHidesNext = false;
             DocumentTests.Finish(new FrmKontrola(conf, pc), null, f => !(f is FrmKontrola) ? null : (Action)(() =>
             {
-                string[] numbers = { "VY250100", "VY250101", "VY250102" };
-                foreach (string number in numbers)
-                    Screens.Enter(f, "tbSearch", number);
-                for (int i = 0; i < 5; i++)
+                // A tap on a document's row as the window gets it: the button goes down and up on the link.
+                Action<string> tap = number =>
                 {
                     foreach (Control row in Screens.Get<Panel>(f, "pnlList").Controls)
-                        if (row.Controls[0].Text == numbers[i % 3])
+                        if (row.Controls[0].Text == number)
                         {
-                            // A tap as the window gets it: the button goes down and up on the link.
                             foreach (int message in new[] { 0x201, 0x202 })
                                 typeof(Control).GetMethod("WndProc", Screens.Priv).Invoke(row.Controls[0], new object[] { Message.Create(row.Controls[0].Handle, message, (IntPtr)1, (IntPtr)0x50005) });
                             break;
                         }
-                    if (i == 2)
-                        allOffHidesNext = !Screens.Get<Button>(f, "btnNext").Visible;
-                }
+                };
+                string[] numbers = { "VY250100", "VY250101", "VY250102" };
+                foreach (string number in numbers)
+                    Screens.Enter(f, "tbSearch", number);
+                foreach (string number in numbers)
+                    tap(number);
+                allOffHidesNext = !Screens.Get<Button>(f, "btnNext").Visible;
+                tap("VY250100");
+                tap("VY250101");
                 Screens.Call(f, "btnNext_Click");
             }), "CHL-K", "3", "8594000100010", "19");
 
