@@ -445,10 +445,9 @@ namespace WelviVio
 
         void validateBalik(string cislo)
         {
-            // A leading '#' is stripped from the text box, but the request below sends the cislo
-            // argument as it came in. The prefix therefore still reaches the server unless the
-            // caller passes the stripped text.
+            // A leading '#' is stripped from the text box and from the code that is sent and kept.
             if (tbInternal.Text.StartsWith("#")) tbInternal.Text = tbInternal.Text.Substring(1);
+            if (cislo.StartsWith("#")) cislo = cislo.Substring(1);
             // Empty input, or input that was only "#", sends no request and leaves the colours
             // unchanged.
             if (tbInternal.Text.Length == 0) return;
@@ -628,6 +627,7 @@ namespace WelviVio
                 {
                     tbVaha.SelectAll();
                     tbVaha.Focus();
+                    return;
                 }
             }
             Dictionary<String, String> req = new Dictionary<String, String>();
@@ -643,8 +643,7 @@ namespace WelviVio
             req.Add("POZNAMKA", tbPozn.Text);
             if (!conf.useBHITdoprava) req.Add("PREPRAVCE", cbPrepravce.Text);
             else req.Add("PREPRAVCE", "");
-            // The pairing request is sent even when the automatic weighing above failed, so the
-            // server then receives whatever tbVaha already held. newBalik runs only when getState
+            // A failed automatic weighing above sends nothing. newBalik runs only when getState
             // reports success; on failure every field keeps its value so the worker can correct it
             // and press Enter again.
             bool res = pc.getState(pc.getResponseXML(pc.convertToXml("REQUEST", req), true));

@@ -127,7 +127,9 @@ namespace WelviVio.Tests
 
                 // A line of partner 1's document in partner 2's parcel paints the recipient red.
                 Screens.Server(server, "UPDATE DokladPol SET BalniID='BL002' WHERE RefAg=1 AND RefSKz=102");
-                Screens.Enter(f, "tbInternal", "BL002");
+                // A scanned '#' prefix is dropped from the code kept for the pairing too.
+                Screens.Enter(f, "tbInternal", "#BL002");
+                Assert.Equal("BL002", Screens.Get<TextBox>(f, "tbInternal").Tag);
                 Assert.Equal("Beta Obchod a.s., Eva Malá", Screens.Get<Label>(f, "lbFirma").Text);
                 Assert.Equal(System.Drawing.Color.Red, Screens.Get<Label>(f, "lbFirma").ForeColor);
                 // A parcel not paired yet keeps the first carrier preselected.
@@ -142,6 +144,11 @@ namespace WelviVio.Tests
                 Screens.Enter(f, "tbExternal", "CP1");
                 Screens.Enter(f, "tbInternal", "BL002");
                 Assert.Equal("DPD", Screens.Get<ComboBox>(f, "cbPrepravce").Text);
+
+                // Automatic weighing with no scale reading (no scale.txt) pairs nothing and keeps the parcel open.
+                Screens.Get<CheckBox>(f, "cbAutoWeight").Checked = true;
+                Screens.Enter(f, "tbExternal", "DPD999");
+                Assert.True(Screens.Get<Panel>(f, "pnlBalik").Visible);
             }
             Assert.Equal("3.2 DPD123456 DPD 1", Screens.Server(server, "SELECT Brutto || ' ' || External || ' ' || Prepravce || ' ' || Sparovano FROM Baliky WHERE Cislo='BL002'"));
         }
