@@ -1519,7 +1519,7 @@ namespace WelviVio
                     }
                     if (items.GetLength(0) > 0)
                     {
-                        output.Add("MOZNO", dp.validateBalik(items, balikCislo, this, idInDoklad).ToString());
+                        output.Add("MOZNO", (dp != null && dp.validateBalik(items, balikCislo, this, idInDoklad)).ToString());
                     }
                     return convertToXml("BALIKY", "BALIK", output);
 

@@ -50,6 +50,9 @@ namespace WelviVio.Tests
             List<string> seen = null;
             SaleTests.Offline(conf, pc, dir =>
             {
+                // Asked with no document open, a package's content can't be inserted.
+                System.Xml.XmlDocument asked = pc.getResponseXML(pc.convertToXml("REQUEST", new Dictionary<string, string> { { "TASK", "BALIK" }, { "ACTION", "ASK" }, { "CISLO", "#BAL001" } }), true);
+                Assert.False(conf.getValueBool(asked.GetElementsByTagName("BALIK")[0], "MOZNO"));
                 string number = DocumentTests.Finish(new FrmSlipHeader(conf, pc, 2), "12345679", f =>
                 {
                     if (f is FrmPriceChecker)
