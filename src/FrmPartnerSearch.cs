@@ -238,8 +238,8 @@ namespace WelviVio
 
         /// <summary>
         /// Fills up to six rows starting at 'from'. The name's Tag holds the partner ID and the
-        /// EAN's Tag holds the index of the table row. Unused rows are blanked and their Tags
-        /// nulled.
+        /// EAN's Tag holds the index of the table row, and a filled row's EAN opens its editor.
+        /// Unused rows are blanked, their name Tags nulled and their EANs disabled.
         /// </summary>
         internal void fillTableFromIndex(int from)
         {
@@ -253,6 +253,7 @@ namespace WelviVio
                 this.llsName[i - from].Tag = int.Parse(tableContent[i, 0]);
                 this.lbsEAN[i - from].Text = tableContent[i, 3];
                 this.lbsEAN[i - from].Tag = i;
+                this.lbsEAN[i - from].Enabled = true;
                 // Placeholders keep an empty EAN or name visible as something to tap.
                 if (this.lbsEAN[i - from].Text == "") this.lbsEAN[i - from].Text = "-";
                 if (this.llsName[i - from].Text == "") this.llsName[i - from].Text = "VYBRAT";
@@ -274,6 +275,7 @@ namespace WelviVio
                 this.llsName[i].Text = "";
                 this.llsName[i].Tag = null;
                 this.lbsEAN[i].Text = "";
+                this.lbsEAN[i].Enabled = false;
                 this.lbsIDS[i].Text = "";
             }
         }
