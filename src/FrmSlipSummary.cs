@@ -810,10 +810,12 @@ namespace WelviVio
             }
             else
             {
-                // The surcharge percentage comes from the payment method's poznamka field and is
-                // applied as (1 - p/100) to the untouched server totals kept in Tag. For example,
-                // 1000 with p = 5 shows "*950,00". The "*" marks an adjusted figure, and starting
-                // from Tag each time keeps repeated selections from compounding.
+                // The payment method's poznamka holds its discount percentage p, so a surcharge
+                // is negative (the offline list shows p = -2 as "(+2%)", and the save takes p as
+                // the payment method's discount). It is applied as (1 - p/100) to the untouched
+                // server totals kept in Tag: 1000 with p = -2 shows "*1 020,00", with p = 5
+                // "*950,00". The "*" marks an adjusted figure, and starting from Tag each time
+                // keeps repeated selections from compounding.
                 lbPrice.Text = "*" + conf.formatNumber(Convert.ToDouble(lbPrice.Tag) * (1 - priplatek / 100), true, 2);
                 lbPriceVAT.Text = "*" + conf.formatNumberRound(Convert.ToDouble(lbPriceVAT.Tag) * (1 - priplatek / 100), true,2);
             }
